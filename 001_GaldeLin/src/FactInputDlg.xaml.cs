@@ -1,0 +1,68 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace GaldeLin
+{
+    /// <summary>
+    /// Interaction logic for FactInputDlg.xaml
+    /// </summary>
+    public partial class FactInputDlg : Window
+    {
+        public ObservableCollection<InputFact> aInputFactList;
+        public string Goal;
+        public FactInputDlg()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// Edits the caller's collection in place: each value reaches its InputFact as soon as it
+        /// is picked, so Cancel does not undo the changes.
+        /// </summary>
+        public FactInputDlg(ObservableCollection<InputFact> _facts, string _goal, bool fSelGoal)
+        {
+            InitializeComponent();
+            aInputFactList = _facts;
+            Goal = _goal;
+            dgFact.ItemsSource = aInputFactList;
+            cbGoal.ItemsSource = OExpert.aXRuleNet.aConclusionList.Select(a => a.conclusion);
+            if (!fSelGoal) gridGoal.Visibility = Visibility.Collapsed;
+            else
+            {
+                gridGoal.Visibility = Visibility.Visible;
+                WHelper.CBSetSelect(cbGoal, Goal);
+            }
+        }
+
+        public void ShowData()
+        {
+        }
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            Button b = sender as Button;
+            if (b == null) return;
+            if (b == btnOk)
+            {
+                // Read even when the goal row is collapsed, so Goal is overwritten on OK whether
+                // or not the user could choose one.
+                Goal = WHelper.CBGetSelect(cbGoal);
+                DialogResult = true;
+                Close();
+            }
+            else if (b == btnCancel) { DialogResult = false; Close(); }
+        }
+
+        private void Options_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            InputFact input = dgFact.SelectedItem as InputFact;
+            ComboBox a = sender as ComboBox;
+            if (input != null && a != null)
+            {
+                input.value = a.SelectedItem.ToString();
+                // Keeps the option's position next to its text.
+                input.ivalue = a.SelectedIndex;
+            }
+        }
+    }
+}

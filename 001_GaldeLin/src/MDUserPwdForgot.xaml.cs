@@ -1,0 +1,70 @@
+namespace GaldeLin
+{
+    using GaldeLin.CoreVM;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Input;
+
+    /// <summary>
+    /// Interaction logic for MDUserPwdForgot.xaml
+    /// </summary>
+    public partial class MDUserPwdForgot : Window
+    {
+        #region Properties
+        public XMDUser aXMDUser = null;
+        #endregion
+
+        public MDUserPwdForgot()
+        {
+            InitializeComponent();
+        }
+
+        private void MDUserPwdForgot_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (MainWindow.cMDUser != null)
+            {
+                aXMDUser = MainWindow.cMDUser;
+                tbUser.Text = MainWindow.cMDUser.UserID;
+                tbQuestion.Text = MainWindow.cMDUser.PasswordQuestion;
+            }
+        }
+        private void btnClose_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+        private void btnSummit_Click(object sender, RoutedEventArgs e)
+        {
+            if (tbUser.Text.Trim() == "")
+            {
+                MessageBox.Show("Please enter the userID!");
+            }
+            else GetXMDUser(tbUser.Text.Trim());
+        }
+
+
+        public void GetXMDUser(string sUserID)
+        {
+            XMDUser aXMDUser = MDUserRoleMgr.FindMDUserByUserID(sUserID);
+            if (aXMDUser != null)
+            {
+                tbQuestion.Text = aXMDUser.PasswordQuestion;
+                if (aXMDUser.PasswordAnswer == tbAnswer.Text.Trim())
+                {
+                    xPwd.Text = aXMDUser.Password;
+                }
+            }
+            else
+            {
+                MessageBox.Show("Invalid UserID");
+            }
+        }
+
+        private void tbUser_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Return || e.Key == Key.Return)
+            {
+                GetXMDUser(tbUser.Text.Trim());
+            }
+        }
+    }
+}

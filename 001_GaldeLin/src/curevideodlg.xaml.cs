@@ -1,0 +1,132 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Shapes;
+using GaldeLin.CoreVM;
+using System.IO;
+using System.IO.Compression;
+using Microsoft.Win32;
+using System.Windows.Markup;
+using System.Printing;
+using GaldeLin.UILibraryWPF;
+
+namespace GaldeLin
+{
+    public partial class CureVideoDlg : Window
+    {
+
+        public bool fRtn = false;
+        public XMDCureVideo aCureVideo = null;
+
+        public CureVideoDlg()
+        {
+            InitializeComponent();
+        }
+
+        public CureVideoDlg(XMDCureVideo _a)
+        {
+            InitializeComponent();
+            aCureVideo = _a;
+            ShowCureVideoData(aCureVideo);
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            ShowStaticTextStr();
+        }
+
+        private void ShowStaticTextStr()
+        {
+        }
+
+        public void ShowCureVideoData(XMDCureVideo a)
+        {
+            labelVName.Content = $"{RS_ChineseMDS.RS_Name}: {a.XName}";
+            labelVType.Content= $"{RS_ChineseMDS.RS_Type}: {a.sType}";
+            SetVideoFile(a.VideoFile,a.XName);
+            tbDate.Text= a.VisitDate.ToString();
+            WHelper.CBSetSelect(cbState,a.State);
+            tbXName.Text= a.XName;
+            tbVideoFile.Text= a.VideoFile;
+            tbNote.Text= a.Note;
+        }
+
+        public void SetVideoFile(string sVideoFile, string sName)
+        {
+            if (string.IsNullOrEmpty(sVideoFile))
+                return;
+            bool fB = WHelper.IsValidFile(GlobalVarX.VideoDir, sVideoFile);
+            if (fB)
+            {
+                VideoHelper.SetPlayerSource(aVideoCtrl, sVideoFile, "Cure", sName);
+            }
+
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            Button a = (Button)sender;
+            if (a == null)
+                return;
+
+            if (a == btnSave)
+            {
+                fRtn = true;
+                SaveFromUI();
+                this.Close();
+            }
+            else if (a == btnClose)
+            {
+                fRtn = false;
+                this.Close();
+            }
+            else if (a == btnSelFile)
+            {
+                var dlg = new OpenFileDialog();
+                dlg.Filter = "Video files(*.wmv; *.mp4 )|*.wmv;*.mp4|All files(*.*)|*.*";
+                if (dlg.ShowDialog() == true)
+                {
+                    string sX = System.IO.Path.GetFileName(dlg.FileName);
+                    // The name defaults to the file name only when the box is blank, so a typed
+                    // name survives a new file choice.
+                    if (string.IsNullOrEmpty(tbXName.Text.Trim())) tbXName.Text = sX;
+                    labelVName.Content = $"{RS_ChineseMDS.RS_Name}: {tbXName.Text}";
+                    labelVType.Content = $"{RS_ChineseMDS.RS_Type}: {System.IO.Path.GetExtension(dlg.FileName)}";
+                    // VideoDir is joined by plain concatenation, so it must end with a path
+                    // separator.
+                    string sDir = GlobalVarX.VideoDir + @"Data\";
+                    string sDest = sDir + sX;
+                    // Comparing full paths skips the copy when the chosen file already is the
+                    // stored copy, since File.Copy onto itself throws.
+                    if (System.IO.Path.GetFullPath(dlg.FileName) != System.IO.Path.GetFullPath(sDest))
+                    {
+                        if (!Directory.Exists(sDir))
+                            Directory.CreateDirectory(sDir);
+                        // Overwrites any same-named file already in Data\, so two videos with one
+                        // file name end up sharing one stored copy.
+                        System.IO.File.Copy(dlg.FileName, sDir + sX, true);
+                    }
+                    // Stored path is relative to VideoDir, e.g. "Data\clip.mp4".
+                    tbVideoFile.Text = @"Data\" + sX;
+                    SetVideoFile(@"Data\" + sX, tbXName.Text);
+                }
+            }
+
+        }
+
+        public void SaveFromUI()
+        {
+            // Opened through the parameterless constructor, the dialog builds a new record here.
+            if (aCureVideo == null) aCureVideo = new XMDCureVideo();
+            aCureVideo.VisitDate = WHelper.GetDateTime(tbDate.Text.Trim());
+            aCureVideo.State= WHelper.CBGetSelect(cbState);
+            aCureVideo.XName= tbXName.Text;
+            // The type is read back from the label text after the colon, e.g. "Type: .mp4" gives
+            // ".mp4"; with no colon, sType keeps its old value.
+            string[] XX = labelVType.Content.ToString().Split(':');
+            if (XX.Length > 1) aCureVideo.sType = XX[1].Trim();
+            aCureVideo.VideoFile= tbVideoFile.Text;
+            aCureVideo.Note= tbNote.Text;
+        }
+}
+}
