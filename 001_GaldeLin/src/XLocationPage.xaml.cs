@@ -140,7 +140,10 @@ namespace GaldeLin
 			fdlg.Owner = this;
 			if (fdlg.ShowDialog() == true)
 			{
-				this.tbFilter.Text = fdlg.sFilter;
+				// PatientFilter gives "ID;Name;Sex;BegAge;EndAge;BegIdx"; only the name and start index
+				// apply to locations, in fields 1 and 6 of the location filter.
+				string[] aFilter = fdlg.sFilter.Split(';');
+				this.tbFilter.Text = ";" + aFilter[1] + ";;;;;" + aFilter[5];
 				this.FetchXLocationList();
 			}
 		}

@@ -37,6 +37,8 @@ namespace GaldeLin
         }
         private void MDPatientPage_Loaded(object sender, RoutedEventArgs e)
         {
+            // The control's add, edit and delete callbacks refetch the list.
+            ucMDPatientNew.pShowCB = (o1, o2) => FetchPatientList();
             FetchPatientList();
         }
 
