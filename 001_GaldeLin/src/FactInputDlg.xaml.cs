@@ -55,8 +55,10 @@ namespace GaldeLin
 
         private void Options_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            InputFact input = dgFact.SelectedItem as InputFact;
+            // The row is the combo's own, not the grid's selected row, which a click on another
+            // row's combo has not moved yet.
             ComboBox a = sender as ComboBox;
+            InputFact input = a?.DataContext as InputFact;
             if (input != null && a != null)
             {
                 input.value = a.SelectedItem.ToString();

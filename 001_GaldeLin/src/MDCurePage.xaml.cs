@@ -246,14 +246,14 @@ namespace GaldeLin
         public XMDCure SaveFromUI()
         {
             XMDCure aCure = new XMDCure();
-            // tbIDXCure, tbIDCure, tbSeq and tbVisitDate must hold parseable text, because the
-            // Parse calls throw otherwise.
+            // tbIDXCure and tbVisitDate must hold parseable text, because the Parse calls throw
+            // otherwise; blank ID and Seq boxes (shown for 0) read as 0.
             aCure.IDX = int.Parse(tbIDXCure.Text);
-            aCure.ID = int.Parse(tbIDCure.Text);
+            aCure.ID = WHelper.GetInt32(tbIDCure.Text);
             // tbVisitDate is filled with VisitDate.ToString() and parsed back here, both in the
             // current culture, so the text round-trips only under the same culture.
             aCure.VisitDate = DateTime.Parse(tbVisitDate.Text);
-            aCure.Seq = int.Parse(tbSeq.Text);
+            aCure.Seq = WHelper.GetInt32(tbSeq.Text);
             aCure.MainApply = tbMainApply.Text;
             aCure.History = tbHistory.Text;
             aCure.PhysicalExam = tbPhysicalExam.Text;
@@ -482,7 +482,7 @@ namespace GaldeLin
                 string net = tbRuleNet.Text.Trim();
                 // The message has the form command|path, for example "Run|C:\rules\net.json". An
                 // empty rule box sends "Run|".
-                MainWindow.tp.SendTcpOExpertMessage(cmd + "|" + net);
+                MainWindow.tp.SendTcpOExpertMessage(cmd + "|" + net, SetResult);
             }
             else if (btn == btnSelectRuleNet)
             {

@@ -467,7 +467,7 @@ namespace GaldeLin
                 string sRuleNetPath = tbRuleNet.Text.Trim();
                 // The message is the command and the trimmed path joined by a bar, e.g.
                 // "Run|rules.json"; with no path it is just "Run|".
-                MainWindow.tp.SendTcpOExpertMessage(cmd + "|" + sRuleNetPath);
+                MainWindow.tp.SendTcpOExpertMessage(cmd + "|" + sRuleNetPath, SetResult);
             }
             else if (btn == btnSelectRuleNet)
             {

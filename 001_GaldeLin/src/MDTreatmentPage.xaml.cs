@@ -347,6 +347,15 @@ namespace GaldeLin
             {
                 FetchBookingList();
             }
+            else if (bn == btnExpertRun)
+            {
+                // cbRunCmd lists the commands by name, so its text is the command, e.g. "Run|net.json".
+                MainWindow.tp.SendTcpOExpertMessage(cbRunCmd.Text + "|" + tbRuleNet.Text.Trim(), s => tbExpertResult.Text = s);
+            }
+            else if (bn == btnSelectRuleNet)
+            {
+                OExpert.SelectRuleNet(tbRuleNet);
+            }
             else if (bn == btnCopyTreatment)
             {
                 if (aXMDCure != null)
@@ -417,7 +426,7 @@ namespace GaldeLin
             else if (bn == btnNewTreatment)
             {
                 aXMDCure = ucMDCure.SaveFromUI();
-                aXMDCure.ID = -1;
+                aXMDCure.IDX = -1;
                 string stmp1 = "";
                 // A result above zero is treated as success.
                 if (BPXMDCureMgr.Save(aXMDCure) > 0)

@@ -68,7 +68,7 @@ namespace GaldeLin
         public void SetActionTextAction()
         {
             // Every field is bound to the handler of the MainWindow.tp instance that exists at
-            // call time. This is not done in the constructor, so it must be called once tp is set.
+            // call time. This is not done in the constructor but on Loaded, once tp is set.
             tbAdministrations.pActionLeftMouseUp = new ActionText.ActionLeftMouseUp(MainWindow.tp.ActionTextAction);
             tbContraindication.pActionLeftMouseUp = new ActionText.ActionLeftMouseUp(MainWindow.tp.ActionTextAction);
             tbEffect.pActionLeftMouseUp = new ActionText.ActionLeftMouseUp(MainWindow.tp.ActionTextAction);
@@ -76,6 +76,11 @@ namespace GaldeLin
             tbIndications.pActionLeftMouseUp = new ActionText.ActionLeftMouseUp(MainWindow.tp.ActionTextAction);
             tbSource.pActionLeftMouseUp = new ActionText.ActionLeftMouseUp(MainWindow.tp.ActionTextAction);
             tbIngredient.pActionLeftMouseUp = new ActionText.ActionLeftMouseUp(MainWindow.tp.ActionTextAction);
+        }
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            SetActionTextAction();
         }
 
         private void ShowTCMPrescribeChapterUI(TcmPrescribeChapterX aChapter)
