@@ -4,9 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 
-using UILibraryWPF;
+using GaldeLin.UILibraryWPF;
 
-using PatientMgmt.BusinessTier;
+using GaldeLin.CoreBT.XQuery;
 using GaldeLin.CoreVM;
 using GaldeLin.CoreBT;
 
@@ -580,9 +580,9 @@ namespace GaldeLin
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // This drops the owner's reference to this window when the owner is an MDCurePage, so
-            // it does not keep pointing at a closed window. Any other owner is left alone.
-            MDCurePage wpi = Owner as MDCurePage;
+            // This drops the owner's reference to this window when the owner is an MDEncounterPage,
+            // so it does not keep pointing at a closed window. Any other owner is left alone.
+            MDEncounterPage wpi = Owner as MDEncounterPage;
             if (wpi != null)
                 wpi.wCureFilter = null;
         }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 
 namespace GaldeLin.CoreBT
@@ -50,6 +52,76 @@ namespace GaldeLin.CoreBT
             }
             if (File.Exists(sFile)) File.Delete(sFile);
             File.Move(sTmp, sFile);
+        }
+        //-------------------------
+        // The managers' lists: every record type has an int IDX, 0 or less until stored.
+        //-------------------------
+        private static int IdxOf<T>(T a)
+        {
+            return (int)typeof(T).GetProperty("IDX").GetValue(a);
+        }
+        //-------------------------
+        /// <summary>
+        /// Clears the list and refills it from the table, so the list keeps its instance.
+        /// </summary>
+        public void LoadInto<T>(string table, ObservableCollection<T> aList)
+        {
+            aList.Clear();
+            foreach (T a in Load<T>(table)) aList.Add(a);
+        }
+        //-------------------------
+        /// <summary>
+        /// The list's own record with this IDX, or null.
+        /// </summary>
+        public static T Find<T>(IEnumerable<T> aList, int idx) where T : class
+        {
+            foreach (T a in aList)
+            {
+                if (IdxOf(a) == idx) return a;
+            }
+            return null;
+        }
+        //-------------------------
+        /// <summary>
+        /// A record with IDX &lt;= 0 gets the next free IDX and joins the list (unless a grid already
+        /// put it there); any other replaces the entry with its IDX. The table is written at once,
+        /// without records not yet stored. Returns the IDX.
+        /// </summary>
+        public int Save<T>(string table, ObservableCollection<T> aList, T a) where T : class
+        {
+            int idx = IdxOf(a);
+            if (idx <= 0)
+            {
+                idx = 1;
+                foreach (T x in aList) idx = Math.Max(idx, IdxOf(x) + 1);
+                typeof(T).GetProperty("IDX").SetValue(a, idx);
+                if (!aList.Contains(a)) aList.Add(a);
+            }
+            else
+            {
+                T old = Find(aList, idx);
+                if (old == null) aList.Add(a);
+                else aList[aList.IndexOf(old)] = a;
+            }
+            Write(table, aList.Where(x => IdxOf(x) > 0));
+            return idx;
+        }
+        //-------------------------
+        public bool Delete<T>(string table, ObservableCollection<T> aList, int idx) where T : class
+        {
+            T old = Find(aList, idx);
+            if (old == null) return false;
+            aList.Remove(old);
+            Write(table, aList.Where(x => IdxOf(x) > 0));
+            return true;
+        }
+        //-------------------------
+        /// <summary>
+        /// A filter's text criterion: "" (or null) is off, else it must occur in the field.
+        /// </summary>
+        public static bool Match(string sField, string sWant)
+        {
+            return string.IsNullOrEmpty(sWant) || (sField != null && sField.Contains(sWant));
         }
     }
 }
