@@ -7,7 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using UILibraryWPF;
+using GaldeLin.UILibraryWPF;
 using Point = System.Windows.Point;
 using Path = System.IO.Path;
 

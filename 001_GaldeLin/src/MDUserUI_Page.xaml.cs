@@ -11,7 +11,7 @@ using System.Windows.Documents;
 
 using System.Windows.Threading;
 
-using UILibraryWPF;
+using GaldeLin.UILibraryWPF;
 using GaldeLin.CoreVM;
 
 namespace GaldeLin

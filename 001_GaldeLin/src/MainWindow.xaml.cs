@@ -55,7 +55,6 @@ namespace GaldeLin
         public TCMHerbViewerPU popTCMHerbViewer = null;
         public TCMPrescribeViewerPU popTCMPrescribeViewer = null;
 
-        public static string sAppName = "ChineseMD";
         /// <summary>
         /// Defaults, used unless app settings override them in Window_Loaded.
         /// </summary>
@@ -342,14 +341,17 @@ namespace GaldeLin
         //---------
         public void ShowHelp()
         {
+            MessageBox.Show(RS_ChineseMDS.RS_Product + "\r\n" + RS_ChineseMDS.RS_Company + "\r\n"
+                + "Version " + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString() + "\r\n\r\n"
+                + RS_ChineseMDS.RS_AboutAbstract + "\r\n" + RS_ChineseMDS.RS_AboutContent, "About");
         }
         //------------
-        public async void SendTcpOExpertMessage(string sMsg)
+        public async void SendTcpOExpertMessage(string sMsg, Action<string> pSetResult)
         {
-            // The reply is stored and also passed to MDCurePage.SetResult.
+            // The reply is stored and also passed to the sending page's pSetResult.
             var _client = new XTcpClient();
             sTcpResponse = await _client.SendMessage("localhost", iTcpOExpertPort, sMsg);
-            MDCurePage.SetResult(sTcpResponse);
+            pSetResult(sTcpResponse);
         }
         //---------
         public void ActionTextAction(object sender, MouseButtonEventArgs e)

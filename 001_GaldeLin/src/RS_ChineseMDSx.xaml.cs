@@ -394,7 +394,9 @@ namespace GaldeLin
 			{"Indications","适应症"},
 			{"Harvest","收成"},
 			{"Contraindication","禁忌"},
-			{"Ingredient","成分"}
+			{"Ingredient","成分"},
+			{"Appointment","預約"},
+			{"Expert","專家"}
 		};
 
 		/// <summary>

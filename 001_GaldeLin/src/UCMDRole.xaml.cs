@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using UILibraryWPF;
+using GaldeLin.UILibraryWPF;
 
 using GaldeLin.CoreVM;
 

@@ -12,7 +12,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Markup;
 using System.IO.Packaging;
 using System.Xml.Serialization;
-using ICSharpCode.AvalonEdit.Document;
 using GaldeLin.CoreVM;
 using GaldeLin.CoreBT;
 
