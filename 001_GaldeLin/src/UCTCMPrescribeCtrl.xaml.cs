@@ -1,4 +1,4 @@
-using Com.Drs.TCMLibrary;
+using Com.Torvilio.TCMLibrary;
 
 using System;
 

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using GaldeLin.CoreVM;
 using GaldeLin.UILibraryWPF;
-using TCMLib;
+using GaldeLin;
 
 namespace GaldeLin
 {

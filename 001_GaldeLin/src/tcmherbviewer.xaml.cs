@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.ComponentModel;
-using GaldeLin.facility;
+using GaldeLin;
 using Com.Torvilio.TCMLibrary;
 using GaldeLin.CoreVM;
 

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using GaldeLin.facility;
+using GaldeLin;
 using Com.Torvilio.TCMLibrary;
 
 namespace GaldeLin
