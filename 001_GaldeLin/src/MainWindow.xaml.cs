@@ -479,6 +479,7 @@ namespace GaldeLin
                     if (wMDAppointmentPage != null) wMDAppointmentPage.Close();
                     if (wXLocationPage != null) wXLocationPage.Close();
                     if (wMDCheckInPage != null) wMDCheckInPage.Close();
+                    if (wMDTreatmentPage != null) wMDTreatmentPage.Close();
                     if (wMDCurePage != null) wMDCurePage.Close();
                     if (wMDEncounterPage != null) wMDEncounterPage.Close();
                     if (wMDPatientPage != null) wMDPatientPage.Close();

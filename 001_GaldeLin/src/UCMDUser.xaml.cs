@@ -101,8 +101,8 @@ namespace GaldeLin
             aXMDUser.WorkPhone = tbWorkPhone.Text;
             aXMDUser.EMail = tbEMail.Text;
             aXMDUser.Note = tbNote.Text;
-            aXMDUser.EffectiveBegin = DateTime.Parse(tbEffectiveBegin.Text);
-            aXMDUser.EffectiveEnd = DateTime.Parse(tbEffectiveEnd.Text);
+            aXMDUser.EffectiveBegin = WHelper.GetDateTime(tbEffectiveBegin.Text);
+            aXMDUser.EffectiveEnd = WHelper.GetDateTime(tbEffectiveEnd.Text);
             aXMDUser.CreditPoints = int.Parse(tbCreditPoints.Text);
 
             return true; 

@@ -142,8 +142,8 @@ namespace GaldeLin
         }
         //-------------------------
         /// <summary>
-        /// The first item, at any depth, whose Tag or Header equals x. A search by text (a string
-        /// x) also selects the item found.
+        /// The first item, at any depth, whose Tag is x, or, for a search by text (a non-empty
+        /// string x), whose Header holds the text; a search by text also selects the item found.
         /// </summary>
         public static TreeViewItem FindTreeItem(ItemsControl tv, object x)
         {
@@ -151,7 +151,7 @@ namespace GaldeLin
             {
                 TreeViewItem item = o as TreeViewItem;
                 if (item == null) continue;
-                if (Equals(item.Tag, x) || Equals(item.Header, x))
+                if (Equals(item.Tag, x) || (x is string s && s != "" && ("" + item.Header).Contains(s)))
                 {
                     if (x is string) item.IsSelected = true;
                     return item;

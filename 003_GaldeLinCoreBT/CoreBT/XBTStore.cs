@@ -84,16 +84,17 @@ namespace GaldeLin.CoreBT
         //-------------------------
         /// <summary>
         /// A record with IDX &lt;= 0 gets the next free IDX and joins the list (unless a grid already
-        /// put it there); any other replaces the entry with its IDX. The table is written at once,
-        /// without records not yet stored. Returns the IDX.
+        /// put it there); any other replaces the entry with its IDX. Only this record's row is
+        /// written, so a shown record saved as new leaves its stored row in place. Returns the IDX.
         /// </summary>
         public int Save<T>(string table, ObservableCollection<T> aList, T a) where T : class
         {
             int idx = IdxOf(a);
+            List<T> aRows = Load<T>(table);
             if (idx <= 0)
             {
                 idx = 1;
-                foreach (T x in aList) idx = Math.Max(idx, IdxOf(x) + 1);
+                foreach (T x in aList.Concat(aRows)) idx = Math.Max(idx, IdxOf(x) + 1);
                 typeof(T).GetProperty("IDX").SetValue(a, idx);
                 if (!aList.Contains(a)) aList.Add(a);
             }
@@ -103,17 +104,21 @@ namespace GaldeLin.CoreBT
                 if (old == null) aList.Add(a);
                 else aList[aList.IndexOf(old)] = a;
             }
-            Write(table, aList.Where(x => IdxOf(x) > 0));
+            int n = aRows.FindIndex(x => IdxOf(x) == idx);
+            if (n < 0) aRows.Add(a);
+            else aRows[n] = a;
+            Write(table, aRows);
             return idx;
         }
         //-------------------------
         public bool Delete<T>(string table, ObservableCollection<T> aList, int idx) where T : class
         {
             T old = Find(aList, idx);
-            if (old == null) return false;
-            aList.Remove(old);
-            Write(table, aList.Where(x => IdxOf(x) > 0));
-            return true;
+            if (old != null) aList.Remove(old);
+            List<T> aRows = Load<T>(table);
+            bool fStored = aRows.RemoveAll(x => IdxOf(x) == idx) > 0;
+            if (fStored) Write(table, aRows);
+            return old != null || fStored;
         }
         //-------------------------
         /// <summary>

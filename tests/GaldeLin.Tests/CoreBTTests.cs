@@ -80,6 +80,24 @@ namespace GaldeLin.Tests
         }
 
         [Fact]
+        public void ShownRecordAddedAsNewKeepsItsStoredRow()
+        {
+            string dir = OpenFresh();
+            var loc = new XLocation { Name = "Main" };
+            BPXLocationMgr.Save(loc);
+            // As UCXLocation's Add does with the shown (listed) record after the form is edited.
+            loc.Name = "Branch";
+            loc.IDX = -1;
+            Assert.Equal(2, BPXLocationMgr.Save(loc));
+            Assert.Same(loc, BPXLocationMgr.Find(2));
+
+            BPAppMgr.OpenBT(dir, "ChineseMD");
+            BPAppMgr.LoadAll(true);
+            Assert.Equal("Main", BPXLocationMgr.GetName(1));
+            Assert.Equal("Branch", BPXLocationMgr.GetName(2));
+        }
+
+        [Fact]
         public void DeleteRemovesFromListAndStore()
         {
             string dir = OpenFresh();
