@@ -59,7 +59,8 @@ namespace GaldeLin
             // row's combo has not moved yet.
             ComboBox a = sender as ComboBox;
             InputFact input = a?.DataContext as InputFact;
-            if (input != null && a != null)
+            // A recycled row's combo clears its selection before it shows its new fact's value.
+            if (input != null && a.SelectedItem != null)
             {
                 input.value = a.SelectedItem.ToString();
                 // Keeps the option's position next to its text.

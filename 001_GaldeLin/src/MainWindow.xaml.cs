@@ -458,12 +458,13 @@ namespace GaldeLin
             if (p == null) return;
             if (p == mnuILogin)
             {
-                // Only the app store is reloaded here. The log and the TCM data are loaded only
-                // from Window_Loaded.
+                // The app store and the TCM data are reloaded here, so a login cancelled at start
+                // can be made here. The log is opened only from Window_Loaded.
                 if (XLogin())
                 {
                     BPAppMgr.OpenBT(GlobalVarX.btDirectory, GlobalVarX.sAppName);
                     BPAppMgr.LoadAll(true);
+                    LoadTCMdata();
                 }
             }
             else if (p == mnuILogout)

@@ -28,12 +28,13 @@ namespace GaldeLin
         }
         //-------------------------
         /// <summary>
-        /// Lets the user pick a rule net file, starting in the Json folder, into tb.
+        /// Lets the user pick a rule net file, starting in the Json folder, into tb. The dialog
+        /// ignores a relative folder, so JsonDir is given under AppDirectory.
         /// </summary>
         public static void SelectRuleNet(TextBox tb)
         {
             Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
-            dlg.InitialDirectory = GlobalVarX.JsonDir;
+            dlg.InitialDirectory = GlobalVarX.AppDirectory + GlobalVarX.JsonDir;
             dlg.Filter = "Rule Network files(*.json; *.rn)|*.json;*.rn|All files(*.*)|*.*";
             if (dlg.ShowDialog() == true) tb.Text = dlg.FileName;
         }
