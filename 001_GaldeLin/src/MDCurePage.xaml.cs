@@ -246,9 +246,9 @@ namespace GaldeLin
         public XMDCure SaveFromUI()
         {
             XMDCure aCure = new XMDCure();
-            // tbIDXCure and tbVisitDate must hold parseable text, because the Parse calls throw
-            // otherwise; blank ID and Seq boxes (shown for 0) read as 0.
-            aCure.IDX = int.Parse(tbIDXCure.Text);
+            // tbVisitDate must hold parseable text, because DateTime.Parse throws otherwise; a
+            // blank IDX box (no visit shown yet) and blank ID and Seq boxes (shown for 0) read as 0.
+            aCure.IDX = WHelper.GetInt32(tbIDXCure.Text);
             aCure.ID = WHelper.GetInt32(tbIDCure.Text);
             // tbVisitDate is filled with VisitDate.ToString() and parsed back here, both in the
             // current culture, so the text round-trips only under the same culture.

@@ -222,14 +222,14 @@ namespace GaldeLin
         }
 
         /// <summary>
-        /// The whole form is read back on every save and delete. int.Parse and DateTime.Parse throw
-        /// on blank or malformed text, so a blank IDX box or a bad visit date stops the action with
-        /// an exception.
+        /// The whole form is read back on every save and delete. A blank IDX box (no visit shown
+        /// yet) reads as 0; int.Parse and DateTime.Parse throw on malformed text, so a bad visit
+        /// date stops the action with an exception.
         /// </summary>
         public XMDCure SaveFromUI()
         {
             XMDCure aCure = new XMDCure();
-            aCure.IDX = int.Parse(tbIDXCure.Text);
+            aCure.IDX = WHelper.GetInt32(tbIDXCure.Text);
             // An empty box becomes 0, which mirrors how the display shows 0 as blank; int.Parse
             // itself accepts the untrimmed text because it allows surrounding whitespace.
             aCure.ID = tbIDCure.Text.Trim() != "" ? int.Parse(tbIDCure.Text) : 0;

@@ -425,12 +425,16 @@ namespace GaldeLin
             }
             else if (bn == btnNewTreatment)
             {
+                // SaveFromUI writes into the control's record, the shown visit itself; cleared, it
+                // builds a new record, so the shown visit stays as stored.
+                ucMDCure.aXMDCure = null;
                 aXMDCure = ucMDCure.SaveFromUI();
                 aXMDCure.IDX = -1;
                 string stmp1 = "";
-                // A result above zero is treated as success.
+                // A result above zero is treated as success; the control then shows the new visit.
                 if (BPXMDCureMgr.Save(aXMDCure) > 0)
                 {
+                    ucMDCure.SetObject(aXMDCure);
                     stmp1 = "Save Treatment Successful!";
                     MessageBox.Show(stmp1, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
                 }

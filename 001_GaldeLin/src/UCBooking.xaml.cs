@@ -85,6 +85,9 @@ namespace GaldeLin
         public void ShowXBookingDay(Object o1, Object o2)
         {
             UCDay aUCDay1 = o1 as UCDay;
+            // A column emptied by the clearing below raises this too; it must not clear the
+            // column just clicked.
+            if (aUCDay1.dgDay.SelectedItems.Count == 0) return;
             aXBookingDayWorking = o2 as XBookingDay;
             aSelectedTSlots = aUCDay1.dgDay.SelectedItems;
 
@@ -283,12 +286,14 @@ namespace GaldeLin
         }
         public void SetDay(UCDay d, int incDay)
         {
-            // A date that cannot be parsed falls back to today before the offset is added. Only
-            // the date text is rewritten, in the form month/day/year followed by the weekday name.
+            // A date that cannot be parsed falls back to today before the offset is added. The
+            // column shows that day's slots, and its date text is month/day/year followed by the
+            // weekday name.
             DateTime? dtX = WHelper.GetDateTime(d.tbXDate.Text);
             DateTime dt = DateTime.Today;
             if (dtX != null) dt = (DateTime)dtX;
             dt = dt.AddDays(incDay);
+            d.ShowData(XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt), d.fNaviShow);
             d.tbXDate.Text = dt.ToString("MM/dd/yyyy") + " " + dt.DayOfWeek.ToString();
         }
         public void ShowEmptyData()
@@ -456,13 +461,14 @@ namespace GaldeLin
                 XLocation aLocation = null;
 
                 // Only the first selected slot is read. Its group and patient stand for the whole
-                // edit.
+                // edit, and its type when none is chosen.
                 foreach (XBookingTSlot x in aSelectedTSlots)
                 {
                     if (GrpID < 0)
                     {
                         GrpID = x.GrpID;
                         aXMDPatientNew = BPXMDPatientNewMgr.Find(x.PatientIDX);
+                        if (cbSchType.SelectedItem == null) WHelper.CBSetSelect(cbSchType, x.SchType);
                         break;
                     }
                 }
@@ -480,9 +486,9 @@ namespace GaldeLin
                 aLocation = null;
                 foreach (XBookingTSlot x in aXBookingDayWorking.aXBookingList)
                 {
-                    if (aLocation == null) aLocation = XLocation.Find(BPXLocationMgr.aXLocationList, x.LocationIDX);
                     if (GrpID == x.GrpID)
                     {
+                        if (aLocation == null) aLocation = XLocation.Find(BPXLocationMgr.aXLocationList, x.LocationIDX);
                         aSelectedTSlots.Add(x);
                     }
                 }
@@ -516,11 +522,11 @@ namespace GaldeLin
                 int iSlots = Length / 15;
                 string sError = "";
                 aSelectedTSlots.Clear();
-                // Every slot the appointment needs must be free. The first booked slot stops the
-                // loop and rejects the whole booking.
+                // Every slot the appointment needs must be free and within the day. The first
+                // booked or missing slot stops the loop and rejects the whole booking.
                 for (int i = 0; i < iSlots; i++)
                 {
-                    if (aXBookingDayWorking.aXBookingList[iTSlot + i].IsAvailable)
+                    if (iTSlot + i < aXBookingDayWorking.aXBookingList.Count && aXBookingDayWorking.aXBookingList[iTSlot + i].IsAvailable)
                     {
                         aSelectedTSlots.Add(aXBookingDayWorking.aXBookingList[iTSlot + i]);
                     }

@@ -124,7 +124,8 @@ namespace GaldeLin
             lbTimes.ItemsSource = aXBookingAvailList;
             tbPatient.Text = aXMDPatientNew.FullName;
             tbProvider.Text = aXMDDoctor.Name;
-            tbLocation.Text = aXLocation.Name;            
+            // A doctor with no location books with none (LocationIDX -1).
+            tbLocation.Text = aXLocation?.Name;            
             tbReason.Text = SchReason;
             // The total comes from the length the caller passed in, not from the number of slots
             // listed.
@@ -158,7 +159,7 @@ namespace GaldeLin
                     // first slot is not available, so the GrpID and IsAvailable stamps here decide
                     // whether the booking shows up there.
                     sl1.GrpID = iGrpID;
-                    sl1.LocationIDX = aXLocation.IDX;                    
+                    sl1.LocationIDX = aXLocation != null ? aXLocation.IDX : -1;                    
                     sl1.PatientIDX = aXMDPatientNew.IDX;
                     sl1.PatientName = aXMDPatientNew.FullName;
                     sl1.ColorSet = "Azure";
