@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Xml.Serialization;
 
 namespace GaldeLin.CoreVM
 {
@@ -27,6 +28,10 @@ namespace GaldeLin.CoreVM
         public int WritePrivilege { get; set; }
         public int ExecPrivilege { get; set; }
         public int DeletePrivilege { get; set; }
+        /// <summary>
+        /// Not stored: BPXMDRoleMgr.LoadAll rebuilds it from the users' XParent_IDX.
+        /// </summary>
+        [XmlIgnore]
         public ObservableCollection<XMDUser> aMDUser { get; set; }
         //-------------------------
         // Constructor
