@@ -32,14 +32,11 @@ namespace GaldeLin.CoreBT
         }
         //-------------------------
         /// <summary>
-        /// The same criteria as BPXMDPatientNewMgr.FindByFilter, on the view's fields.
+        /// BPXMDPatientNewMgr.FindByFilter's matches, as the view's own records.
         /// </summary>
         public static ObservableCollection<XMDPatient> FindByFilter(int ID, string sName, string sSex, int iBegAge, int iEndAge, int iBegIdx, int iCurrent)
         {
-            return new ObservableCollection<XMDPatient>(aXMDPatientList.Where(a =>
-                (ID == -1 || a.ID == ID) && XBTStore.Match(a.Name, sName) && XBTStore.Match(a.Sex, sSex)
-                && (iBegAge <= 0 || a.Age >= iBegAge) && (iEndAge <= 0 || a.Age <= iEndAge)
-                && (iBegIdx <= 0 || a.IDX >= iBegIdx) && (iCurrent == -1 || a.XCurrent == iCurrent)));
+            return new ObservableCollection<XMDPatient>(BPXMDPatientNewMgr.FindByFilter(ID, sName, sSex, iBegAge, iEndAge, iBegIdx, iCurrent).Select(a => Find(a.IDX)));
         }
         //-------------------------
         /// <summary>
