@@ -83,7 +83,7 @@ namespace GaldeLin
             }
             else if (b == btnRun)
             {
-                tbResult.Text = await new XTcpClient().SendMessage("localhost", MainWindow.tp.iTcpOExpertPort, "Run|" + sFile);
+                tbResult.Text = await new XTcpClient().SendMessage("localhost", MainWindow.tp.iTcpOExpertPort, "Run|" + sFile + (aXRuleNet == null ? "" : "\r\nGoal: " + sGoal + new XTrace(aXRuleNet.aInputFactList).toStr()));
             }
             else if (b == btnTestResult)
             {
@@ -93,7 +93,11 @@ namespace GaldeLin
                     wResultTestDlg.Owner = this;
                     wResultTestDlg.Show();
                 }
-                else wResultTestDlg.Activate();
+                else
+                {
+                    wResultTestDlg.UpdateDisplayX();
+                    wResultTestDlg.Activate();
+                }
             }
             else if (b == btnExit)
             {

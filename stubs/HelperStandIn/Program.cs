@@ -1,7 +1,8 @@
 // Stand-in for the two outside programs GaldeLin talks to over TCP (one message per connection,
 // the reply ends when the connection closes):
 // - the expert helper (TcpOExpertPort, default 8080): answers "Command|rule-net path" with the
-//   command, the rule net's file name and how many conclusions and input facts the file holds;
+//   command, the rule net's file name and how many conclusions and input facts the file holds,
+//   then any further lines of the message (Run's goal and picked facts);
 // - ChineseMD (TcpChineseMDPort, default 8888): answers each message with a line echoing it.
 // Start: dotnet run --project stubs/HelperStandIn [expertPort] [chineseMDPort]
 using System;
@@ -18,9 +19,11 @@ string[] commands = { "Load", "Run", "RunTests", "ShowLastResult", "ShowTestsRes
 
 string Expert(string msg)
 {
-    string[] parts = msg.Split('|', 2);
+    string[] lines = msg.Split('\n', 2);
+    string[] parts = lines[0].Split('|', 2);
     string cmd = parts[0].Trim();
     string path = parts.Length > 1 ? parts[1].Trim() : "";
+    string given = lines.Length > 1 ? lines[1].Trim() : "";
     if (Array.IndexOf(commands, cmd) < 0) return "ERROR: unknown command '" + cmd + "'";
     string name = Path.GetFileName(path);
     if (!File.Exists(path)) return cmd + ": " + (path == "" ? "no rule net given" : name + ": file not found");
@@ -29,7 +32,7 @@ string Expert(string msg)
         using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path));
         int nConclusion = doc.RootElement.GetProperty("aConclusionList").GetArrayLength();
         int nFact = doc.RootElement.GetProperty("aInputFactList").GetArrayLength();
-        return cmd + ": " + name + ": " + nConclusion + " conclusions, " + nFact + " input facts";
+        return cmd + ": " + name + ": " + nConclusion + " conclusions, " + nFact + " input facts" + (given == "" ? "" : "\r\n" + given);
     }
     catch (Exception ep)
     {
