@@ -110,6 +110,7 @@ namespace GaldeLin
                 tbQQName.Text = GetNextQName();
             aQueryFilter = MakeQueryFilter();
             XQueryFilterMgr.Save(aQueryFilter);
+            tbQIDX.Text = aQueryFilter.IDX.ToString();
             // The list is reloaded so a newly saved filter shows in the combo.
             ShowQueryList();
         }
@@ -365,6 +366,7 @@ namespace GaldeLin
                 "Confirmation", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 XQueryFilterMgr.Delete(int.Parse(tbQIDX.Text.Trim()), true);
+                ShowQueryList();
             }
         }
         private void btnQSave_Click(object sender, RoutedEventArgs e)
@@ -455,6 +457,7 @@ namespace GaldeLin
                 String[] s = aQueryFilter.QString.Split('|');
                 int i = 0;
                 tbQQName.Text = aQueryFilter.QName;
+                tbQIDX.Text = aQueryFilter.IDX.ToString();
                 tbQGID.Text = s[i++].Trim();
                 tbQPatient.Text = s[i++].Trim();
                 tbQVisitDate.Text = s[i++].Trim();

@@ -49,9 +49,8 @@ namespace GaldeLin
             ObservableCollection<XMDCure> aList = new ObservableCollection<XMDCure>();
             if (sFilter.IndexOf("|") >= 0)
             { //or match
-                // An empty piece, as from "a||b" or a trailing '|', is found in any non-empty
-                // field and so admits almost every record.
-                String[] wants = sFilter.Split('|');
+                // Empty pieces, as from "a||b" or a saved query's blank parts, are left out.
+                String[] wants = sFilter.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (XMDCure aCure in CoreBT.BPXMDCureMgr.aXMDCureList)
                 {
                     // iBegID <= 0 disables the lower IDX bound and current < 0 accepts every
@@ -297,8 +296,8 @@ namespace GaldeLin
                     bool bFound = false;
                     if (findIDX >= 0 && aCure.IDX == findIDX) bFound = true;
                     if (iMemb >= 0 && aCure.ID == iMemb) bFound = true;
-                    // DateTime equality compares ticks, so the time of day must match too.
-                    if (dtVisit != DateTime.MinValue && aCure.VisitDate == dtVisit) bFound = true;
+                    // The visit's day is matched, whatever its time of day.
+                    if (dtVisit != DateTime.MinValue && aCure.VisitDate?.Date == dtVisit.Date) bFound = true;
                     if (iSeq >= 0 && aCure.Seq == iSeq) bFound = true;
                     // Text is looked up in History only, with case-sensitive IndexOf.
                     if (!String.IsNullOrEmpty(fullText))

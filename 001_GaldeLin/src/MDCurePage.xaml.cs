@@ -246,13 +246,13 @@ namespace GaldeLin
         public XMDCure SaveFromUI()
         {
             XMDCure aCure = new XMDCure();
-            // tbVisitDate must hold parseable text, because DateTime.Parse throws otherwise; a
-            // blank IDX box (no visit shown yet) and blank ID and Seq boxes (shown for 0) read as 0.
+            // A blank IDX box (no visit shown yet) and blank ID and Seq boxes (shown for 0) read
+            // as 0.
             aCure.IDX = WHelper.GetInt32(tbIDXCure.Text);
             aCure.ID = WHelper.GetInt32(tbIDCure.Text);
             // tbVisitDate is filled with VisitDate.ToString() and parsed back here, both in the
-            // current culture, so the text round-trips only under the same culture.
-            aCure.VisitDate = DateTime.Parse(tbVisitDate.Text);
+            // current culture; a blank or bad date reads as no date.
+            aCure.VisitDate = WHelper.GetDateTime(tbVisitDate.Text);
             aCure.Seq = WHelper.GetInt32(tbSeq.Text);
             aCure.MainApply = tbMainApply.Text;
             aCure.History = tbHistory.Text;

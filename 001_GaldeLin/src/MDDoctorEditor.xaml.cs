@@ -84,6 +84,8 @@ namespace GaldeLin
             ucMDDoctor.pShowCB = (o1, o2) => ShowData(o1, o2);
             ucMDDoctorDG.pShowCB = (o1, o2) => ShowData(o1, o2);
             LoadData();
+            // The form starts with a new record, as its New makes, so Add works at once.
+            ucMDDoctor.ShowData(new XMDDoctor());
             
         }
 

@@ -223,21 +223,19 @@ namespace GaldeLin
 
         /// <summary>
         /// The whole form is read back on every save and delete. A blank IDX box (no visit shown
-        /// yet) reads as 0; int.Parse and DateTime.Parse throw on malformed text, so a bad visit
-        /// date stops the action with an exception.
+        /// yet) reads as 0, as do blank or bad ID and Seq boxes; a blank or bad visit date reads
+        /// as no date.
         /// </summary>
         public XMDCure SaveFromUI()
         {
             XMDCure aCure = new XMDCure();
             aCure.IDX = WHelper.GetInt32(tbIDXCure.Text);
-            // An empty box becomes 0, which mirrors how the display shows 0 as blank; int.Parse
-            // itself accepts the untrimmed text because it allows surrounding whitespace.
-            aCure.ID = tbIDCure.Text.Trim() != "" ? int.Parse(tbIDCure.Text) : 0;
-            // The date box is filled with VisitDate.ToString() and read back with DateTime.Parse;
-            // both use the current culture, so the round trip holds while that culture stays the
-            // same.
-            aCure.VisitDate = DateTime.Parse(tbVisitDate.Text);
-            aCure.Seq = tbSeq.Text.Trim() != "" ? int.Parse(tbSeq.Text) : 0;
+            // An empty box becomes 0, which mirrors how the display shows 0 as blank.
+            aCure.ID = WHelper.GetInt32(tbIDCure.Text);
+            // The date box is filled with VisitDate.ToString() and read back in the same current
+            // culture.
+            aCure.VisitDate = WHelper.GetDateTime(tbVisitDate.Text);
+            aCure.Seq = WHelper.GetInt32(tbSeq.Text);
             aCure.MainApply = tbMainApply.Text;
             aCure.History = tbHistory.Text;
             aCure.PhysicalExam = tbPhysicalExam.Text;
@@ -319,21 +317,24 @@ namespace GaldeLin
 
         private void btnDelete_Click(object sender, RoutedEventArgs e)
         {
-            // The deleted row is the one whose IDX is in the form, not the grid selection, and the
-            // list is not refetched afterwards.
+            // The deleted row is the one whose IDX is in the form, not the grid selection; the
+            // list is refetched afterwards.
             XMDCure aCure = SaveFromUI();
             if (BPXMDCureMgr.Delete(aCure.IDX, true)) MessageBox.Show("Cure: " + aCure.IDX.ToString() + ": " + aCure.GetName() + "\r\n Succesfully Deleted");
             else MessageBox.Show("Cure: " + aCure.IDX.ToString() + ": " + aCure.GetName() + "\r\n Deletion Failed");
+            FetchCureList();
         }
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
             SaveMDCureUI(0);
+            FetchCureList();
         }
 
         private void btnNew_Click(object sender, RoutedEventArgs e)
         {
             SaveMDCureUI(1);
+            FetchCureList();
         }
 
         private void btnGo_Click(object sender, RoutedEventArgs e)

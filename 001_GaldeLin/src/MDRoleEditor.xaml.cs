@@ -1,5 +1,6 @@
 #region Using Directives
 
+using GaldeLin.CoreBT;
 using GaldeLin.CoreVM;
 using GaldeLin.UILibraryWPF;
 using System;
@@ -96,6 +97,8 @@ namespace GaldeLin
             this.Cursor = Cursors.Wait;
 
             aXMDRoleList = MDUserRoleMgr.aXMDRoleList;
+            // Each role's users as they are now, not as they were at login.
+            BPXMDRoleMgr.LoadUsers();
             // A role with no name gets the placeholder "Unknown" and IDX -1.
             if (String.IsNullOrEmpty(aXMDRole.Name))
             {

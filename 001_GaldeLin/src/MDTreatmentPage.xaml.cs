@@ -246,6 +246,13 @@ namespace GaldeLin
                 lvCureList.ItemsSource = aXMDCureList.OrderByDescending(o => o.VisitDate);
                 lvCureList.SelectedIndex = 0;
             }
+            else
+            {
+                // No visits: the form and its players are cleared, so no earlier patient's visit
+                // stays to be edited, deleted or copied.
+                aXMDCure = null;
+                ShowPatientCureUI(null);
+            }
         }
 
         private void lvCureList_SelectedIndexChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -417,6 +424,19 @@ namespace GaldeLin
                 // currently shown there.
                 aXMDCure = ucMDCure.SaveFromUI();
                 BPXMDCureMgr.Delete(aXMDCure.IDX, true);
+                // The history is reloaded as after a save; with no visit left the form is cleared.
+                lvCureList.ItemsSource = null;
+                aXMDCureList = aXMDPatient != null ? BPXMDCureMgr.FindByPatientID(aXMDPatient.ID) : null;
+                if (aXMDCureList != null && aXMDCureList.Count > 0)
+                {
+                    lvCureList.ItemsSource = aXMDCureList.OrderByDescending(o => o.VisitDate);
+                    lvCureList.SelectedIndex = 0;
+                }
+                else
+                {
+                    aXMDCure = null;
+                    ShowPatientCureUI(null);
+                }
             }
             else if (bn == btnEditTreatment)
             {

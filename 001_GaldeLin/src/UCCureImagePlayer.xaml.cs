@@ -197,9 +197,14 @@ namespace GaldeLin
             }
             else if (b == btnAdd)
             {
+                // A new image is linked to the stored cure's IDX and patient ID, so with no cure
+                // supplied by SetObject, or one not yet stored, it must be saved first.
+                if (aXMDCure == null || aXMDCure.IDX <= 0)
+                {
+                    MessageBox.Show("Please save the Cure first!", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
                 XMDCureImage a = new XMDCureImage();
-                // Requires SetObject to have supplied the cure. The new image is linked to its IDX
-                // and patient ID.
                 a.CureIDX = aXMDCure.IDX;
                 a.PatientID = aXMDCure.ID;
                 var dlg = new CureImageDlg(a);

@@ -14,8 +14,8 @@ namespace GaldeLin
     public partial class UCCureVideoPlayer : UserControl
     {
         /// <summary>
-        /// Must be set through SetObject before Add is pressed, because its IDX and ID are copied
-        /// into every new entry.
+        /// Its IDX and ID are copied into every new entry, so Add asks for the cure to be saved
+        /// first while none is set through SetObject or it is not yet stored.
         /// </summary>
         public XMDCure aXMDCure = null;
         /// <summary>
@@ -206,6 +206,11 @@ namespace GaldeLin
             }
             if (btn == btnAdd)
             {
+                if (this.aXMDCure == null || this.aXMDCure.IDX <= 0)
+                {
+                    MessageBox.Show("Please save the Cure first!", "ERROR", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
                 XMDCureVideo a = new XMDCureVideo();
                 a.CureIDX = this.aXMDCure.IDX;
                 a.PatientID = this.aXMDCure.ID;

@@ -20,6 +20,8 @@ namespace GaldeLin
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            // Only a blank form takes these defaults; a user shown before Loaded (WMDUser) keeps its own.
+            if (aXMDUser != null) return;
             cbXReadPrvg.SelectedIndex = 2;
             cbXWritePrvg.SelectedIndex = 4;
             cbXCurrent.SelectedIndex = 1;

@@ -30,6 +30,8 @@ namespace GaldeLin
 			// affected record.
 			this.ucXLocation.pShowCB = (o1, o2) => this.UpdateControl(o1, o2);
 			this.FetchXLocationList();
+			// The form starts with a new record, as its New makes, so Add works at once.
+			this.ShowMDPatientUI(null);
 		}
 		public void UpdateControl(object o1, object o2)
 		{

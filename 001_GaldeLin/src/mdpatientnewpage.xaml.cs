@@ -37,9 +37,12 @@ namespace GaldeLin
         }
         private void MDPatientPage_Loaded(object sender, RoutedEventArgs e)
         {
-            // The control's add, edit and delete callbacks refetch the list.
-            ucMDPatientNew.pShowCB = (o1, o2) => FetchPatientList();
+            // The control's add, edit and delete callbacks refetch the list and show the saved record
+            // again, so the form holds its stored IDX; after a delete the form starts a new record.
+            ucMDPatientNew.pShowCB = (o1, o2) => { FetchPatientList(); ShowMDPatientUI((int)o2 == 2 ? null : (XMDPatientNew)o1); };
             FetchPatientList();
+            // The form starts with a new record, as its New makes, so Add works at once.
+            ShowMDPatientUI(null);
         }
 
         private void FetchPatientList()

@@ -17,7 +17,15 @@ namespace GaldeLin.CoreBT
         public static void LoadAll(bool fChild)
         {
             BPAppMgr.bt.LoadInto("XMDRole", aXMDRoleList);
-            if (!fChild) return;
+            if (fChild) LoadUsers();
+        }
+        //-------------------------
+        /// <summary>
+        /// Rebuilds each role's aMDUser from BPXMDUserMgr's current users; LoadAll with fChild and
+        /// the Roles page (on open and Reload) call it.
+        /// </summary>
+        public static void LoadUsers()
+        {
             foreach (XMDRole r in aXMDRoleList)
             {
                 r.aMDUser = new ObservableCollection<XMDUser>(BPXMDUserMgr.aXMDUserList.Where(u => u.XParent_IDX == r.IDX));

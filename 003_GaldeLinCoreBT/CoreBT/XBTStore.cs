@@ -85,7 +85,9 @@ namespace GaldeLin.CoreBT
         /// <summary>
         /// A record with IDX &lt;= 0 gets the next free IDX and joins the list (unless a grid already
         /// put it there); any other replaces the entry with its IDX. Only this record's row is
-        /// written, so a shown record saved as new leaves its stored row in place. Returns the IDX.
+        /// written, so a shown record saved as new leaves its stored row in place, and in the list
+        /// that stored row takes the record's place while the record moves to the end, as in the
+        /// file. Returns the IDX.
         /// </summary>
         public int Save<T>(string table, ObservableCollection<T> aList, T a) where T : class
         {
@@ -96,6 +98,10 @@ namespace GaldeLin.CoreBT
                 idx = 1;
                 foreach (T x in aList.Concat(aRows)) idx = Math.Max(idx, IdxOf(x) + 1);
                 typeof(T).GetProperty("IDX").SetValue(a, idx);
+                int i = aList.IndexOf(a);
+                HashSet<int> aListed = new HashSet<int>(aList.Select(x => IdxOf(x)));
+                T stored = i < 0 ? null : aRows.Find(x => !aListed.Contains(IdxOf(x)));
+                if (stored != null) aList[i] = stored;
                 if (!aList.Contains(a)) aList.Add(a);
             }
             else

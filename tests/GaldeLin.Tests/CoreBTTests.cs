@@ -90,11 +90,12 @@ namespace GaldeLin.Tests
             loc.IDX = -1;
             Assert.Equal(2, BPXLocationMgr.Save(loc));
             Assert.Same(loc, BPXLocationMgr.Find(2));
+            // The list keeps the stored original in its place, as the file does.
+            Assert.Equal(new[] { "1:Main", "2:Branch" }, BPXLocationMgr.aXLocationList.Select(a => a.IDX + ":" + a.Name));
 
             BPAppMgr.OpenBT(dir, "ChineseMD");
             BPAppMgr.LoadAll(true);
-            Assert.Equal("Main", BPXLocationMgr.GetName(1));
-            Assert.Equal("Branch", BPXLocationMgr.GetName(2));
+            Assert.Equal(new[] { "1:Main", "2:Branch" }, BPXLocationMgr.aXLocationList.Select(a => a.IDX + ":" + a.Name));
         }
 
         [Fact]
