@@ -235,6 +235,11 @@ namespace GaldeLin
             aXMDPatient = BPXMDPatientMgr.Find(aXMDAppointment.PatientIDX);
             DisplayXMDPatient();
 
+            ShowCureHistory();
+        }
+
+        private void ShowCureHistory()
+        {
             lvCureList.ItemsSource = null;
             // Treatment history is looked up by the patient's ID, not by IDX.
             aXMDCureList = BPXMDCureMgr.FindByPatientID(aXMDPatient.ID);
@@ -404,16 +409,7 @@ namespace GaldeLin
                     aDlg.SetObject(aXCure);
                     aDlg.ShowDialog();
                     // The history is reloaded only when the dialog reports a save.
-                    if (aDlg.fRtn == true) // Refresh
-                    {
-                        lvCureList.ItemsSource = null;
-                        aXMDCureList = BPXMDCureMgr.FindByPatientID(aXMDPatient.ID);
-                        if (aXMDCureList != null && aXMDCureList.Count > 0)
-                        {
-                            lvCureList.ItemsSource = aXMDCureList.OrderByDescending(o => o.VisitDate);
-                            lvCureList.SelectedIndex = 0;
-                        }
-                    }
+                    if (aDlg.fRtn == true) ShowCureHistory(); // Refresh
                 }
             }
             // This starts a separate chain. Each button still matches only one branch across both
@@ -425,18 +421,7 @@ namespace GaldeLin
                 aXMDCure = ucMDCure.SaveFromUI();
                 BPXMDCureMgr.Delete(aXMDCure.IDX, true);
                 // The history is reloaded as after a save; with no visit left the form is cleared.
-                lvCureList.ItemsSource = null;
-                aXMDCureList = aXMDPatient != null ? BPXMDCureMgr.FindByPatientID(aXMDPatient.ID) : null;
-                if (aXMDCureList != null && aXMDCureList.Count > 0)
-                {
-                    lvCureList.ItemsSource = aXMDCureList.OrderByDescending(o => o.VisitDate);
-                    lvCureList.SelectedIndex = 0;
-                }
-                else
-                {
-                    aXMDCure = null;
-                    ShowPatientCureUI(null);
-                }
+                if (aXMDPatient != null) ShowCureHistory();
             }
             else if (bn == btnEditTreatment)
             {
