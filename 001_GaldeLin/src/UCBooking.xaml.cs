@@ -215,9 +215,10 @@ namespace GaldeLin
                 ucDay6.ShowData(aXBookingDay6, false);
                 aXBookingDay7 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(6));
                 ucDay7.ShowData(aXBookingDay7, true);
-                // Only the last week column gets the navigation callback, so week paging is driven
-                // from that column.
+                // The last week column gets the week's navigation callback, so week paging is
+                // driven from that column; the single-day column pages its own day.
                 ucDay7.pNaviCB = new WHelper.CBHandler2((o1, o2) => NaviWeekDay(o1, o2));
+                ucDay.pNaviCB = new WHelper.CBHandler2((o1, o2) => NaviDay(o1, o2));
             }
         }
         public void ShowDataX()
@@ -283,17 +284,24 @@ namespace GaldeLin
             SetDay(ucDay5, incDay);
             SetDay(ucDay6, incDay);
             SetDay(ucDay7, incDay);
+            SaveData();
+        }
+        public void NaviDay(Object o1, Object o2)
+        {
+            // The column passes a week's step (-7 or +7); the single-day column moves one day.
+            SetDay(ucDay, Math.Sign(WHelper.GetInt32(o1.ToString())));
+            SaveData();
         }
         public void SetDay(UCDay d, int incDay)
         {
             // A date that cannot be parsed falls back to today before the offset is added. The
-            // column shows that day's slots, and its date text is month/day/year followed by the
-            // weekday name.
+            // column shows that day's slots (a date with no day yet is given one, which the
+            // caller saves), and its date text is month/day/year followed by the weekday name.
             DateTime? dtX = WHelper.GetDateTime(d.tbXDate.Text);
             DateTime dt = DateTime.Today;
             if (dtX != null) dt = (DateTime)dtX;
             dt = dt.AddDays(incDay);
-            d.ShowData(XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt), d.fNaviShow);
+            d.ShowData(BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt), d.fNaviShow);
             d.tbXDate.Text = dt.ToString("MM/dd/yyyy") + " " + dt.DayOfWeek.ToString();
         }
         public void ShowEmptyData()
@@ -459,6 +467,7 @@ namespace GaldeLin
                 }
                 int GrpID = -1;
                 XLocation aLocation = null;
+                XMDPatientNew aPatient = null;
 
                 // Only the first selected slot is read. Its group and patient stand for the whole
                 // edit, and its type when none is chosen.
@@ -467,7 +476,7 @@ namespace GaldeLin
                     if (GrpID < 0)
                     {
                         GrpID = x.GrpID;
-                        aXMDPatientNew = BPXMDPatientNewMgr.Find(x.PatientIDX);
+                        aPatient = BPXMDPatientNewMgr.Find(x.PatientIDX);
                         if (cbSchType.SelectedItem == null) WHelper.CBSetSelect(cbSchType, x.SchType);
                         break;
                     }
@@ -494,7 +503,7 @@ namespace GaldeLin
                 }
                 // Each slot is 15 minutes, so a group of 3 slots gives a length of 45.
                 int Length = aSelectedTSlots.Count * 15;
-                EditByDlg(Length, aLocation, GrpID);
+                EditByDlg(Length, aLocation, GrpID, aPatient);
             }
             else
             {
@@ -546,14 +555,14 @@ namespace GaldeLin
                 // A new booking gets a fresh group ID from this day's list, and that ID ties its
                 // slots together for later edit and cancel.
                 int iGrp = XBookingTSlot.GetNextGrpID(aXBookingDayWorking.aXBookingList);
-                EditByDlg(Length, aLocation, iGrp);
+                EditByDlg(Length, aLocation, iGrp, aXMDPatientNew);
             }
         }
-        public void EditByDlg(int iLength, XLocation aLocation, int iGrp)
+        public void EditByDlg(int iLength, XLocation aLocation, int iGrp, XMDPatientNew aPatient)
         {
             // The schedule type items are read as ComboBoxItem, and their Content is passed on as
             // the type.
-            BookingDlg dlg = new BookingDlg(aXBookingDayWorking.XDate.ToString(), aSelectedTSlots, aXMDDoctor, aXMDPatientNew,
+            BookingDlg dlg = new BookingDlg(aXBookingDayWorking.XDate.ToString(), aSelectedTSlots, aXMDDoctor, aPatient,
                 ((ComboBoxItem)cbSchType.SelectedItem).Content, iLength, aLocation, iGrp);
             dlg.Owner = WHelper.GetParentWindow(this);
             dlg.ShowDialog();

@@ -196,6 +196,46 @@ namespace GaldeLin.Tests
             Assert.Same(b, BPXMDBookingMgr.MakeProviderXMDAppointment(dr.IDX));
             Assert.Equal(days, b.aXBookingDays.Count);
             Assert.Single(BPXMDBookingMgr.aXMDBookingList);
+
+            // A paged-to date past today + 7 gets its day the same way, saved with the calendar.
+            DateTime later = DateTime.Today.AddDays(30);
+            XBookingDay paged = BPXMDBookingMgr.MakeProviderDay(b, later);
+            Assert.Same(paged, BPXMDBookingMgr.MakeProviderDay(b, later));
+            Assert.Equal(days + 1, b.aXBookingDays.Count);
+            Assert.Equal(b.aXBookingDays.Count, b.aXBookingDays.Select(d => d.IDX).Distinct().Count());
+            BPXMDBookingMgr.Save(b);
+            BPXMDBookingMgr.LoadAll(true);
+            var back = XBookingDay.FindByDay(BPXMDBookingMgr.aXMDBookingList.Single().aXBookingDays, later).aXBookingList;
+            Assert.Equal(slots.Count, XBookingTSlot.CountAvailable(back));
+            Assert.Equal(slots.Select(s => s.TSlot), back.Select(s => s.TSlot));
+        }
+
+        [Fact]
+        public void AppointmentUpdateReachesItsBookingSlots()
+        {
+            OpenFresh();
+            var dr = new XMDDoctor { Name = "Lin" };
+            BPXMDDoctorMgr.Save(dr);
+            XMDBooking b = BPXMDBookingMgr.MakeProviderXMDAppointment(dr.IDX);
+            XBookingDay day = XBookingDay.FindByDay(b.aXBookingDays, DateTime.Today);
+            for (int i = 0; i < 2; i++)
+            {
+                XBookingTSlot s = day.aXBookingList[i];
+                s.GrpID = 1; s.IsAvailable = false; s.PatientIDX = 1; s.SchType = "New"; s.Reason = "cough";
+            }
+            BPXMDBookingMgr.Save(b);
+
+            // As the Appointments page lists it, then edits and updates it twice.
+            var a = new XMDAppointment { ProviderIDX = dr.IDX, apptIDX = b.IDX, bookDayIDX = day.IDX, timeSlotGrpIDX = 1 };
+            a.SchType = "Follow-up"; a.Reason = "fever"; a.Note = "bring x-ray";
+            BPXMDAppointmentMgr.Save(a);
+            BPXMDAppointmentMgr.Save(a);
+            Assert.Empty(BPXMDAppointmentMgr.aXMDAppointmentList);
+
+            BPXMDBookingMgr.LoadAll(true);
+            var slots = XBookingDay.FindByDay(BPXMDBookingMgr.aXMDBookingList.Single().aXBookingDays, DateTime.Today).aXBookingList;
+            Assert.All(slots.Take(2), s => Assert.Equal(("Follow-up", "fever", "bring x-ray"), (s.SchType, s.Reason, s.Note)));
+            Assert.Null(slots[2].SchType);
         }
 
         [Fact]
