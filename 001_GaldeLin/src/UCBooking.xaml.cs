@@ -203,17 +203,17 @@ namespace GaldeLin
                     }
                 }
                 ucDay1.ShowData(aXBookingDay1, false);
-                aXBookingDay2 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(1));
+                aXBookingDay2 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(1));
                 ucDay2.ShowData(aXBookingDay2, false);
-                aXBookingDay3 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(2));
+                aXBookingDay3 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(2));
                 ucDay3.ShowData(aXBookingDay3, false);
-                aXBookingDay4 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(3));
+                aXBookingDay4 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(3));
                 ucDay4.ShowData(aXBookingDay4, false);
-                aXBookingDay5 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(4));
+                aXBookingDay5 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(4));
                 ucDay5.ShowData(aXBookingDay5, false);
-                aXBookingDay6 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(5));
+                aXBookingDay6 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(5));
                 ucDay6.ShowData(aXBookingDay6, false);
-                aXBookingDay7 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(6));
+                aXBookingDay7 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(6));
                 ucDay7.ShowData(aXBookingDay7, true);
                 // The last week column gets the week's navigation callback, so week paging is
                 // driven from that column; the single-day column pages its own day.
@@ -257,17 +257,17 @@ namespace GaldeLin
                     }
                 }
                 ucDay1.ShowData(aXBookingDay1, false);
-                aXBookingDay2 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(1));
+                aXBookingDay2 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(1));
                 ucDay2.ShowData(aXBookingDay2, false);
-                aXBookingDay3 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(2));
+                aXBookingDay3 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(2));
                 ucDay3.ShowData(aXBookingDay3, false);
-                aXBookingDay4 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(3));
+                aXBookingDay4 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(3));
                 ucDay4.ShowData(aXBookingDay4, false);
-                aXBookingDay5 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(4));
+                aXBookingDay5 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(4));
                 ucDay5.ShowData(aXBookingDay5, false);
-                aXBookingDay6 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(5));
+                aXBookingDay6 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(5));
                 ucDay6.ShowData(aXBookingDay6, false);
-                aXBookingDay7 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3.AddDays(6));
+                aXBookingDay7 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(6));
                 ucDay7.ShowData(aXBookingDay7, true);
                 ucDay7.pNaviCB = new WHelper.CBHandler2((o1, o2) => NaviWeekDay(o1, o2));
             }

@@ -172,16 +172,13 @@ namespace GaldeLin
         }
 
         /// <summary>
-        /// iopr 0 adds a new node for x beside x's own node (a role not yet in the tree, as one
-        /// added from New, gets a top-level node), 1 replaces its Tag and header, and 2 removes it.
-        /// Negative or other values, or any other x not in the tree, change nothing.
+        /// iopr 0 adds a new node for x beside x's own node, 1 replaces its Tag and header, and 2
+        /// removes it. Negative or other values, or an x not in the tree, change nothing.
         /// </summary>
         public void UpdateTree(object x, int iopr)
         {
             if (iopr < 0) return;
             TreeViewItem w = WHelper.FindTreeItem(tvTree, x);
-            if (w == null && iopr == 0 && x.GetType() == typeof(CoreVM.XMDRole))
-                tvTree.Items.Add(new TreeViewItem { Header = (x as CoreVM.IBase).GetIdxName(), Tag = x });
             if (w == null) return;
             // A top-level item's parent is the TreeView, while nested items have a TreeViewItem
             // parent; wp2 is only looked up in the nested case.

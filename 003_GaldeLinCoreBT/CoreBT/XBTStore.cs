@@ -86,8 +86,8 @@ namespace GaldeLin.CoreBT
         /// A record with IDX &lt;= 0 gets the next free IDX and joins the list (unless a grid already
         /// put it there); any other replaces the entry with its IDX. Only this record's row is
         /// written, so a shown record saved as new leaves its stored row in place, and in the list
-        /// that stored row takes the record's place while the record moves to the end, as in the
-        /// file. Returns the IDX.
+        /// that stored row (the one stored row the list lacks) takes the record's place while the
+        /// record moves to the end, as in the file. Returns the IDX.
         /// </summary>
         public int Save<T>(string table, ObservableCollection<T> aList, T a) where T : class
         {
@@ -100,7 +100,8 @@ namespace GaldeLin.CoreBT
                 typeof(T).GetProperty("IDX").SetValue(a, idx);
                 int i = aList.IndexOf(a);
                 HashSet<int> aListed = new HashSet<int>(aList.Select(x => IdxOf(x)));
-                T stored = i < 0 ? null : aRows.Find(x => !aListed.Contains(IdxOf(x)));
+                List<T> aGone = aRows.FindAll(x => !aListed.Contains(IdxOf(x)));
+                T stored = i >= 0 && aGone.Count == 1 ? aGone[0] : null;
                 if (stored != null) aList[i] = stored;
                 if (!aList.Contains(a)) aList.Add(a);
             }
