@@ -129,9 +129,10 @@ namespace GaldeLin
             SetUCVisible(o1);
             // o2 must be a boxed Int32, or the unboxing cast throws InvalidCastException.
             Int32 iOpt = (Int32)o2;
-            // An added role or user (a shown one saved as new too, whose stored original the list
-            // keeps) is shown by rebuilding the tree from each role's current users.
-            if (iOpt == 0) { BPXMDRoleMgr.LoadUsers(); ucXTree.MakeTree(); }
+            // An added or updated role or user (a shown one saved as new too, whose stored original
+            // the list keeps; a user moved to another role; a New record saved with Update) is
+            // shown by rebuilding the tree from each role's current users.
+            if (iOpt == 0 || iOpt == 1) { BPXMDRoleMgr.LoadUsers(); ucXTree.MakeTree(); }
             else ucXTree.UpdateTree(o1, iOpt);
             if (o1.GetType() == typeof(XMDRole)) ucMDRole.ShowData(o1 as XMDRole);
             if (o1.GetType() == typeof(XMDUser)) ucMDUser.ShowData(o1 as XMDUser);      

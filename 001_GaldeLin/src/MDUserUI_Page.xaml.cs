@@ -13,6 +13,7 @@ using System.Windows.Threading;
 
 using GaldeLin.UILibraryWPF;
 using GaldeLin.CoreVM;
+using GaldeLin.CoreBT.XLog;
 
 namespace GaldeLin
 {
@@ -100,6 +101,9 @@ namespace GaldeLin
             tbNote.Text=aUser.Note;
             tbBirthDay.Text = aUser.BirthDate;
             tbEMail.Text = aUser.EMail;
+            tbEffectiveBegin.Text = aUser.EffectiveBegin.ToString();
+            tbEffectiveTo.Text = aUser.EffectiveEnd.ToString();
+            chkActive.IsChecked = aUser.XCurrent == 1;
             
             // Age is the difference of calendar years only, so someone born in December and viewed
             // in January of the next year shows 1. Non-empty text that DateTime.Parse cannot read
@@ -123,6 +127,10 @@ namespace GaldeLin
             sL.Add("action");
             sL.Add(RS_ChineseMDS.RS_IDX);
             string sSql = "SELECT Top 1000 * from LOG where Title = '" + (aUser.UserID ?? "").Replace("'", "''") + "' ORDER BY Timestamp DESC";
+            aXLogList.Clear();
+            foreach (XLOG a in XLogMgr.FindLog(aUser.UserID, 1000))
+                aXLogList.Add(a);
+            XLog2DataGrid(lvUserAccessLog);
         }
         private void XLog2DataGrid(DataGrid lv)
         {
@@ -242,6 +250,9 @@ namespace GaldeLin
             aUser.LastName = tbLastName.Text;
             aUser.Note = tbNote.Text;
             aUser.BirthDate = tbBirthDay.Text.ToString();
+            aUser.EffectiveBegin = WHelper.GetDateTime(tbEffectiveBegin.Text);
+            aUser.EffectiveEnd = WHelper.GetDateTime(tbEffectiveTo.Text);
+            aUser.XCurrent = chkActive.IsChecked == true ? 1 : 0;
             // No selection stores a null Sex rather than leaving the old value.
             if (cbSex.SelectedItem != null)
             {
@@ -281,6 +292,10 @@ namespace GaldeLin
             tbNote.Text="";
             tbBirthDay.Text = "";
             tbAge.Text = "";
+            tbEffectiveBegin.Text = "";
+            tbEffectiveTo.Text = "";
+            // A new user is current, as XMDUser starts with XCurrent 1.
+            chkActive.IsChecked = true;
             ListSex("");
             ListRoles(-1);
         }

@@ -142,10 +142,11 @@ namespace GaldeLin
 
             for (int i0 = i; i0 < aXMDDoctorList.Count; i0++)
             {
-                if (aXMDDoctorList[i0].Name.IndexOf(sWant) >= 0 ||
-                    aXMDDoctorList[i0].Sex.IndexOf(sWant) >= 0 ||
-                    aXMDDoctorList[i0].Speciality.IndexOf(sWant) >= 0 ||
-                    aXMDDoctorList[i0].Phone.IndexOf(sWant) >= 0 ||
+                // A null field, as in a row from the grid's Add, is empty text.
+                if ((aXMDDoctorList[i0].Name ?? "").IndexOf(sWant) >= 0 ||
+                    (aXMDDoctorList[i0].Sex ?? "").IndexOf(sWant) >= 0 ||
+                    (aXMDDoctorList[i0].Speciality ?? "").IndexOf(sWant) >= 0 ||
+                    (aXMDDoctorList[i0].Phone ?? "").IndexOf(sWant) >= 0 ||
                     ((n >= 0) && (aXMDDoctorList[i0].Age >= n)))
                 {
                     dg.SelectedIndex = i0;

@@ -216,13 +216,15 @@ namespace GaldeLin
 
         //-------------------------
         /// <summary>
-        /// Writes "page: action" to the log; a failure to write is ignored.
+        /// Writes "page: action" to the log file and a "page|host|action" row for the signed-in user
+        /// to the store's LOG table; a failure to write is ignored.
         /// </summary>
         public static void XSupport_LogInfo(string sPage, string sAction)
         {
             try
             {
                 XLogMgr.Write(sPage + ": " + sAction);
+                XLogMgr.WriteLog(GlobalVarX.cUserID, sPage + "|" + System.Net.Dns.GetHostName() + "|" + sAction);
             }
             catch (Exception)
             {

@@ -349,7 +349,11 @@ namespace GaldeLin
             if (xLVPatientCureList != null && xLVPatientCureList.Count > 0)
                 dg.SelectedIndex = 0;
             else
+            {
+                // No visits: the Cure tab is cleared, so no earlier patient's visit stays shown.
                 dg.SelectedItem = null;
+                ShowPatientCureUI(null);
+            }
 
             dg.UpdateLayout();
         }

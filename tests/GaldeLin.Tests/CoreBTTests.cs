@@ -271,5 +271,20 @@ namespace GaldeLin.Tests
             Assert.EndsWith(" one", lines[0]);
             Assert.EndsWith(" two", lines[1]);
         }
+
+        [Fact]
+        public void AccessLogRowsAreFoundByUserNewestFirst()
+        {
+            OpenFresh();
+            Assert.Empty(XLogMgr.FindLog("admin", 1000));
+            XLogMgr.WriteLog("admin", "MainPage|host|Login: admin Role:Admin");
+            XLogMgr.WriteLog("lin", "MDPatientPage|host|Starting");
+            XLogMgr.WriteLog("admin", "MDTreatmentPage|host|Starting");
+            var rows = XLogMgr.FindLog("admin", 1000);
+            Assert.Equal(new[] { 3, 1 }, rows.Select(x => x.LogID));
+            Assert.Equal("MDTreatmentPage|host|Starting", rows[0].Message);
+            Assert.Single(XLogMgr.FindLog("admin", 1));
+            Assert.Empty(XLogMgr.FindLog("nobody", 1000));
+        }
     }
 }
