@@ -238,7 +238,10 @@ namespace GaldeLin
             ShowCureHistory();
         }
 
-        private void ShowCureHistory()
+        /// <summary>
+        /// Selects aSel, a visit just saved, when given; otherwise the latest visit.
+        /// </summary>
+        private void ShowCureHistory(XMDCure aSel = null)
         {
             lvCureList.ItemsSource = null;
             // Treatment history is looked up by the patient's ID, not by IDX.
@@ -249,7 +252,8 @@ namespace GaldeLin
                 // stored order. Selecting index 0 fires lvCureList_SelectedIndexChanged, which
                 // shows the latest treatment.
                 lvCureList.ItemsSource = aXMDCureList.OrderByDescending(o => o.VisitDate);
-                lvCureList.SelectedIndex = 0;
+                if (aSel != null) lvCureList.SelectedItem = aSel;
+                else lvCureList.SelectedIndex = 0;
             }
             else
             {
@@ -315,7 +319,11 @@ namespace GaldeLin
             }
             else
             {
-                // The Expert tab's patient name is refreshed only when a real treatment is shown.
+                // The Expert tab's patient is refreshed only when a real treatment is shown; an
+                // age of zero is shown as blank.
+                tbCaseIDX.Text = aXMDPatient.PCase;
+                tbPatientSex.Text = aXMDPatient.Sex;
+                tbPatientAge.Text = aXMDPatient.Age != 0 ? aXMDPatient.Age.ToString() : "";
                 tbPatientName.Text = aXMDPatient.Name;
                 ucMDCure.SetObject(aCure);
             }
@@ -427,6 +435,8 @@ namespace GaldeLin
             {
                 aXMDCure = ucMDCure.SaveFromUI();
                 BPXMDCureMgr.Save(aXMDCure);
+                // The history shows the saved Date and History, with this visit still selected.
+                if (aXMDPatient != null) ShowCureHistory(aXMDCure);
             }
             else if (bn == btnNewTreatment)
             {
@@ -436,10 +446,12 @@ namespace GaldeLin
                 aXMDCure = ucMDCure.SaveFromUI();
                 aXMDCure.IDX = -1;
                 string stmp1 = "";
-                // A result above zero is treated as success; the control then shows the new visit.
+                // A result above zero is treated as success; the control then shows the new visit,
+                // selected in the reloaded history.
                 if (BPXMDCureMgr.Save(aXMDCure) > 0)
                 {
                     ucMDCure.SetObject(aXMDCure);
+                    if (aXMDPatient != null) ShowCureHistory(aXMDCure);
                     stmp1 = "Save Treatment Successful!";
                     MessageBox.Show(stmp1, "Information", MessageBoxButton.OK, MessageBoxImage.Information);
                 }

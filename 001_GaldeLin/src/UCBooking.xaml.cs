@@ -445,6 +445,7 @@ namespace GaldeLin
                     x.PatientIDX = -1;
                     x.PatientName = "";
                     x.Reason = "";
+                    x.Note = "";
                     x.IsAvailable = true;
                     x.LocationIDX = -1;
                     // -1 marks the slot as belonging to no appointment, which the edit path checks
@@ -486,6 +487,12 @@ namespace GaldeLin
                 if (GrpID <= 0)
                 {
                     MessageBox.Show("Please select an existing appointment first!");
+                    return;
+                }
+                // A type typed on the Appointments page may be none of the items.
+                if (cbSchType.SelectedItem == null)
+                {
+                    MessageBox.Show("Please select Appointment Type first!");
                     return;
                 }
 

@@ -175,6 +175,11 @@ namespace GaldeLin
                 string loc = GlobalVarX.ImageDir + "Prescribe\\" + WHelper.GetUrlLast(aPrescribe.aImageFiles[0]);
                 WHelper.ShowImage(pictureBox1, loc, 1d);
             }
+            else
+            {
+                // No pictures: the previous prescription's picture is cleared.
+                WHelper.ShowImage(pictureBox1, "", 1d);
+            }
         }
 
         public void FindParentBySection(TcmPrescribeSectionX aSection)
