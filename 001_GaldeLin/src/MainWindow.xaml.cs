@@ -113,6 +113,9 @@ namespace GaldeLin
             // is closed as soon as its data is loaded.
             BPAppMgr.OpenBT(GlobalVarX.btDirectory, GlobalVarX.sAppName);
             BPAppMgr.LoadAll(true);
+            // The user's role is looked up again in the open store, which logs the login.
+            MDUserRoleMgr.Init();
+            Login.GetUserRole(cMDUser.XParent_IDX);
             LoadTCMdata();
             this.Cursor = Cursors.Arrow;
         }
@@ -464,6 +467,8 @@ namespace GaldeLin
                 {
                     BPAppMgr.OpenBT(GlobalVarX.btDirectory, GlobalVarX.sAppName);
                     BPAppMgr.LoadAll(true);
+                    MDUserRoleMgr.Init();
+                    Login.GetUserRole(cMDUser.XParent_IDX);
                     LoadTCMdata();
                 }
             }

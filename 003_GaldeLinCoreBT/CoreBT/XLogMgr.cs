@@ -48,11 +48,11 @@ namespace GaldeLin.CoreBT.XLog
         }
         //-------------------------
         /// <summary>
-        /// The LOG rows with this Title, newest first, at most nTop.
+        /// The LOG rows with this Title in any case, as a login's ID matches, newest first, at most nTop.
         /// </summary>
         public static List<XLOG> FindLog(string sTitle, int nTop)
         {
-            return BPAppMgr.bt.Load<XLOG>("LOG").Where(x => x.Title == sTitle)
+            return BPAppMgr.bt.Load<XLOG>("LOG").Where(x => string.Equals(x.Title, sTitle, StringComparison.OrdinalIgnoreCase))
                 .OrderByDescending(x => x.Timestamp).ThenByDescending(x => x.LogID).Take(nTop).ToList();
         }
     }

@@ -279,7 +279,8 @@ namespace GaldeLin.Tests
             Assert.Empty(XLogMgr.FindLog("admin", 1000));
             XLogMgr.WriteLog("admin", "MainPage|host|Login: admin Role:Admin");
             XLogMgr.WriteLog("lin", "MDPatientPage|host|Starting");
-            XLogMgr.WriteLog("admin", "MDTreatmentPage|host|Starting");
+            // A login typed in another case logs under that case.
+            XLogMgr.WriteLog("Admin", "MDTreatmentPage|host|Starting");
             var rows = XLogMgr.FindLog("admin", 1000);
             Assert.Equal(new[] { 3, 1 }, rows.Select(x => x.LogID));
             Assert.Equal("MDTreatmentPage|host|Starting", rows[0].Message);
