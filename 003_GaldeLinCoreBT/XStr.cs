@@ -17,8 +17,9 @@ namespace GaldeLin
             int i = sstr.IndexOf(skey);
             if (i < 0) return null;
             if (removeKey) i += skey.Length;
-            // The search for send starts one past i, so a send right at i is skipped.
-            int j = sstr.IndexOf(send, i + 1);
+            // Without removeKey the search for send starts one past the key, so a send equal to
+            // the key does not end at the key itself.
+            int j = sstr.IndexOf(send, removeKey ? i : i + 1);
             return (j < i) ? sstr.Substring(i) : sstr.Substring(i, j - i);
         }
 
@@ -94,7 +95,7 @@ namespace GaldeLin
                     return aLead;
                 } //avoide deadloop
             }
-            return sstr;
+            return aLead;
         }
         public static String RemoveOneDBTag(String sstr)
         {
@@ -125,10 +126,10 @@ namespace GaldeLin
                 int endN = aStrs[i].IndexOf(">>");
                 if (begN >= 0 && endN >= 0)
                 {
-                    int tagN = aStrs[i].IndexOf('@');
+                    int tagN = aStrs[i].IndexOf('@', begN, endN - begN);
                     if (tagN >= 0)
                     {
-                        sTag = aStrs[i].Substring(tagN, endN - tagN).Trim();
+                        sTag = aStrs[i].Substring(tagN + 1, endN - tagN - 1).Trim();
                         vTag = aStrs[i].Substring(begN + 2, tagN - begN - 2).Trim()
                                 + aStrs[i].Substring(endN + 2).Trim();
                     }

@@ -16,9 +16,9 @@ namespace GaldeLin.CoreVM
 
         public static void CheckData(string sFile, XBookingDay a)
         {
-            if (a.XDate == null)
+            if (a.XDate == DateTime.MinValue)
             {
-                Console.WriteLine($"ERROR: {sFile} MDAppointment.ProviderIDX is null. => IDX:{a.IDX}");
+                Console.WriteLine($"ERROR: {sFile} XBookingDay.XDate is not set. => IDX:{a.IDX}");
             }
         }
         public static void CheckData(string sFile, ObservableCollection<XBookingDay>? aList)

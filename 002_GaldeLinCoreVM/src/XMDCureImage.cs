@@ -47,8 +47,7 @@ namespace GaldeLin.CoreVM
 
 		#region Methods
 		/// <summary>
-		/// Copies only IDX and the shared metadata. Treatment, patient, visit, state, note, file,
-		/// sType and XName fields are not copied and keep the constructor defaults.
+		/// Copies the metadata and the data fields; IDX only when fIDX.
 		/// </summary>
 		public static XMDCureImage Copy(XMDCureImage a, bool fIDX, bool fChild)
 		{
@@ -61,6 +60,14 @@ namespace GaldeLin.CoreVM
 			b.XWritePrvg = a.XWritePrvg;
 			b.XCurrent = a.XCurrent;
 			b.XStatus = a.XStatus;
+			b.sType = a.sType;
+			b.XName = a.XName;
+			b.CureIDX = a.CureIDX;
+			b.PatientID = a.PatientID;
+			b.VisitDate = a.VisitDate;
+			b.State = a.State;
+			b.Note = a.Note;
+			b.ImageFile = a.ImageFile;
 			return b;
 		}
 		public static ObservableCollection<XMDCureImage> Copy(ObservableCollection<XMDCureImage> aList, bool fIDX, bool fChild)

@@ -47,9 +47,7 @@ namespace GaldeLin.CoreVM
 
 		#region Methods
 		/// <summary>
-		/// Copies only IDX and the shared metadata. CureIDX, PatientID, VisitDate, State, Note,
-		/// VideoFile, sType and XName are not carried over, so the copy keeps the constructor
-		/// values.
+		/// Copies the metadata and the data fields; IDX only when fIDX.
 		/// </summary>
 		public static XMDCureVideo Copy(XMDCureVideo a, bool fIDX, bool fChild)
 		{
@@ -62,6 +60,14 @@ namespace GaldeLin.CoreVM
 			b.XWritePrvg = a.XWritePrvg;
 			b.XCurrent = a.XCurrent;
 			b.XStatus = a.XStatus;
+			b.sType = a.sType;
+			b.XName = a.XName;
+			b.CureIDX = a.CureIDX;
+			b.PatientID = a.PatientID;
+			b.VisitDate = a.VisitDate;
+			b.State = a.State;
+			b.Note = a.Note;
+			b.VideoFile = a.VideoFile;
 			return b;
 		}
 		public static ObservableCollection<XMDCureVideo> Copy(ObservableCollection<XMDCureVideo> aList, bool fIDX, bool fChild)
@@ -104,13 +110,12 @@ namespace GaldeLin.CoreVM
 		}
 		public string GetIdxName()
 		{
-			// IDX appears twice and the prefix is "CureImage", so this text can't tell a video
-			// from an image.
-			return "CureImage: " + IDX + ": " + XParent_IDX + ": " + IDX;
+			// IDX appears twice, as in the image record.
+			return "CureVideo: " + IDX + ": " + XParent_IDX + ": " + IDX;
 		}
 		public string GetIdxParent()
 		{
-			return "CureImage" + ":" + IDX + ": " + XParent_IDX;
+			return "CureVideo" + ":" + IDX + ": " + XParent_IDX;
 		}
 		public string GetHeaderStr()
 		{

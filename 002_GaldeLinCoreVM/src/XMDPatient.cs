@@ -176,7 +176,7 @@ namespace GaldeLin.CoreVM
         }
         /// <summary>
         /// A null patient gives null. Name becomes FullName and is split into parts, and BirthDay
-        /// maps to BirthDate. Name must not be null, because the split calls a method on it.
+        /// maps to BirthDate. A null Name gives an empty FullName.
         /// </summary>
         public static XMDPatientNew? ToXMDPatientNew(XMDPatient? a)
         {
@@ -193,7 +193,7 @@ namespace GaldeLin.CoreVM
             x.XStatus = a.XStatus;
             x.ID = a.ID;
             x.PCase = a.PCase;
-            x.FullName = a.Name!;
+            x.FullName = a.Name ?? "";
             // This has to follow the FullName assignment, since the split reads FullName.
             SplitPatientFullName(x);
             x.Sex = a.Sex;

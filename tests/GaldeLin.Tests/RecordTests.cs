@@ -49,6 +49,24 @@ namespace GaldeLin.Tests
             Assert.Equal("Wang Li Hua", back.Name);
             Assert.Equal(1001, back.ID);
             Assert.Equal(7, back.IDX);
+            // A patient with no name still converts, with every name part empty.
+            XMDPatientNew nameless = XMDPatient.ToXMDPatientNewList(new ObservableCollection<XMDPatient> { new XMDPatient { ID = 1002 } })![0];
+            Assert.Equal("", nameless.FullName);
+            Assert.Equal("", nameless.LastName);
+        }
+
+        [Fact]
+        public void CureImageAndVideoCopyKeepTheirData()
+        {
+            var day = new DateTime(2026, 12, 14);
+            var img = new XMDCureImage { IDX = 4, CureIDX = 8, PatientID = 1001, VisitDate = day, State = "Stable", Note = "tongue", ImageFile = "t.jpg", sType = "jpg", XName = "Tongue" };
+            XMDCureImage ci = XMDCureImage.Copy(img, true, false);
+            Assert.Equal(new object[] { 4, 8, 1001, day, "Stable", "tongue", "t.jpg", "jpg", "Tongue" },
+                new object[] { ci.IDX, ci.CureIDX, ci.PatientID, ci.VisitDate!.Value, ci.State, ci.Note, ci.ImageFile, ci.sType, ci.XName });
+            var vid = new XMDCureVideo { IDX = 5, CureIDX = 8, PatientID = 1001, VisitDate = day, State = "Worse", Note = "gait", VideoFile = "g.mp4", sType = "mp4", XName = "Gait" };
+            XMDCureVideo cv = XMDCureVideo.Copy(vid, false, false);
+            Assert.Equal(new object[] { 0, 8, 1001, day, "Worse", "gait", "g.mp4", "mp4", "Gait" },
+                new object[] { cv.IDX, cv.CureIDX, cv.PatientID, cv.VisitDate!.Value, cv.State, cv.Note, cv.VideoFile, cv.sType, cv.XName });
         }
 
         [Fact]

@@ -58,6 +58,9 @@ namespace GaldeLin.Tests
             string linked = "<<Huang Qi Jian Zhong Tang@PRESCRIBE:5>> and <<Huang Qi@HERB:3>>";
             Assert.Equal(linked, SubjectLink.SetLinkX(linked, aSubjects));
             Assert.Equal("", SubjectLink.RemoveLink(null));
+            // A link with an empty TAG, read as ActionText reads it, and an '@' before a tag.
+            Assert.Equal("", XStr.GetSubstr("<<Huang Qi@", "@", ">>", true));
+            Assert.True(XStr.SplitDBTags("see@ <<Huang Qi@HERB:3>>").ContainsKey("Huang Qi"));
         }
 
         [Fact]
