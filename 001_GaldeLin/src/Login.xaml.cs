@@ -93,8 +93,14 @@ namespace GaldeLin
             {
                 foreach (XMDUser _mdu in BPXMDUserMgr.aXMDUserList)
                 {
-                    if (_mdu.UserID.ToUpper() == id.ToUpper() && _mdu.Password == pwd)
+                    if (_mdu.UserID.ToUpper() == id.ToUpper() && BPXMDUserMgr.CheckPassword(_mdu, pwd))
                     {
+                        // A password stored before passwords were hashed is stored hashed now.
+                        if (!BPXMDUserMgr.IsHashed(_mdu.Password))
+                        {
+                            _mdu.Password = BPXMDUserMgr.HashPassword(pwd);
+                            BPXMDUserMgr.Save(_mdu);
+                        }
                         MainWindow.cMDUser = _mdu;
                         BPXMDRoleMgr.LoadAll(true);
                         MainWindow.cMDRole = BPXMDRoleMgr.Find(_mdu.XParent_IDX);

@@ -32,7 +32,7 @@ namespace GaldeLin
             {
                 MessageBox.Show("Please enter the new Password Confirmation!");
             }
-            else if (MainWindow.cMDUser.Password != tbOldPassword.Password.Trim())
+            else if (!CoreBT.BPXMDUserMgr.CheckPassword(MainWindow.cMDUser, tbOldPassword.Password.Trim()))
             {
                 MessageBox.Show("Invalid Existing Password!");
             }
@@ -42,7 +42,7 @@ namespace GaldeLin
             }
             else
             {
-                MainWindow.cMDUser.Password = tbNewPassword.Password.Trim();
+                MainWindow.cMDUser.Password = CoreBT.BPXMDUserMgr.HashPassword(tbNewPassword.Password.Trim());
                 MDUserRoleMgr.SaveMDUser(MainWindow.cMDUser);
                 this.Close();
             }

@@ -50,7 +50,11 @@ namespace GaldeLin
                 tbQuestion.Text = aXMDUser.PasswordQuestion;
                 if (aXMDUser.PasswordAnswer == tbAnswer.Text.Trim())
                 {
-                    xPwd.Text = aXMDUser.Password;
+                    // The stored password is a hash, so a new one is made, stored and shown.
+                    string sPwd = System.Guid.NewGuid().ToString("N").Substring(0, 10);
+                    aXMDUser.Password = CoreBT.BPXMDUserMgr.HashPassword(sPwd);
+                    MDUserRoleMgr.SaveMDUser(aXMDUser);
+                    xPwd.Text = sPwd;
                 }
             }
             else

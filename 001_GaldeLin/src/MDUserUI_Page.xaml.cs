@@ -105,12 +105,13 @@ namespace GaldeLin
             tbEffectiveTo.Text = aUser.EffectiveEnd.ToString();
             chkActive.IsChecked = aUser.XCurrent == 1;
             
-            // Age is the difference of calendar years only, so someone born in December and viewed
-            // in January of the next year shows 1. Non-empty text that DateTime.Parse cannot read
-            // throws here.
-            if (aUser.BirthDate != null && aUser.BirthDate != "")
+            // Age counts full years, one less until this year's birthday has come. A birth date
+            // that cannot be read leaves the age blank.
+            DateTime? dtBirth = WHelper.GetDateTime(aUser.BirthDate);
+            if (dtBirth != null)
             {
-                var age = System.DateTime.Now.Year - System.DateTime.Parse(aUser.BirthDate).Year;
+                var age = System.DateTime.Now.Year - dtBirth.Value.Year;
+                if (System.DateTime.Today < dtBirth.Value.Date.AddYears(age)) age--;
                 tbAge.Text = age.ToString() + "";
             }
             ListSex(aUser.Sex);
@@ -237,7 +238,7 @@ namespace GaldeLin
                 aUser = new XMDUser();
             aUser.UserID = sUserID;          
             aUser.EMail = tbEMail.Text.Trim();
-            aUser.Password = tbPassword.Password.Trim();
+            aUser.Password = CoreBT.BPXMDUserMgr.PasswordFromBox(tbPassword.Password.Trim());
             aUser.PasswordQuestion = tbPasswordQuestion.Text.Trim();
             aUser.PasswordAnswer = tbPasswordAnswer.Text.Trim();
             aUser.Phone = tbPhone.Text.Trim();

@@ -77,8 +77,10 @@ namespace GaldeLin
 
             if (aXMDUser == null) aXMDUser = new XMDUser(); else aXMDUserCopy = XMDUser.Copy(aXMDUser, false, true);
 
-            aXMDUser.IDX = int.Parse(tbIDX.Text);
-            aXMDUser.XParent_IDX = int.Parse(tbXParent_IDX.Text);
+            // A blank or non-numeric IDX or Parent IDX is read as -1 (not yet stored, no role), and
+            // Age and Credit Points as 0.
+            aXMDUser.IDX = WHelper.IsInt32(tbIDX.Text) ? WHelper.GetInt32(tbIDX.Text) : -1;
+            aXMDUser.XParent_IDX = WHelper.IsInt32(tbXParent_IDX.Text) ? WHelper.GetInt32(tbXParent_IDX.Text) : -1;
             aXMDUser.XCreateTime = WHelper.GetDateTime(dpXCreateTime.Text);
             aXMDUser.XTime = WHelper.GetDateTime(dpXTime.Text);
             aXMDUser.XReadPrvg = cbXReadPrvg.SelectedIndex;
@@ -86,7 +88,7 @@ namespace GaldeLin
             aXMDUser.XCurrent = cbXCurrent.SelectedIndex;
             aXMDUser.XStatus = cbXStatus.SelectedIndex;
             aXMDUser.UserID = tbUserID.Text;
-            aXMDUser.Password = tbPassword.Text;
+            aXMDUser.Password = CoreBT.BPXMDUserMgr.PasswordFromBox(tbPassword.Text);
             aXMDUser.PasswordQuestion = tbPasswordQuestion.Text;
             aXMDUser.PasswordAnswer = tbPasswordAnswer.Text;
             aXMDUser.FirstName = tbFirstName.Text;
@@ -94,7 +96,7 @@ namespace GaldeLin
             aXMDUser.LastName = tbLastName.Text;
             aXMDUser.Sex = tbSex.Text;
             aXMDUser.BirthDate = tbBirthDate.Text;
-            aXMDUser.Age = int.Parse(tbAge.Text);
+            aXMDUser.Age = WHelper.GetInt32(tbAge.Text);
             aXMDUser.Address = tbAddress.Text;
             aXMDUser.City = tbCity.Text;
             aXMDUser.State = tbState.Text;
@@ -105,7 +107,7 @@ namespace GaldeLin
             aXMDUser.Note = tbNote.Text;
             aXMDUser.EffectiveBegin = WHelper.GetDateTime(tbEffectiveBegin.Text);
             aXMDUser.EffectiveEnd = WHelper.GetDateTime(tbEffectiveEnd.Text);
-            aXMDUser.CreditPoints = int.Parse(tbCreditPoints.Text);
+            aXMDUser.CreditPoints = WHelper.GetInt32(tbCreditPoints.Text);
 
             return true; 
         }
@@ -127,15 +129,15 @@ namespace GaldeLin
                     ShowData(aXMDUser);
                     break;
                 case "AddX":
-                    SaveData();
+                    if (!SaveData()) break;
                     AddXMDUser(aXMDUser);
                     break;
                 case "UpdateX":
-                    SaveData();
+                    if (!SaveData()) break;
                     EditXMDUser(aXMDUser);
                     break;
                 case "DeleteX":
-                    SaveData();
+                    if (!SaveData()) break;
                     DeleteXMDUser(aXMDUser);
                     break;
             }

@@ -52,9 +52,12 @@ namespace GaldeLin
             tbNote.Text = aUser.Note;
 
             tbBirthDay.Text = aUser.BirthDate;
-            if (aUser.BirthDate != null && aUser.BirthDate != "")
+            DateTime? dtBirth = WHelper.GetDateTime(aUser.BirthDate);
+            if (dtBirth != null)
             {
-                int age = DateTime.Now.Year - DateTime.Parse(aUser.BirthDate).Year;
+                // One year less until this year's birthday has come.
+                int age = DateTime.Now.Year - dtBirth.Value.Year;
+                if (DateTime.Today < dtBirth.Value.Date.AddYears(age)) age--;
                 tbAge.Text = age.ToString() ?? "";
             }
             ListSex(aUser.Sex);
@@ -113,7 +116,7 @@ namespace GaldeLin
           
             MainWindow.cMDUser.UserID = UserID;
             MainWindow.cMDUser.EMail = tbEMail.Text.Trim();
-            MainWindow.cMDUser.Password =tbPassword.Text.Trim();
+            MainWindow.cMDUser.Password = CoreBT.BPXMDUserMgr.PasswordFromBox(tbPassword.Text.Trim());
             MainWindow.cMDUser.PasswordQuestion = tbPasswordQuestion.Text.Trim();
             MainWindow.cMDUser.PasswordAnswer = tbPasswordAnswer.Text.Trim();
             MainWindow.cMDUser.Phone = tbPhone.Text.Trim();

@@ -248,9 +248,19 @@ namespace GaldeLin.Tests
             BPXMDRoleMgr.LoadAll(true);
             BPAppMgr.CloseBT();
 
-            // As Login.BPValidateUser matches: the ID in any case, the password exactly.
-            XMDUser u = BPXMDUserMgr.aXMDUserList.Single(x => x.UserID.ToUpper() == "ADMIN".ToUpper() && x.Password == "admin");
+            // As Login.BPValidateUser matches: the ID in any case, then the password.
+            XMDUser u = BPXMDUserMgr.aXMDUserList.Single(x => x.UserID.ToUpper() == "ADMIN".ToUpper() && BPXMDUserMgr.CheckPassword(x, "admin"));
             Assert.Contains(u, BPXMDRoleMgr.Find(u.XParent_IDX).aMDUser);
+
+            // A password saved from a form is stored hashed; a box still holding the hash keeps it.
+            OpenFresh();
+            BPXMDUserMgr.Save(new XMDUser { UserID = "lin", Password = BPXMDUserMgr.PasswordFromBox("tcm-2026") });
+            BPXMDUserMgr.LoadAll(true);
+            XMDUser lin = BPXMDUserMgr.aXMDUserList.Single();
+            Assert.DoesNotContain("tcm-2026", lin.Password);
+            Assert.True(BPXMDUserMgr.CheckPassword(lin, "tcm-2026"));
+            Assert.False(BPXMDUserMgr.CheckPassword(lin, "tcm-2027"));
+            Assert.Equal(lin.Password, BPXMDUserMgr.PasswordFromBox(lin.Password));
         }
 
         [Fact]
