@@ -161,8 +161,8 @@ namespace GaldeLin
       public void MDAppointment_GetByFilter(DateTime? startDt, int nday, String patName, String proName)
       {
          DateTime? endt = null;
-         // The end bound is inclusive. A start of 03/01 with 1 day gives an end of 03/02, and rows
-         // dated 03/02 still pass the <= test. With no start date, neither date bound applies and
+         // The end bound is exclusive. A start of 03/01 with 1 day gives an end of 03/02, and rows
+         // dated 03/02 fail the < test. With no start date, neither date bound applies and
          // nday is ignored.
          if (startDt != null)
             endt = startDt.Value.AddDays(nday);
@@ -172,7 +172,7 @@ namespace GaldeLin
          foreach(XMDAppointment xItem in aXMDAppointmentListALL)
          {
             if((startDt == null || WHelper.GetDateTime(xItem.SchDate) >= startDt) &&
-               (endt == null || WHelper.GetDateTime(xItem.SchDate) <= endt))
+               (endt == null || WHelper.GetDateTime(xItem.SchDate) < endt))
             {
                // An empty filter matches every row. Otherwise the row matches when its name
                // contains the filter text, using a culture-sensitive, case-sensitive IndexOf.

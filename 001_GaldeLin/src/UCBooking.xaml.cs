@@ -393,11 +393,11 @@ namespace GaldeLin
                 return;
             }
             // Collects each appointment group touched by the selection once, even when several of
-            // its slots are selected.
+            // its slots are selected. Free slots (GrpID -1) belong to no appointment.
             List<int> aGrpIDs = new List<int>();
             foreach (XBookingTSlot b in aSelectedTSlots)
             {
-                if (!aGrpIDs.Contains(b.GrpID)) aGrpIDs.Add(b.GrpID);
+                if (b.GrpID > 0 && !aGrpIDs.Contains(b.GrpID)) aGrpIDs.Add(b.GrpID);
             }
             string sMsg = "Date: "+ aXBookingDayWorking.XDate.ToString("MM/dd/yyyy") + "\r\n";
 
@@ -409,6 +409,8 @@ namespace GaldeLin
 
             foreach (int iGrpID in aGrpIDs)
             {
+                // Each group lists its own patient, type, location, reason and times.
+                sPatient = ""; sSchType = ""; sLocation = ""; sReason = ""; sTime = "";
                 foreach(XBookingTSlot x in aXBookingDayWorking.aXBookingList)
                 {
                     if (x.GrpID != iGrpID) { continue; }

@@ -314,11 +314,11 @@ namespace GaldeLin
             xLVAppointmentList = new List<XMDAppointment>();
             foreach (XMDAppointment a in aXMDAppointmentListALL)
             {
-                // Both date bounds are inclusive: with nday = 1, a SchDate exactly one day after
-                // startDt still passes.
+                // The start bound is inclusive and the end bound exclusive, so nday = 1 lists the
+                // start day only.
                 if (    ((startDt.HasValue && WHelper.GetDateTime(a.SchDate) >= startDt)
                             || !startDt.HasValue)
-                        && ((endDt.HasValue && WHelper.GetDateTime(a.SchDate) <= endDt)
+                        && ((endDt.HasValue && WHelper.GetDateTime(a.SchDate) < endDt)
                             || !endDt.HasValue)
                         &&((string.IsNullOrEmpty(patName) || a.PatientName.IndexOf(patName) >= 0)
                             &&
