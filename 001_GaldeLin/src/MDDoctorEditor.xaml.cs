@@ -130,19 +130,21 @@ namespace GaldeLin
         }
 
         /// <summary>
-        /// Only Cancel keeps the window open. Any other answer closes it and clears the main
-        /// window's reference to this editor.
+        /// Cancel keeps the window open; Yes first saves the form's doctor as Update does, and
+        /// keeps the window open when the form fails its Name check. Otherwise the window closes
+        /// and clears the main window's reference to this editor.
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             if (fChanged)
             {
                 MessageBoxResult result = MessageBox.Show("Data changed, do you want to save the MDDoctor before close: " + aXMDDoctor.Name + "?", "Confirmation", MessageBoxButton.YesNoCancel);
-                if (result == MessageBoxResult.Cancel)
+                if (result == MessageBoxResult.Cancel || (result == MessageBoxResult.Yes && !ucMDDoctor.SaveData()))
                 {
                     e.Cancel = true;
                     return;
                 }
+                if (result == MessageBoxResult.Yes) ucMDDoctor.EditXMDDoctor(ucMDDoctor.aXMDDoctor);
             }
             MainWindow.tp.wMDDoctorEditor = null;
         }

@@ -461,10 +461,11 @@ namespace GaldeLin
             if (p == null) return;
             if (p == mnuILogin)
             {
-                // The app store and the TCM data are reloaded here, so a login cancelled at start
-                // can be made here. The log is opened only from Window_Loaded.
+                // The log, the app store and the TCM data are (re)opened here, so a login cancelled
+                // at start can be made here.
                 if (XLogin())
                 {
+                    XLogMgr.Open(GlobalVarX.LogDir + "GaldeLin_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
                     BPAppMgr.OpenBT(GlobalVarX.btDirectory, GlobalVarX.sAppName);
                     BPAppMgr.LoadAll(true);
                     MDUserRoleMgr.Init();

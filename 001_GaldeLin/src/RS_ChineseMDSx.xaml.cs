@@ -304,7 +304,7 @@ namespace GaldeLin
 			{"DrugTree7",	"中藥第七版"},
 			{"DrugQ", "中藥名稱"},
 			{"DrugQuery8",	"中藥世紀版"},
-			{"DrugTree8",	"中藥世藥版"},
+			{"DrugTree8",	"中藥世紀版"},
 			{"DrugV8",	"中藥世紀版"},
 			{"DrugIdx",	 	"中藥: 2 :"},
 			{"DrugQuery", "中藥 查詢"},

@@ -109,9 +109,8 @@ namespace GaldeLin
             if (aXMDDoctor == null) aXMDDoctor = new XMDDoctor();
             else aXMDDoctorCopy = XMDDoctor.Copy(aXMDDoctor, false, true);
 
-            // int.Parse throws FormatException on empty or non-numeric text, so IDX, ID and Age
-            // must hold whole numbers.
-            aXMDDoctor.IDX = int.Parse(tbIDX.Text);
+            // A blank or non-numeric IDX is read as -1 (not yet stored), and ID and Age as 0.
+            aXMDDoctor.IDX = WHelper.IsInt32(tbIDX.Text) ? WHelper.GetInt32(tbIDX.Text) : -1;
             aXMDDoctor.XCreateTime = WHelper.GetDateTime(dpXCreateTime.Text);
             aXMDDoctor.XTime = WHelper.GetDateTime(dpXTime.Text);
             aXMDDoctor.XReadPrvg = cbXReadPrvg.SelectedIndex;
@@ -119,11 +118,11 @@ namespace GaldeLin
             aXMDDoctor.XCurrent = cbXCurrent.SelectedIndex;
             aXMDDoctor.XStatus = cbXStatus.SelectedIndex;
 
-            aXMDDoctor.ID = int.Parse(tbID.Text);
+            aXMDDoctor.ID = WHelper.GetInt32(tbID.Text);
             aXMDDoctor.Name = tbName.Text;
             aXMDDoctor.Sex = tbSex.Text;
             aXMDDoctor.BirthDay = tbBirthDay.Text;
-            aXMDDoctor.Age = int.Parse(tbAge.Text);
+            aXMDDoctor.Age = WHelper.GetInt32(tbAge.Text);
             aXMDDoctor.Address = tbAddress.Text;
             aXMDDoctor.Phone = tbPhone.Text;
             aXMDDoctor.Note = tbNote.Text;
@@ -151,15 +150,15 @@ namespace GaldeLin
                     ShowData(aXMDDoctor);
                     break;
                 case "AddX":
-                    SaveData();
+                    if (!SaveData()) break;
                     AddXMDDoctor(aXMDDoctor);
                     break;
                 case "UpdateX":
-                    SaveData();
+                    if (!SaveData()) break;
                     EditXMDDoctor(aXMDDoctor);
                     break;
                 case "DeleteX":
-                    SaveData();
+                    if (!SaveData()) break;
                     DeleteXMDDoctor(aXMDDoctor);
                     break;
                 case "AddLocX":

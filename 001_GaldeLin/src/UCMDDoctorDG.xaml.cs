@@ -84,6 +84,8 @@ namespace GaldeLin
                     }
                     break;
                 case "Paste":
+                    // Nothing is pasted until something has been copied.
+                    if (aXMDDoctorCopy == null) break;
                     if (cc != null && (aXMDDoctorList != null))
                     {
                         if (MessageBox.Show("Are you sure of replacing the selected Item?", "WARNING", MessageBoxButton.YesNo) == MessageBoxResult.Yes)

@@ -27,8 +27,8 @@ namespace GaldeLin
         public ObservableCollection<XMDDoctor> aXMDDoctorList = null;
         public XMDDoctor aXMDDoctor = new XMDDoctor();
         /// <summary>
-        /// Filled by Copy with a copy of the selected node's object. Paste copies it again, so this
-        /// copy stays unchanged for later pastes.
+        /// Filled by Copy and Cut with a copy of the selected node's object. Paste copies it again,
+        /// so this copy stays unchanged for later pastes.
         /// </summary>
         object aObjectCopy = null;
 
@@ -184,7 +184,7 @@ namespace GaldeLin
             if (iopr == 0)
             {
                 TreeViewItem II = new TreeViewItem();
-                II.Header = "IdxName";
+                II.Header = (x as XMDDoctor)?.GetIdxName();
                 II.Tag = x;
                 if (tv != null) tv.Items.Add(II);
                 else pp.Items.Add(II);
@@ -192,7 +192,7 @@ namespace GaldeLin
             else if (iopr == 1)
             {
                 Item.Tag = x;
-                Item.Header = "idxName";
+                Item.Header = (x as XMDDoctor)?.GetIdxName();
             }
             else if (iopr == 2)
             {
@@ -280,12 +280,15 @@ namespace GaldeLin
                     if (fatherNode != null)
                     {
                         // A top-level node's Parent is the TreeView, so the cast gives null and
-                        // the node is not removed.
+                        // the node is not removed. A removed node's object is kept for Paste.
                         TreeViewItem parentNode = fatherNode.Parent as TreeViewItem;
                         if (parentNode == null)
                             MessageBox.Show("Delete the root XWindow is not allowed!");
                         else
+                        {
+                            if (fatherNode.Tag != null) aObjectCopy = CopyObject(fatherNode.Tag);
                             parentNode.Items.Remove(tvTree.SelectedItem);
+                        }
                     }
                     break;
                 case "ItemAdd":

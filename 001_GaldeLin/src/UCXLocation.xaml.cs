@@ -68,10 +68,9 @@ namespace GaldeLin
 			if (this.aXLocation == null) this.aXLocation = new XLocation();
 			else this.aXLocationCopy = XLocation.Copy(this.aXLocation);
 
-			// Int32.Parse throws on blank or non-numeric text, so IDX and Parent IDX must hold
-			// integers.
-			this.aXLocation.IDX = Int32.Parse(this.tbIDX.Text);
-			this.aXLocation.XParent_IDX = Int32.Parse(this.tbXParent_IDX.Text);
+			// A blank or non-numeric IDX or Parent IDX is read as -1 (not yet stored, no parent).
+			this.aXLocation.IDX = IsInt32(this.tbIDX.Text) ? GetInt32(this.tbIDX.Text) : -1;
+			this.aXLocation.XParent_IDX = IsInt32(this.tbXParent_IDX.Text) ? GetInt32(this.tbXParent_IDX.Text) : -1;
 			this.aXLocation.XCreateTime = GetDateTime(this.dpXCreateTime.Text);
 			this.aXLocation.XTime = GetDateTime(this.dpXTime.Text);
 			this.aXLocation.XReadPrvg =this.cbXReadPrvg.SelectedIndex;
@@ -94,8 +93,8 @@ namespace GaldeLin
 		}	
 		/// <summary>
 		/// Dispatch is by button Name, which must match the x:Name values in the XAML. Each action
-		/// first copies the form into aXLocation. SaveData's result is ignored, so a blank name
-		/// leaves the record unchanged.
+		/// first copies the form into aXLocation. A blank name leaves the record unchanged, and
+		/// Add, Update and Delete then do nothing.
 		/// </summary>
 		private void Button_Click(object sender, RoutedEventArgs e)
 		{
@@ -110,15 +109,15 @@ namespace GaldeLin
 					this.ShowData(this.aXLocation);
 					break;
 				case "AddX":
-					this.SaveData();
+					if (!this.SaveData()) break;
 					this.AddXLocation(this.aXLocation);
 					break;
 				case "UpdateX":
-					this.SaveData();
+					if (!this.SaveData()) break;
 					this.EditXLocation(this.aXLocation);
 					break;
 				case "DeleteX":
-					this.SaveData();
+					if (!this.SaveData()) break;
 					this.DeleteXLocation(this.aXLocation);
 					break;
 				default:
