@@ -167,7 +167,18 @@ namespace GaldeLin
             if (fChanged)
             {
                 MessageBoxResult selectedOption = MessageBox.Show("Data changed, do you want to save the MDRole before close: " + aXMDRole.Name + "?", "Confirmation", MessageBoxButton.YesNoCancel);
-                // Only Cancel keeps the window open. Yes and No both continue to close.
+                // Yes first saves the shown role or user as its Update does; a form that fails its
+                // check keeps the window open, as Cancel does. No closes without saving.
+                if (selectedOption == MessageBoxResult.Yes && ucMDRole.Visibility == Visibility.Visible)
+                {
+                    if (ucMDRole.SaveData()) ucMDRole.EditXMDRole(ucMDRole.aXMDRole);
+                    else selectedOption = MessageBoxResult.Cancel;
+                }
+                if (selectedOption == MessageBoxResult.Yes && ucMDUser.Visibility == Visibility.Visible)
+                {
+                    if (ucMDUser.SaveData()) ucMDUser.EditXMDUser(ucMDUser.aXMDUser);
+                    else selectedOption = MessageBoxResult.Cancel;
+                }
                 if (selectedOption == MessageBoxResult.Cancel)
                 {
                     e.Cancel = true;

@@ -34,10 +34,12 @@ namespace GaldeLin
         }
         /// <summary>
         /// Each combo item i has the text "i", so these indexes equal the default values: read 2,
-        /// write 4, current 1, status 2.
+        /// write 4, current 1, status 2. Only a blank form takes them; a role shown before Loaded
+        /// keeps its own.
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            if (aXMDRole != null) return;
             cbXReadPrvg.SelectedIndex = 2;
             cbXWritePrvg.SelectedIndex = 4;
             cbXCurrent.SelectedIndex = 1;
@@ -66,7 +68,7 @@ namespace GaldeLin
             ucMDUserX.ShowData(aXMDRole.aMDUser);
         }
         /// <summary>
-        /// tbIDX and tbXParent_IDX must hold integers, or int.Parse throws.
+        /// A blank or non-numeric IDX or Parent IDX is read as -1 (not yet stored, no parent).
         /// </summary>
         public bool SaveData()
         {
@@ -79,8 +81,8 @@ namespace GaldeLin
                 aXMDRole = new XMDRole();
             else
                 aXMDRoleCopy = XMDRole.Copy(aXMDRole, false, true);
-            aXMDRole.IDX = int.Parse(tbIDX.Text);
-            aXMDRole.XParent_IDX = int.Parse(tbXParent_IDX.Text);
+            aXMDRole.IDX = WHelper.IsInt32(tbIDX.Text) ? WHelper.GetInt32(tbIDX.Text) : -1;
+            aXMDRole.XParent_IDX = WHelper.IsInt32(tbXParent_IDX.Text) ? WHelper.GetInt32(tbXParent_IDX.Text) : -1;
             aXMDRole.XCreateTime = WHelper.GetDateTime(dpXCreateTime.Text);
             aXMDRole.XTime = WHelper.GetDateTime(dpXTime.Text);
             aXMDRole.XReadPrvg = cbXReadPrvg.SelectedIndex;
@@ -107,7 +109,8 @@ namespace GaldeLin
                 return;
             string sName = button.Name;
             // The cases must match the buttons' x:Name values in the XAML. Each case first pulls
-            // the form into aXMDRole. Add and Update check Name again themselves.
+            // the form into aXMDRole; a blank Name stops Add, Update and Delete. Add and Update
+            // check Name again themselves.
             switch (sName)
             {
                 case "NewX":
@@ -118,15 +121,15 @@ namespace GaldeLin
                     ShowData(aXMDRole);
                     break;
                 case "AddX":
-                    SaveData();
+                    if (!SaveData()) break;
                     AddXMDRole(aXMDRole);
                     break;
                 case "UpdateX":
-                    SaveData();
+                    if (!SaveData()) break;
                     EditXMDRole(aXMDRole);
                     break;
                 case "DeleteX":
-                    SaveData();
+                    if (!SaveData()) break;
                     DeleteXMDRole(aXMDRole);
                     break;
                 default:

@@ -222,9 +222,9 @@ namespace GaldeLin
         public ItemsControl GetSelectedTreeViewItemParent(TreeViewItem item)
         {
             // This walks the visual tree, so the item must already be realized inside the TreeView
-            // for a parent to be found.
+            // for a parent to be found; otherwise the walk ends at null and null is returned.
             DependencyObject parent = VisualTreeHelper.GetParent(item);
-            while (!(parent is TreeViewItem || parent is TreeView))
+            while (parent != null && !(parent is TreeViewItem || parent is TreeView))
             {
                 parent = VisualTreeHelper.GetParent(parent);
             }

@@ -85,6 +85,8 @@ namespace GaldeLin
                     }
                     break;
                 case "Paste":
+                    // Nothing is pasted until something has been copied.
+                    if (aXMDRoleCopy == null) break;
                     if (da != null && aXMDRoleList != null)
                     {
                         if (MessageBox.Show("Are you sure of replacing the selected Item?",

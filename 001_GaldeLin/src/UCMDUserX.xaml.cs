@@ -77,6 +77,8 @@ namespace GaldeLin
                     }
                     break;
                 case "Paste":
+                    // Nothing is pasted until something has been copied.
+                    if (aXMDUserCopy == null) break;
                     if (aItem != null && aXMDUserList != null) //replace
                     {
                         {

@@ -45,6 +45,7 @@ namespace GaldeLin
             tbWrite.Text = aRole.WritePrivilege.ToString();
             tbDelete.Text = aRole.DeletePrivilege.ToString();
             tbGroupName.Text = aRole.GroupName;
+            tbDescription.Text = aRole.Description;
             tbIDX.Text = aRole.IDX.ToString();
             lbUsers.Items.Clear();
             foreach (GaldeLin.CoreVM.XMDUser t in aRole.aMDUser)
@@ -71,10 +72,10 @@ namespace GaldeLin
             oXMDRole.Name = tbName.Text.Trim();
             oXMDRole.GroupName = tbGroupName.Text.Trim();
             oXMDRole.Description = tbDescription.Text.Trim();
-            oXMDRole.ReadPrivilege = int.Parse(tbRead.Text.Trim());
-            oXMDRole.WritePrivilege = int.Parse(tbWrite.Text.Trim());
-            oXMDRole.ExecPrivilege = int.Parse(tbExecute.Text.Trim());
-            oXMDRole.DeletePrivilege = int.Parse(tbDelete.Text.Trim());
+            oXMDRole.ReadPrivilege = WHelper.GetInt32(tbRead.Text);
+            oXMDRole.WritePrivilege = WHelper.GetInt32(tbWrite.Text);
+            oXMDRole.ExecPrivilege = WHelper.GetInt32(tbExecute.Text);
+            oXMDRole.DeletePrivilege = WHelper.GetInt32(tbDelete.Text);
             MDUserRoleMgr.SaveMDRole(oXMDRole);
         }
 

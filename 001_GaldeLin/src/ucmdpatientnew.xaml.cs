@@ -23,10 +23,11 @@ namespace GaldeLin {
             InitializeComponent();
         }
         /// <summary>
-        /// Loaded can run after ShowData, and then these defaults replace the record's four
+        /// Only a blank form takes these defaults; a record shown before Loaded keeps its own four
         /// selections.
         /// </summary>
         private void UserControl_Loaded( object sender, RoutedEventArgs e ){
+            if ( aXMDPatientNew != null ) return;
             cbXReadPrvg.SelectedIndex = 2;
             cbXWritePrvg.SelectedIndex = 4;
             cbXCurrent.SelectedIndex = 1;
@@ -79,8 +80,10 @@ namespace GaldeLin {
                 aXMDPatientNew = new CoreVM.XMDPatientNew( );
             else
                 aXMDPatientNewCopy = CoreVM.XMDPatientNew.Copy(aXMDPatientNew, false, true);
-            aXMDPatientNew.IDX = int.Parse(tbIDX.Text);
-            aXMDPatientNew.XParent_IDX = int.Parse(tbXParent_IDX.Text);
+            // A blank or non-numeric IDX or Parent IDX is read as -1 (not yet stored, no parent),
+            // and Age as 0.
+            aXMDPatientNew.IDX = WHelper.IsInt32(tbIDX.Text) ? WHelper.GetInt32(tbIDX.Text) : -1;
+            aXMDPatientNew.XParent_IDX = WHelper.IsInt32(tbXParent_IDX.Text) ? WHelper.GetInt32(tbXParent_IDX.Text) : -1;
             aXMDPatientNew.XCreateTime = WHelper.GetDateTime(dpXCreateTime.Text);
             aXMDPatientNew.XTime = WHelper.GetDateTime(dpXTime.Text);
             aXMDPatientNew.XReadPrvg = cbXReadPrvg.SelectedIndex;
@@ -100,9 +103,7 @@ namespace GaldeLin {
             aXMDPatientNew.FullName = aXMDPatientNew.GetFullName();
             aXMDPatientNew.Sex = tbSex.Text;
             aXMDPatientNew.BirthDate = tbBirthDate.Text;
-            // int.Parse throws on blank or non-numeric text, and the fields assigned above are
-            // already overwritten by then. The same holds for IDX and Parent IDX.
-            aXMDPatientNew.Age = int.Parse(tbAge.Text);
+            aXMDPatientNew.Age = WHelper.GetInt32(tbAge.Text);
             aXMDPatientNew.Address = tbAddress.Text;
             aXMDPatientNew.City = tbCity.Text;
             aXMDPatientNew.State = tbState.Text;
@@ -135,15 +136,15 @@ namespace GaldeLin {
                     ShowData( aXMDPatientNew );
                     break;
                 case "AddX":
-                    SaveData();
+                    if ( !SaveData() ) break;
                     AddXMDPatientNew( aXMDPatientNew );
                     break;
                 case "UpdateX":
-                    SaveData();
+                    if ( !SaveData() ) break;
                     EditXMDPatientNew( aXMDPatientNew );
                     break;
                 case "DeleteX":
-                    SaveData();
+                    if ( !SaveData() ) break;
                     DeleteXMDPatientNew( aXMDPatientNew );
                     break;
             }
