@@ -108,7 +108,9 @@ namespace GaldeLin
                     if (System.IO.Path.GetFullPath(dlg.FileName) != System.IO.Path.GetFullPath(fn2))
                     {
                         if (!System.IO.Directory.Exists(newDir)) System.IO.Directory.CreateDirectory(newDir);
-                        // Overwrites any earlier file of the same name in the data folder.
+                        // A different file already stored under this name is kept: the copy takes
+                        // the first free name, e.g. "scan_1.png", "scan_2.png".
+                        for (int n = 1; System.IO.File.Exists(newDir + sFileName); n++) sFileName = System.IO.Path.GetFileNameWithoutExtension(dlg.FileName) + "_" + n + System.IO.Path.GetExtension(dlg.FileName);
                         System.IO.File.Copy(dlg.FileName, newDir + sFileName, true);
                     }
                     // Stored relative to ImageDir, for example "Data\\scan.png".

@@ -132,7 +132,8 @@ namespace GaldeLin
         public static void AddPictureFiles2CB(ComboBox cbCtrl, List<string> fileList, int iSel)
         {
             int count0 = cbCtrl.Items.Count;
-            if (fileList != null)
+            // An empty list adds nothing and leaves the selection as it is.
+            if (fileList != null && fileList.Count > 0)
             {
                 bool fAdd = true;
                 // Only the first incoming entry is checked, as "content,tag", against existing

@@ -48,13 +48,15 @@ namespace GaldeLin
 
         private void dgPictureFileW_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // SelectedIndex is -1 when the selection is cleared, for example after FindFile finds
-            // no match. The range check keeps the handler from indexing the list then.
-            if (dgPictureFileW.SelectedIndex >= 0 && dgPictureFileW.SelectedIndex < aFileList.Count)
+            // The selected row's own entry is shown, since a sorted grid's row index is not the
+            // list index. Nothing is shown when the selection is cleared, for example after
+            // FindFile finds no match.
+            XFILECNT a = dgPictureFileW.SelectedItem as XFILECNT;
+            if (a != null)
             {
-                labelVName.Content = RS_ChineseMDS.RS_Name + ": " + aFileList[dgPictureFileW.SelectedIndex].sName;
-                labelVType.Content = RS_ChineseMDS.RS_Type + ": " + aFileList[dgPictureFileW.SelectedIndex].sType;
-                SetPictureFile(aFileList[dgPictureFileW.SelectedIndex].sFile);
+                labelVName.Content = RS_ChineseMDS.RS_Name + ": " + a.sName;
+                labelVType.Content = RS_ChineseMDS.RS_Type + ": " + a.sType;
+                SetPictureFile(a.sFile);
             }
         }
 
@@ -90,14 +92,15 @@ namespace GaldeLin
         }
 
         /// <summary>
-        /// Finds the first entry after the current row whose type, name or file contains the text,
-        /// ignoring case. Example: with row 2 selected the search starts at row 3, so pressing Find
-        /// again steps to the next match. It does not wrap back to row 0. An empty text matches the
-        /// next row. Returns the row index, or -1 when nothing matches, which also clears the
-        /// selection.
+        /// Finds the first entry after the current row, in the order the grid shows, whose type,
+        /// name or file contains the text, ignoring case. Example: with row 2 selected the search
+        /// starts at row 3, so pressing Find again steps to the next match. It does not wrap back
+        /// to row 0. An empty text matches the next row. Returns the row index, or -1 when nothing
+        /// matches, which also clears the selection.
         /// </summary>
         public int FindFile(string sFilter)
         {
+            if (aFileList == null) return -1;
             string sfilter = sFilter.ToUpper();
             int isel = dgPictureFileW.SelectedIndex;
             isel++;
@@ -105,12 +108,13 @@ namespace GaldeLin
             int idx = -1;
             for (int n = isel; n < aFileList.Count; n++)
             {
-                if (aFileList[n].sType.ToUpper().IndexOf(sfilter) < 0 && aFileList[n].sName.ToUpper().IndexOf(sfilter) < 0 && aFileList[n].sFile.ToUpper().IndexOf(sfilter) < 0) continue;
+                XFILECNT a = (XFILECNT)dgPictureFileW.Items[n];
+                if (a.sType.ToUpper().IndexOf(sfilter) < 0 && a.sName.ToUpper().IndexOf(sfilter) < 0 && a.sFile.ToUpper().IndexOf(sfilter) < 0) continue;
                 idx = n;
                 break;
             }
             dgPictureFileW.SelectedIndex = idx;
-            if (idx >= 0 && idx < aFileList.Count) dgPictureFileW.ScrollIntoView(aFileList[idx]);
+            if (idx >= 0 && idx < aFileList.Count) dgPictureFileW.ScrollIntoView(dgPictureFileW.Items[idx]);
             return idx;
         }
 
@@ -150,7 +154,7 @@ namespace GaldeLin
             if (n >= 0 && n < aFileList.Count)
             {
                 dgPictureFileW.SelectedIndex = n;
-                dgPictureFileW.ScrollIntoView(aFileList[n]);
+                dgPictureFileW.ScrollIntoView(dgPictureFileW.Items[n]);
             }
         }
     }

@@ -64,11 +64,12 @@ namespace GaldeLin
 
         private void dgPictureFileW_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Index -1 (cleared selection or empty grid) changes nothing. Short-circuiting means
-            // Count is not read then.
-            if (dgPictureFileW.SelectedIndex >= 0 && dgPictureFileW.SelectedIndex < aFileList.Count)
+            // The selected row's own entry is shown, since a sorted grid's row index is not the
+            // list index. A cleared selection or empty grid changes nothing.
+            XMDCureImage a = dgPictureFileW.SelectedItem as XMDCureImage;
+            if (a != null)
             {
-                ShowCureImageData(aFileList[dgPictureFileW.SelectedIndex]);
+                ShowCureImageData(a);
             }
         }
 
@@ -118,13 +119,14 @@ namespace GaldeLin
         }
 
         /// <summary>
-        /// Case-insensitive search that starts after the current row and does not wrap. With a
-        /// selection at 2 and matches at 1 and 5, it picks 5. A second search finds nothing,
-        /// returns -1 and clears the selection. A third starts again at 0 and picks 1. An empty
-        /// filter matches the next row, since IndexOf("") is 0.
+        /// Case-insensitive search, in the order the grid shows, that starts after the current row
+        /// and does not wrap. With a selection at 2 and matches at 1 and 5, it picks 5. A second
+        /// search finds nothing, returns -1 and clears the selection. A third starts again at 0
+        /// and picks 1. An empty filter matches the next row, since IndexOf("") is 0.
         /// </summary>
         public int FindFile(string sFilter)
         {
+            if (aFileList == null) return -1;
             string sFilter2 = sFilter.ToUpper();
             int iFind = dgPictureFileW.SelectedIndex;
             iFind++;
@@ -132,16 +134,17 @@ namespace GaldeLin
             int isel = -1;
             for (int i = iFind; i < aFileList.Count; i++)
             {
-                if (aFileList[i].sType.ToUpper().IndexOf(sFilter2) >= 0
-                    || aFileList[i].XName.ToUpper().IndexOf(sFilter2) >= 0
-                    || aFileList[i].ImageFile.ToUpper().IndexOf(sFilter2) >= 0)
+                XMDCureImage a = (XMDCureImage)dgPictureFileW.Items[i];
+                if (a.sType.ToUpper().IndexOf(sFilter2) >= 0
+                    || a.XName.ToUpper().IndexOf(sFilter2) >= 0
+                    || a.ImageFile.ToUpper().IndexOf(sFilter2) >= 0)
                 {
                     isel = i;
                     break;
                 }
             }
             dgPictureFileW.SelectedIndex = isel;
-            if (isel >= 0 && isel < aFileList.Count) dgPictureFileW.ScrollIntoView(aFileList[isel]);
+            if (isel >= 0 && isel < aFileList.Count) dgPictureFileW.ScrollIntoView(dgPictureFileW.Items[isel]);
             return isel;
         }
 
@@ -153,6 +156,8 @@ namespace GaldeLin
             {
                 FindFile(tbFind.Text.Trim());
             }
+            // With no list bound, Previous and Next have nothing to step through.
+            else if ((b == btnPrevious || b == btnNext) && aFileList == null) return;
             else if (b == btnPrevious)
             {
                 int isel = dgPictureFileW.SelectedIndex;
@@ -163,7 +168,7 @@ namespace GaldeLin
                 if (isel >= 0 && isel < aFileList.Count)
                 {
                     dgPictureFileW.SelectedIndex = isel;
-                    dgPictureFileW.ScrollIntoView(aFileList[isel]);
+                    dgPictureFileW.ScrollIntoView(dgPictureFileW.Items[isel]);
                 }
             }
             else if (b == btnNext)
@@ -175,12 +180,12 @@ namespace GaldeLin
                 if (isel >= 0 && isel < aFileList.Count)
                 {
                     dgPictureFileW.SelectedIndex = isel;
-                    dgPictureFileW.ScrollIntoView(aFileList[isel]);
+                    dgPictureFileW.ScrollIntoView(dgPictureFileW.Items[isel]);
                 }
             }
             else if (b == btnEdit)
             {
-                int isel = dgPictureFileW.SelectedIndex;
+                int isel = dgPictureFileW.SelectedItem is XMDCureImage sel ? aFileList.IndexOf(sel) : -1;
                 if (isel != -1)
                 {
                     var dlg = new CureImageDlg(aFileList[isel]);
@@ -217,7 +222,7 @@ namespace GaldeLin
             }
             else if (b == btnSave)
             {
-                int isel = dgPictureFileW.SelectedIndex;
+                int isel = dgPictureFileW.SelectedItem is XMDCureImage sel ? aFileList.IndexOf(sel) : -1;
                 if (isel >= 0)
                 {
                     XMDCureImage g = aFileList[isel];
@@ -234,7 +239,7 @@ namespace GaldeLin
             }
             else if (b == btnDelete)
             {
-                int isel = dgPictureFileW.SelectedIndex;
+                int isel = dgPictureFileW.SelectedItem is XMDCureImage sel ? aFileList.IndexOf(sel) : -1;
                 if (isel < 0) MessageBox.Show("No Cure Image selected!", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
                 else DeleteCureImage(aFileList[isel], isel);
             }

@@ -19,7 +19,8 @@ namespace GaldeLin
         /// </summary>
         public XMDCure aXMDCure = null;
         /// <summary>
-        /// Grid row indexes are used directly as indexes into this list.
+        /// A sorted grid shows it in another order, so a selected row is matched to its entry by
+        /// item, not by row index.
         /// </summary>
         public List<XMDCureVideo> aFileList = null;
 
@@ -72,16 +73,17 @@ namespace GaldeLin
 
         private void dgVideoFileW_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (dgVideoFileW.SelectedIndex >= 0 && dgVideoFileW.SelectedIndex < aFileList.Count)
+            XMDCureVideo a = dgVideoFileW.SelectedItem as XMDCureVideo;
+            if (a != null)
             {
-                ShowCureVideoData(aFileList[dgVideoFileW.SelectedIndex]);
+                ShowCureVideoData(a);
             }
         }
 
         /// <summary>
         /// A null entry resets the fields for a new record: the date becomes now, the state "Not
-        /// Specified" and the note empty. The video player keeps its last source, because
-        /// SetVideoFile returns on an empty name.
+        /// Specified" and the note empty. The video player is cleared, so no earlier video stays on
+        /// screen.
         /// </summary>
         public void ShowCureVideoData(XMDCureVideo a)
         {
@@ -89,7 +91,7 @@ namespace GaldeLin
             {
                 labelVName.Content = RS_ChineseMDS.RS_Name + ": " ;
                 labelVType.Content = RS_ChineseMDS.RS_Type + ": " ;
-                SetVideoFile("", "");
+                VideoHelper.SetPlayerSource(aVideoCtrl, "", "Cure", "");
                 tbDate.Text = System.DateTime.Now.ToString();
                 // "Not Specified" is the Tag of the first cbState item.
                 WHelper.CBSetSelect(cbState, "Not Specified");
@@ -130,10 +132,11 @@ namespace GaldeLin
 
         /// <summary>
         /// Same rules as the picture search, over sType, XName and VideoFile: from the row after
-        /// the selection, no wrap, and -1 clears the selection.
+        /// the selection in the order the grid shows, no wrap, and -1 clears the selection.
         /// </summary>
         public int FindFile(string sFilter)
         {
+            if (aFileList == null) return -1;
             string sfilter = sFilter.ToUpper();
             int isel = dgVideoFileW.SelectedIndex;
             isel++;
@@ -141,12 +144,13 @@ namespace GaldeLin
             int idx = -1;
             for (int n = isel; n < aFileList.Count; n++)
             {
-                if (aFileList[n].sType.ToUpper().IndexOf(sfilter) < 0 && aFileList[n].XName.ToUpper().IndexOf(sfilter) < 0 && aFileList[n].VideoFile.ToUpper().IndexOf(sfilter) < 0) continue;
+                XMDCureVideo a = (XMDCureVideo)dgVideoFileW.Items[n];
+                if (a.sType.ToUpper().IndexOf(sfilter) < 0 && a.XName.ToUpper().IndexOf(sfilter) < 0 && a.VideoFile.ToUpper().IndexOf(sfilter) < 0) continue;
                 idx = n;
                 break;
             }
             dgVideoFileW.SelectedIndex = idx;
-            if (idx >= 0 && idx < aFileList.Count) dgVideoFileW.ScrollIntoView(aFileList[idx]);
+            if (idx >= 0 && idx < aFileList.Count) dgVideoFileW.ScrollIntoView(dgVideoFileW.Items[idx]);
             return idx;
         }
         /// <summary>
@@ -163,6 +167,8 @@ namespace GaldeLin
                 FindFile(tbFind.Text.Trim());
                 return;
             }
+            // With no list bound, Previous and Next have nothing to step through.
+            if ((btn == btnPrevious || btn == btnNext) && aFileList == null) return;
             if (btn == btnPrevious)
             {
                 int n = dgVideoFileW.SelectedIndex;
@@ -171,7 +177,7 @@ namespace GaldeLin
                 if (n >= 0 && n < aFileList.Count)
                 {
                     dgVideoFileW.SelectedIndex = n;
-                    dgVideoFileW.ScrollIntoView(aFileList[n]);
+                    dgVideoFileW.ScrollIntoView(dgVideoFileW.Items[n]);
                 }
                 return;
             }
@@ -183,14 +189,14 @@ namespace GaldeLin
                 if (n >= 0 && n < aFileList.Count)
                 {
                     dgVideoFileW.SelectedIndex = n;
-                    dgVideoFileW.ScrollIntoView(aFileList[n]);
+                    dgVideoFileW.ScrollIntoView(dgVideoFileW.Items[n]);
                 }
                 return;
             }
-            // The edited entry is written back at the same index only when the dialog sets fRtn.
+            // The edited entry is written back at its list index only when the dialog sets fRtn.
             if (btn == btnEdit)
             {
-                int isel = dgVideoFileW.SelectedIndex;
+                int isel = dgVideoFileW.SelectedItem is XMDCureVideo sel ? aFileList.IndexOf(sel) : -1;
                 if (isel != -1)
                 {
                     CureVideoDlg dlg = new CureVideoDlg(aFileList[isel]);
@@ -228,7 +234,7 @@ namespace GaldeLin
             // parsed by WHelper.GetDateTime.
             if (btn == btnSave)
             {
-                int isel = dgVideoFileW.SelectedIndex;
+                int isel = dgVideoFileW.SelectedItem is XMDCureVideo sel ? aFileList.IndexOf(sel) : -1;
                 if (isel >= 0)
                 {
                     XMDCureVideo a = aFileList[isel];
@@ -245,7 +251,7 @@ namespace GaldeLin
             }
             if (btn == btnDelete)
             {
-                int isel = dgVideoFileW.SelectedIndex;
+                int isel = dgVideoFileW.SelectedItem is XMDCureVideo sel ? aFileList.IndexOf(sel) : -1;
                 if (isel < 0) MessageBox.Show("No Cure Video selected!", "ERROR", MessageBoxButton.OK, MessageBoxImage.Hand);
                 else DeleteCureVideo(aFileList[isel], isel);
                 return;

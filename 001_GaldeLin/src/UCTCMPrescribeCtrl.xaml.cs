@@ -167,6 +167,8 @@ namespace GaldeLin
                 }
                 tbIngredient.Text = sIngredient;
             }
+            else
+                tbIngredient.Text = "";
 
             if (aPrescribe.aImageFiles != null && aPrescribe.aImageFiles.Count > 0)
             {

@@ -102,8 +102,9 @@ namespace GaldeLin
                     {
                         if (!Directory.Exists(sDir))
                             Directory.CreateDirectory(sDir);
-                        // Overwrites any same-named file already in Data\, so two videos with one
-                        // file name end up sharing one stored copy.
+                        // A different file already stored under this name is kept: the copy takes
+                        // the first free name, e.g. "clip_1.mp4", "clip_2.mp4".
+                        for (int n = 1; System.IO.File.Exists(sDir + sX); n++) sX = System.IO.Path.GetFileNameWithoutExtension(dlg.FileName) + "_" + n + System.IO.Path.GetExtension(dlg.FileName);
                         System.IO.File.Copy(dlg.FileName, sDir + sX, true);
                     }
                     // Stored path is relative to VideoDir, e.g. "Data\clip.mp4".
