@@ -44,9 +44,8 @@ namespace GaldeLin
             if (b == null) return;
             if (b == btnOk)
             {
-                // Read even when the goal row is collapsed, so Goal is overwritten on OK whether
-                // or not the user could choose one.
-                Goal = WHelper.CBGetSelect(cbGoal);
+                // Read only when the goal row is shown; otherwise the goal passed in is kept.
+                if (gridGoal.Visibility == Visibility.Visible) Goal = WHelper.CBGetSelect(cbGoal);
                 DialogResult = true;
                 Close();
             }

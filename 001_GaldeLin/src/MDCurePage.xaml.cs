@@ -72,10 +72,12 @@ namespace GaldeLin
             // The tooltip reports the count, for example "Total Cure: 12".
             ToolTipService.SetToolTip(tbFilter, "Total Cure: " + nCureCount.ToString());
 
-            // On an empty result, the detail panes keep whatever they showed before. Otherwise the
-            // first row is shown even though the grid has no selection.
+            // On an empty result, the detail panes are cleared. Otherwise the first row is shown
+            // even though the grid has no selection.
             if (nCureCount > 0)
                 ShowMDCureUI(aXMDCureList[0]);
+            else
+                ShowMDCureUI(null);
 
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }
@@ -120,6 +122,7 @@ namespace GaldeLin
                 tbPhone.Text = "";
                 tbNote.Text = "";
                 iPatientID  = -1;
+                ShowPatientCureUI(null);
             }
             else
             {

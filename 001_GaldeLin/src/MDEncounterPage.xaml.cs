@@ -64,7 +64,9 @@ namespace GaldeLin
             nCureCount = aXMDCureList.Count;
             ToolTipService.SetToolTip(tbFilter, "Total Cure: " + nCureCount.ToString());
             // The first visit is shown, but no grid row is selected, so SelectedIndex stays -1.
+            // With no visits the form is cleared.
             if (nCureCount > 0) ShowMDCureUI(aXMDCureList[0]);
+            else ShowMDCureUI(null);
             this.Cursor = Cursors.Arrow;
         }
 
@@ -107,6 +109,7 @@ namespace GaldeLin
                 tbNote.Text = "";
                 // -1 means no patient is cached, so the next visit always reloads its patient.
                 iPatientID = -1;
+                ShowPatientCureUI(null);
             }
             else
             {

@@ -171,8 +171,9 @@ namespace GaldeLin
         public void MDAppointment_GetByFilter(DateTime? startDt, int nday, string patName, string proName)
         {
             DateTime? endDt;
-            // Both bounds are inclusive and SchDate is parsed back at midnight; a start of 03/01
-            // with 2 days gives an end of 03/03. With no start date there is no date bound at all.
+            // The start bound is inclusive and the end bound exclusive, and SchDate is parsed back
+            // at midnight; a start of 03/01 with 2 days lists 03/01 and 03/02. With no start date
+            // there is no date bound at all.
             endDt = null; if (startDt != null) endDt = startDt.Value.AddDays(nday);
             xLVAppointmentList = new List<XMDAppointment>();
             foreach (XMDAppointment bk in aXMDAppointmentListALL)
@@ -181,7 +182,7 @@ namespace GaldeLin
                 // every row.
                 if (
                 (startDt == null || WHelper.GetDateTime(bk.SchDate) >= startDt)
-                && (endDt == null || WHelper.GetDateTime(bk.SchDate) <= endDt)
+                && (endDt == null || WHelper.GetDateTime(bk.SchDate) < endDt)
                 && (String.IsNullOrEmpty(patName) || (bk.PatientName.IndexOf(patName) >= 0))
                 && (String.IsNullOrEmpty(proName) || (bk.ProviderName.IndexOf(proName) >= 0)))
                 {
@@ -245,7 +246,7 @@ namespace GaldeLin
         {
             lvCureList.ItemsSource = null;
             // Treatment history is looked up by the patient's ID, not by IDX.
-            aXMDCureList = BPXMDCureMgr.FindByPatientID(aXMDPatient.ID);
+            aXMDCureList = aXMDPatient != null ? BPXMDCureMgr.FindByPatientID(aXMDPatient.ID) : null;
             if (aXMDCureList != null && aXMDCureList.Count > 0)
             {
                 // The grid gets a sorted view, newest visit first, while aXMDCureList keeps its
@@ -395,6 +396,11 @@ namespace GaldeLin
                 else
                 {
                     aXMDPatient = BPXMDPatientMgr.Find(aXMDAppointment.PatientIDX);
+                    if (aXMDPatient == null)
+                    {
+                        MessageBox.Show("Patient not found!", "ERROR", MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
+                    }
                     MDTreatmentDlg aDlg = new MDTreatmentDlg();
                     aDlg.Owner = this;
                     aDlg.aXMDCureCopy = aXMDCureCopy;

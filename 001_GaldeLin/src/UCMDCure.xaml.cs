@@ -122,8 +122,8 @@ namespace GaldeLin
 
                 aImageList = null;
                 aVideoList = null;
-                ucCureVideoPlayerW.aXMDCure = aXMDCure;
-                ucCureVideoPlayerW.aFileList = aVideoList;
+                ucCureImagePlayerW.SetObject(aXMDCure, aImageList);
+                ucCureVideoPlayerW.SetObject(aXMDCure, aVideoList);
             }
             else
             {

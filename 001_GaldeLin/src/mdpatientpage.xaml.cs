@@ -338,7 +338,7 @@ namespace GaldeLin
                 tb8.FontWeight = GlobalVarX.gFontWeight;
                 tb8.Width = new DataGridLength(40);
                 tb8.Visibility = Visibility.Collapsed;
-                tb8.Binding = new Binding(RS_ChineseMDS.RS_IDX);
+                tb8.Binding = new Binding("IDX");
                 tb8.IsReadOnly = true;
                 dg.Columns.Add(tb8);
             }
