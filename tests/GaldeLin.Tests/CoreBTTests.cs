@@ -242,8 +242,8 @@ namespace GaldeLin.Tests
         public void SeedStoreLetsTheSeededUserIn()
         {
             string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "001_GaldeLin", "BT"))) dir = Path.GetDirectoryName(dir);
-            BPAppMgr.OpenBT(Path.Combine(dir, "001_GaldeLin", "BT"), "ChineseMD");
+            while (!Directory.Exists(Path.Combine(dir, "GaldeLin", "BT"))) dir = Path.GetDirectoryName(dir);
+            BPAppMgr.OpenBT(Path.Combine(dir, "GaldeLin", "BT"), "ChineseMD");
             BPXMDUserMgr.LoadAll(true);
             BPXMDRoleMgr.LoadAll(true);
             BPAppMgr.CloseBT();

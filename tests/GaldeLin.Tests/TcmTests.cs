@@ -18,8 +18,8 @@ namespace GaldeLin.Tests
         private static string SampleBT()
         {
             string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "001_GaldeLin", "BT"))) dir = Path.GetDirectoryName(dir);
-            return Path.Combine(dir, "001_GaldeLin", "BT");
+            while (!Directory.Exists(Path.Combine(dir, "GaldeLin", "BT"))) dir = Path.GetDirectoryName(dir);
+            return Path.Combine(dir, "GaldeLin", "BT");
         }
 
         private static void LoadTCM(string dir)
