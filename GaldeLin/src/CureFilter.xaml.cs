@@ -585,9 +585,9 @@ namespace GaldeLin
         {
             // This drops the owner's reference to this window when the owner is an MDEncounterPage,
             // so it does not keep pointing at a closed window. Any other owner is left alone.
-            MDEncounterPage wpi = Owner as MDEncounterPage;
-            if (wpi != null)
-                wpi.wCureFilter = null;
+            MDEncounterPage wEncounterPage = Owner as MDEncounterPage;
+            if (wEncounterPage != null)
+                wEncounterPage.wCureFilter = null;
         }
 
     }

@@ -102,10 +102,10 @@ namespace GaldeLin
                     // so "Type: .jpg" gives ".jpg".
                     labelVType.Content = RS_ChineseMDS.RS_Type + ": " + System.IO.Path.GetExtension(dlg.FileName);
                     string newDir = GlobalVarX.ImageDir + "Data\\";
-                    string fn2 = newDir + sFileName;
+                    string sDest = newDir + sFileName;
                     // File.Copy onto itself throws, so a file picked from the data folder is used
                     // where it is.
-                    if (System.IO.Path.GetFullPath(dlg.FileName) != System.IO.Path.GetFullPath(fn2))
+                    if (System.IO.Path.GetFullPath(dlg.FileName) != System.IO.Path.GetFullPath(sDest))
                     {
                         if (!System.IO.Directory.Exists(newDir)) System.IO.Directory.CreateDirectory(newDir);
                         // A different file already stored under this name is kept: the copy takes

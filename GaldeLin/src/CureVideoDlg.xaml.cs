@@ -65,37 +65,37 @@ namespace GaldeLin
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            Button a = (Button)sender;
-            if (a == null)
+            Button btn = (Button)sender;
+            if (btn == null)
                 return;
 
-            if (a == btnSave)
+            if (btn == btnSave)
             {
                 fRtn = true;
                 SaveFromUI();
                 this.Close();
             }
-            else if (a == btnClose)
+            else if (btn == btnClose)
             {
                 fRtn = false;
                 this.Close();
             }
-            else if (a == btnSelFile)
+            else if (btn == btnSelFile)
             {
                 var dlg = new OpenFileDialog();
                 dlg.Filter = "Video files(*.wmv; *.mp4 )|*.wmv;*.mp4|All files(*.*)|*.*";
                 if (dlg.ShowDialog() == true)
                 {
-                    string sX = System.IO.Path.GetFileName(dlg.FileName);
+                    string sFileName = System.IO.Path.GetFileName(dlg.FileName);
                     // The name defaults to the file name only when the box is blank, so a typed
                     // name survives a new file choice.
-                    if (string.IsNullOrEmpty(tbXName.Text.Trim())) tbXName.Text = sX;
+                    if (string.IsNullOrEmpty(tbXName.Text.Trim())) tbXName.Text = sFileName;
                     labelVName.Content = $"{RS_ChineseMDS.RS_Name}: {tbXName.Text}";
                     labelVType.Content = $"{RS_ChineseMDS.RS_Type}: {System.IO.Path.GetExtension(dlg.FileName)}";
                     // VideoDir is joined by plain concatenation, so it must end with a path
                     // separator.
                     string sDir = GlobalVarX.VideoDir + @"Data\";
-                    string sDest = sDir + sX;
+                    string sDest = sDir + sFileName;
                     // Comparing full paths skips the copy when the chosen file already is the
                     // stored copy, since File.Copy onto itself throws.
                     if (System.IO.Path.GetFullPath(dlg.FileName) != System.IO.Path.GetFullPath(sDest))
@@ -104,12 +104,12 @@ namespace GaldeLin
                             Directory.CreateDirectory(sDir);
                         // A different file already stored under this name is kept: the copy takes
                         // the first free name, e.g. "clip_1.mp4", "clip_2.mp4".
-                        for (int n = 1; System.IO.File.Exists(sDir + sX); n++) sX = System.IO.Path.GetFileNameWithoutExtension(dlg.FileName) + "_" + n + System.IO.Path.GetExtension(dlg.FileName);
-                        System.IO.File.Copy(dlg.FileName, sDir + sX, true);
+                        for (int n = 1; System.IO.File.Exists(sDir + sFileName); n++) sFileName = System.IO.Path.GetFileNameWithoutExtension(dlg.FileName) + "_" + n + System.IO.Path.GetExtension(dlg.FileName);
+                        System.IO.File.Copy(dlg.FileName, sDir + sFileName, true);
                     }
                     // Stored path is relative to VideoDir, e.g. "Data\clip.mp4".
-                    tbVideoFile.Text = @"Data\" + sX;
-                    SetVideoFile(@"Data\" + sX, tbXName.Text);
+                    tbVideoFile.Text = @"Data\" + sFileName;
+                    SetVideoFile(@"Data\" + sFileName, tbXName.Text);
                 }
             }
 

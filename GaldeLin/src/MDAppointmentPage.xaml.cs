@@ -74,7 +74,7 @@ namespace GaldeLin
                         {
                             GrpID = bk.Key,
                             aTSlot = bk.First(),
-                            CountOfItems = (bk.Count() > 0) ? bk.Count() : 0
+                            CountOfItems = bk.Count()
                         });
 
                         foreach (var gpBooking in groupedBookings)
@@ -113,8 +113,6 @@ namespace GaldeLin
                             appt.PatientIDX = gpBooking.aTSlot.PatientIDX;
                             appt.PatientName = gpBooking.aTSlot.PatientName;
                             appt.SchTime = gpBooking.aTSlot.TSlot;
-                            appt.PatientIDX = gpBooking.aTSlot.PatientIDX;
-                            appt.PatientName = gpBooking.aTSlot.PatientName;  
 
                             appt.SchLength = iSchLength;
                             appt.LocationIDX = gpBooking.aTSlot.LocationIDX;

@@ -69,27 +69,27 @@ namespace GaldeLin
                   // Slots of one day are grouped by GrpID. The first slot of a group supplies the
                   // appointment details, and the group size gives its length at 15 minutes per
                   // slot, so 3 slots make 45 minutes.
-                  var xGrpIDs = aXBookingDay.aXBookingList.GroupBy(row => row.GrpID)
+                  var groupedBookings = aXBookingDay.aXBookingList.GroupBy(row => row.GrpID)
                                   .Select(bk => new
                                   {
                                      GrpID = bk.Key,
-                                     TSlot = bk.First(),
-                                     CountOfItems = bk.Count() > 0 ? bk.Count() : 0
+                                     aTSlot = bk.First(),
+                                     CountOfItems = bk.Count()
                                   });
 
-                  foreach (var xItem in xGrpIDs)
+                  foreach (var xItem in groupedBookings)
                   {
                      // Each group is one appointment. Groups with no group ID, or whose first slot
                      // is still open, are not booked and are left out.
-                     if (xItem.GrpID <= 0 || xItem.TSlot.IsAvailable) continue;
+                     if (xItem.GrpID <= 0 || xItem.aTSlot.IsAvailable) continue;
                      //
                      int schLength = xItem.CountOfItems * 15; //15 mins per count
                                                               //
                      XMDAppointment xAppointment = new XMDAppointment();
                      //
-                     if (xItem.TSlot.LocationIDX > 0)
+                     if (xItem.aTSlot.LocationIDX > 0)
                      {
-                        XLocation xLoc = BPXLocationMgr.Find(xItem.TSlot.LocationIDX);
+                        XLocation xLoc = BPXLocationMgr.Find(xItem.aTSlot.LocationIDX);
                         if (xLoc != null)
                            xAppointment.Location = xLoc.Name;
                         else
@@ -107,19 +107,17 @@ namespace GaldeLin
                      // The date is kept as an MM/dd/yyyy string, and the filter parses it back
                      // with WHelper.GetDateTime.
                      xAppointment.SchDate = aXBookingDay.XDate.ToString("MM/dd/yyyy");
-                     xAppointment.timeSlotGrpIDX = xItem.TSlot.GrpID;
-                     xAppointment.PatientIDX = xItem.TSlot.PatientIDX;
-                     xAppointment.PatientName = xItem.TSlot.PatientName;
-                     xAppointment.SchTime = xItem.TSlot.TSlot;
+                     xAppointment.timeSlotGrpIDX = xItem.aTSlot.GrpID;
+                     xAppointment.PatientIDX = xItem.aTSlot.PatientIDX;
+                     xAppointment.PatientName = xItem.aTSlot.PatientName;
+                     xAppointment.SchTime = xItem.aTSlot.TSlot;
 
-                     xAppointment.PatientIDX = xItem.TSlot.PatientIDX;
-                     xAppointment.PatientName = xItem.TSlot.PatientName;
                      xAppointment.SchLength = schLength;
-                     xAppointment.LocationIDX = xItem.TSlot.LocationIDX;
-                     xAppointment.Location = BPXLocationMgr.GetName(xItem.TSlot.LocationIDX);
-                     xAppointment.SchType = xItem.TSlot.SchType;
-                     xAppointment.Reason = xItem.TSlot.Reason;
-                     xAppointment.Note = xItem.TSlot.Note;
+                     xAppointment.LocationIDX = xItem.aTSlot.LocationIDX;
+                     xAppointment.Location = BPXLocationMgr.GetName(xItem.aTSlot.LocationIDX);
+                     xAppointment.SchType = xItem.aTSlot.SchType;
+                     xAppointment.Reason = xItem.aTSlot.Reason;
+                     xAppointment.Note = xItem.aTSlot.Note;
 
                      aXMDAppointmentListALL.Add(xAppointment);
 

@@ -324,12 +324,12 @@ namespace GaldeLin
         /// </summary>
         public static XMDCure FindMDCure(int IDX)
         {
-            foreach (XMDCure aArticle in aXMDCureList)
+            foreach (XMDCure aCure in aXMDCureList)
             {
-                if (aArticle.IDX == IDX)
+                if (aCure.IDX == IDX)
                 {
-                    aXMDCure = aArticle;
-                    return aArticle;
+                    aXMDCure = aCure;
+                    return aCure;
                 }
             }
             return null;

@@ -489,11 +489,11 @@ namespace GaldeLin
             }
             else if (btn == btnSelectRuleNet)
             {
-                Microsoft.Win32.OpenFileDialog openFileDialog1 = new Microsoft.Win32.OpenFileDialog();
-                openFileDialog1.Filter = "Rule Network files(*.json; *.rn)|*.json;*.rn|All files(*.*)|*.*";
-                if (openFileDialog1.ShowDialog() == true)
+                Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
+                dlg.Filter = "Rule Network files(*.json; *.rn)|*.json;*.rn|All files(*.*)|*.*";
+                if (dlg.ShowDialog() == true)
                 {
-                    tbRuleNet.Text = openFileDialog1.FileName;
+                    tbRuleNet.Text = dlg.FileName;
                 }
             }
         }

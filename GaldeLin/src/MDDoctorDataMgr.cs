@@ -35,12 +35,12 @@ namespace GaldeLin
         /// </summary>
         public static XMDDoctor FindMDDoctor(int IDX)
         {
-            foreach (XMDDoctor aArticle in aXMDDoctorList)
+            foreach (XMDDoctor aDoctor in aXMDDoctorList)
             {
-                if (aArticle.IDX == IDX)
+                if (aDoctor.IDX == IDX)
                 {
-                    aXMDDoctor = aArticle;
-                    return aArticle;
+                    aXMDDoctor = aDoctor;
+                    return aDoctor;
                 }
             }
             return null;

@@ -154,8 +154,8 @@ namespace GaldeLin
             Button button = sender as Button;
             if (button == null) return;
             // Dispatch uses the XAML x:Name, so renaming a button stops its case from matching.
-            string tag = button.Name;
-            switch (tag)
+            string sName = button.Name;
+            switch (sName)
             {
                 case "btnReload":
                     LoadData();

@@ -32,12 +32,12 @@ namespace GaldeLin
         /// </summary>
         public static XMDPatient FindMDPatient(int IDX)
         {
-            foreach (XMDPatient aArticle in aXMDPatientList)
+            foreach (XMDPatient aPatient in aXMDPatientList)
             {
-                if (aArticle.IDX == IDX)
+                if (aPatient.IDX == IDX)
                 {
-                    aXMDPatient = aArticle;
-                    return aArticle;
+                    aXMDPatient = aPatient;
+                    return aPatient;
                 }
             }
             return null;

@@ -35,7 +35,7 @@ namespace GaldeLin
             // Starts with the manager's shared list. The first filtered fetch replaces it.
             aXMDPatientNewList = BPXMDPatientNewMgr.aXMDPatientNewList;
         }
-        private void MDPatientPage_Loaded(object sender, RoutedEventArgs e)
+        private void MDPatientNewPage_Loaded(object sender, RoutedEventArgs e)
         {
             // The control's add, edit and delete callbacks refetch the list and show the saved record
             // again, so the form holds its stored IDX; after a delete the form starts a new record.
@@ -80,14 +80,14 @@ namespace GaldeLin
                     int.TryParse(aItems[5].Trim(), out iBegIdx);
 
             }
-            XMDPatient_GetByFilter(ID, sName, sSex, iBegAge, iEndAge, iBegIdx, iCurrent);
+            XMDPatientNew_GetByFilter(ID, sName, sSex, iBegAge, iEndAge, iBegIdx, iCurrent);
 
         }
 
         /// <summary>
         /// 依過濾條件提取患者列表
         /// </summary>
-        public void XMDPatient_GetByFilter(
+        public void XMDPatientNew_GetByFilter(
             int ID, string sName, string sSex, int iBegAge, int iEndAge, int iBegIdx, int iCurrent)
         {
             aXMDPatientNewList = BPXMDPatientNewMgr.FindByFilter(ID, sName, sSex, 
@@ -209,7 +209,7 @@ namespace GaldeLin
             ucMDPatientNew.ShowData(aPatient);
         }
 
-        private void lvPatientList_SelectedIndexChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        private void lvPatientNewList_SelectedIndexChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             // Selection changes are ignored while MainWindow.tp.iSelectAble is 0.
             if (MainWindow.tp.iSelectAble == 0)

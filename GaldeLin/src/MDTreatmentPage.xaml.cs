@@ -87,58 +87,56 @@ namespace GaldeLin
             else aXMDAppointmentListALL.Clear();
             if (aXMDBookingList != null)
             {
-                foreach (XMDBooking MK in aXMDBookingList) // all bookings
+                foreach (XMDBooking aXMDBooking in aXMDBookingList) // all bookings
                 {
-                    foreach (XBookingDay aDay in MK.aXBookingDays) // for oen booking
+                    foreach (XBookingDay aDay in aXMDBooking.aXBookingDays) // for oen booking
                     {
                         // Slots of one day that share a GrpID form a single appointment, so each
                         // group becomes one row and its first slot supplies the details.
-                        var TmpAAA = aDay.aXBookingList // one day
+                        var groupedBookings = aDay.aXBookingList // one day
                          .GroupBy(row => row.GrpID)
                          .Select(group => new
                          {
                              GrpID = group.Key,
                              First = group.First(),
-                             CountOfItems = group.Count() >0 ? group.Count(): 0
+                             CountOfItems = group.Count()
                          });
-                        foreach (var Theone in TmpAAA)
+                        foreach (var gpBooking in groupedBookings)
                         {
                             // A GrpID of zero or below marks a slot outside any group, and an
                             // available first slot means the group is not booked; neither is
                             // listed.
-                            if (Theone.GrpID <= 0) continue;
-                            if (Theone.First.IsAvailable == true) continue;
+                            if (gpBooking.GrpID <= 0) continue;
+                            if (gpBooking.First.IsAvailable == true) continue;
 
                             // Each slot counts as 15 minutes, so a group of 3 slots gives a length
                             // of 45.
-                            int nLength = Theone.CountOfItems * 15;
+                            int nLength = gpBooking.CountOfItems * 15;
 
                             XMDAppointment aAppointmentInfo = new XMDAppointment();
                             // Get Location Information !!!!!! 
-                            if (Theone.First.LocationIDX > 0)
+                            if (gpBooking.First.LocationIDX > 0)
                             {
-                                XLocation aLocation = BPXLocationMgr.Find(Theone.First.LocationIDX);
+                                XLocation aLocation = BPXLocationMgr.Find(gpBooking.First.LocationIDX);
                                 if (aLocation != null) aAppointmentInfo.Location = aLocation.Name;
                                 else aAppointmentInfo.Location = "";
                             }
                             else aAppointmentInfo.Location = "";
-                            aAppointmentInfo.ProviderIDX = MK.ProviderIDX;
-                            aAppointmentInfo.ProviderName = MK.ProviderName;
-                            aAppointmentInfo.apptIDX = MK.IDX;
+                            aAppointmentInfo.ProviderIDX = aXMDBooking.ProviderIDX;
+                            aAppointmentInfo.ProviderName = aXMDBooking.ProviderName;
+                            aAppointmentInfo.apptIDX = aXMDBooking.IDX;
                             aAppointmentInfo.bookDayIDX = aDay.IDX;
                             aAppointmentInfo.SchDate = aDay.XDate.ToString("MM/dd/yyyy");
-                            aAppointmentInfo.timeSlotGrpIDX = Theone.First.GrpID;
-                            aAppointmentInfo.PatientIDX = Theone.First.PatientIDX;
-                            aAppointmentInfo.PatientName = Theone.First.PatientName;
-                            aAppointmentInfo.SchTime = Theone.First.TSlot;
-                            aAppointmentInfo.PatientIDX = Theone.First.PatientIDX;
-                            aAppointmentInfo.PatientName = Theone.First.PatientName;
+                            aAppointmentInfo.timeSlotGrpIDX = gpBooking.First.GrpID;
+                            aAppointmentInfo.PatientIDX = gpBooking.First.PatientIDX;
+                            aAppointmentInfo.PatientName = gpBooking.First.PatientName;
+                            aAppointmentInfo.SchTime = gpBooking.First.TSlot;
                             aAppointmentInfo.SchLength = nLength;
-                            aAppointmentInfo.LocationIDX = Theone.First.LocationIDX;
-                            aAppointmentInfo.Location = BPXLocationMgr.GetName(Theone.First.LocationIDX);
-                            aAppointmentInfo.SchType = Theone.First.SchType;
-                            aAppointmentInfo.Reason = Theone.First.Reason;
-                            aAppointmentInfo.Note = Theone.First.Note;
+                            aAppointmentInfo.LocationIDX = gpBooking.First.LocationIDX;
+                            aAppointmentInfo.Location = BPXLocationMgr.GetName(gpBooking.First.LocationIDX);
+                            aAppointmentInfo.SchType = gpBooking.First.SchType;
+                            aAppointmentInfo.Reason = gpBooking.First.Reason;
+                            aAppointmentInfo.Note = gpBooking.First.Note;
 
                             aXMDAppointmentListALL.Add(aAppointmentInfo);
                         }

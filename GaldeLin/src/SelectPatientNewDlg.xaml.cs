@@ -93,14 +93,14 @@ namespace GaldeLin
                     int.TryParse(aItems[5].Trim(), out iBegIdx);
 
             }
-            XMDPatient_GetByFilter(ID, sName, sSex, iBegAge, iEndAge, iBegIdx, iCurrent);
+            XMDPatientNew_GetByFilter(ID, sName, sSex, iBegAge, iEndAge, iBegIdx, iCurrent);
 
         }
 
         /// <summary>
         /// 依過濾條件提取患者列表
         /// </summary>
-        public void XMDPatient_GetByFilter(
+        public void XMDPatientNew_GetByFilter(
             int ID, string sName, string sSex, int iBegAge, int iEndAge, int iBegIdx, int iCurrent)
         {
             // Detached first so the grid drops the old rows before the new collection is bound.

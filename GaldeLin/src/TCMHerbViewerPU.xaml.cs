@@ -26,7 +26,7 @@ namespace GaldeLin
             aHerb = _herb;
             ucTCMHerbCtrl.SetObject(aHerb);
         }
-        private void TCMHerbViewer_Loaded(object sender, RoutedEventArgs e)
+        private void TCMHerbViewerPU_Loaded(object sender, RoutedEventArgs e)
         {
             // ctrl refers to this window only after it has loaded.
             ctrl = this;

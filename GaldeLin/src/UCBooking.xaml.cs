@@ -18,7 +18,7 @@ namespace GaldeLin
         public string ServiceError = "";
         public WHelper.CBHandler2 pShowCB = null;
 
-        public XMDBooking aXMDAppointment = null;
+        public XMDBooking aXMDBooking = null;
         public XMDPatientNew aXMDPatientNew = null;
         public XMDDoctor aXMDDoctor = null;
         public ObservableCollection<XLocation> aXLocationList = null;
@@ -84,39 +84,39 @@ namespace GaldeLin
         }
         public void ShowXBookingDay(Object o1, Object o2)
         {
-            UCDay aUCDay1 = o1 as UCDay;
+            UCDay aUCDay = o1 as UCDay;
             // A column emptied by the clearing below raises this too; it must not clear the
             // column just clicked.
-            if (aUCDay1.dgDay.SelectedItems.Count == 0) return;
+            if (aUCDay.dgDay.SelectedItems.Count == 0) return;
             aXBookingDayWorking = o2 as XBookingDay;
-            aSelectedTSlots = aUCDay1.dgDay.SelectedItems;
+            aSelectedTSlots = aUCDay.dgDay.SelectedItems;
 
 
             // Clears selection in every other column so that only one day's slots count as the
             // current selection.
-            if (aUCDay1 != ucDay) ucDay.ClearDGSelect();
-            if (aUCDay1 != ucDay1) ucDay1.ClearDGSelect();
-            if (aUCDay1 != ucDay2) ucDay2.ClearDGSelect();
-            if (aUCDay1 != ucDay3) ucDay3.ClearDGSelect();
-            if (aUCDay1 != ucDay4) ucDay4.ClearDGSelect();
-            if (aUCDay1 != ucDay5) ucDay5.ClearDGSelect();
-            if (aUCDay1 != ucDay6) ucDay6.ClearDGSelect();
-            if (aUCDay1 != ucDay7) ucDay7.ClearDGSelect();
+            if (aUCDay != ucDay) ucDay.ClearDGSelect();
+            if (aUCDay != ucDay1) ucDay1.ClearDGSelect();
+            if (aUCDay != ucDay2) ucDay2.ClearDGSelect();
+            if (aUCDay != ucDay3) ucDay3.ClearDGSelect();
+            if (aUCDay != ucDay4) ucDay4.ClearDGSelect();
+            if (aUCDay != ucDay5) ucDay5.ClearDGSelect();
+            if (aUCDay != ucDay6) ucDay6.ClearDGSelect();
+            if (aUCDay != ucDay7) ucDay7.ClearDGSelect();
         }
         public void EditXBookingDay(Object o1, Object o2)
         {
-            UCDay aUCDay1 = o1 as UCDay;
+            UCDay aUCDay = o1 as UCDay;
             aXBookingDayWorking = o2 as XBookingDay;
-            aSelectedTSlots = aUCDay1.dgDay.SelectedItems;
+            aSelectedTSlots = aUCDay.dgDay.SelectedItems;
 
-            if (aUCDay1 != ucDay) ucDay.ClearDGSelect();
-            if (aUCDay1 != ucDay1) ucDay1.ClearDGSelect();
-            if (aUCDay1 != ucDay2) ucDay2.ClearDGSelect();
-            if (aUCDay1 != ucDay3) ucDay3.ClearDGSelect();
-            if (aUCDay1 != ucDay4) ucDay4.ClearDGSelect();
-            if (aUCDay1 != ucDay5) ucDay5.ClearDGSelect();
-            if (aUCDay1 != ucDay6) ucDay6.ClearDGSelect();
-            if (aUCDay1 != ucDay7) ucDay7.ClearDGSelect();
+            if (aUCDay != ucDay) ucDay.ClearDGSelect();
+            if (aUCDay != ucDay1) ucDay1.ClearDGSelect();
+            if (aUCDay != ucDay2) ucDay2.ClearDGSelect();
+            if (aUCDay != ucDay3) ucDay3.ClearDGSelect();
+            if (aUCDay != ucDay4) ucDay4.ClearDGSelect();
+            if (aUCDay != ucDay5) ucDay5.ClearDGSelect();
+            if (aUCDay != ucDay6) ucDay6.ClearDGSelect();
+            if (aUCDay != ucDay7) ucDay7.ClearDGSelect();
 
             int iAvailable = XBookingTSlot.CountAvailable(aSelectedTSlots);
 
@@ -134,18 +134,18 @@ namespace GaldeLin
         }
         public void CancelXBookingDay(Object o1, Object o2)
         {
-            UCDay aUCDay1 = o1 as UCDay;
+            UCDay aUCDay = o1 as UCDay;
             aXBookingDayWorking = o2 as XBookingDay;
-            aSelectedTSlots = aUCDay1.dgDay.SelectedItems;
+            aSelectedTSlots = aUCDay.dgDay.SelectedItems;
 
-            if (aUCDay1 != ucDay) ucDay.ClearDGSelect();
-            if (aUCDay1 != ucDay1) ucDay1.ClearDGSelect();
-            if (aUCDay1 != ucDay2) ucDay2.ClearDGSelect();
-            if (aUCDay1 != ucDay3) ucDay3.ClearDGSelect();
-            if (aUCDay1 != ucDay4) ucDay4.ClearDGSelect();
-            if (aUCDay1 != ucDay5) ucDay5.ClearDGSelect();
-            if (aUCDay1 != ucDay6) ucDay6.ClearDGSelect();
-            if (aUCDay1 != ucDay7) ucDay7.ClearDGSelect();
+            if (aUCDay != ucDay) ucDay.ClearDGSelect();
+            if (aUCDay != ucDay1) ucDay1.ClearDGSelect();
+            if (aUCDay != ucDay2) ucDay2.ClearDGSelect();
+            if (aUCDay != ucDay3) ucDay3.ClearDGSelect();
+            if (aUCDay != ucDay4) ucDay4.ClearDGSelect();
+            if (aUCDay != ucDay5) ucDay5.ClearDGSelect();
+            if (aUCDay != ucDay6) ucDay6.ClearDGSelect();
+            if (aUCDay != ucDay7) ucDay7.ClearDGSelect();
 
             int iAvailable = XBookingTSlot.CountAvailable(aSelectedTSlots);
 
@@ -168,7 +168,7 @@ namespace GaldeLin
 
             // With no doctor chosen, all columns are emptied rather than left showing another
             // doctor's week.
-            if (aXMDAppointment == null)
+            if (aXMDBooking == null)
             {
                 ucDay.dgDay.ItemsSource = null;
                 ucDay1.dgDay.ItemsSource = null;
@@ -182,20 +182,20 @@ namespace GaldeLin
             }
             else
             {
-                DateTime dt3 = DateTime.Today;
-                aXBookingDay0 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3);
+                DateTime dt = DateTime.Today;
+                aXBookingDay0 = XBookingDay.FindByDay(aXMDBooking.aXBookingDays, dt);
                 ucDay.ShowData(aXBookingDay0, true);
 
                 DateTime currentDateTime = DateTime.Today;
                 {
                     // Walks forward from Sunday of the current week and stops at the first day
                     // that has booking data. On a Wednesday it tries Sunday, Monday, Tuesday and
-                    // Wednesday in that order. If none has data, dt3 ends at today. The seven week
-                    // columns then show dt3 through dt3 + 6.
+                    // Wednesday in that order. If none has data, dt ends at today. The seven week
+                    // columns then show dt through dt + 6.
                     for (int i = (int)currentDateTime.DayOfWeek; i >= 0; i--)
                     {
-                        dt3 = currentDateTime.AddDays(-i);
-                        aXBookingDay1 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3);
+                        dt = currentDateTime.AddDays(-i);
+                        aXBookingDay1 = XBookingDay.FindByDay(aXMDBooking.aXBookingDays, dt);
                         if (aXBookingDay1 != null)
                         {
                             break;
@@ -203,17 +203,17 @@ namespace GaldeLin
                     }
                 }
                 ucDay1.ShowData(aXBookingDay1, false);
-                aXBookingDay2 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(1));
+                aXBookingDay2 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(1));
                 ucDay2.ShowData(aXBookingDay2, false);
-                aXBookingDay3 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(2));
+                aXBookingDay3 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(2));
                 ucDay3.ShowData(aXBookingDay3, false);
-                aXBookingDay4 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(3));
+                aXBookingDay4 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(3));
                 ucDay4.ShowData(aXBookingDay4, false);
-                aXBookingDay5 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(4));
+                aXBookingDay5 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(4));
                 ucDay5.ShowData(aXBookingDay5, false);
-                aXBookingDay6 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(5));
+                aXBookingDay6 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(5));
                 ucDay6.ShowData(aXBookingDay6, false);
-                aXBookingDay7 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(6));
+                aXBookingDay7 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(6));
                 ucDay7.ShowData(aXBookingDay7, true);
                 // The last week column gets the week's navigation callback, so week paging is
                 // driven from that column; the single-day column pages its own day.
@@ -223,7 +223,7 @@ namespace GaldeLin
         }
         public void ShowDataX()
         {
-            if (aXMDAppointment == null)
+            if (aXMDBooking == null)
             {
                 ucDay.dgDay.ItemsSource = null;
                 ucDay1.dgDay.ItemsSource = null;
@@ -240,16 +240,16 @@ namespace GaldeLin
                 // Unlike ShowData, the single-day view keeps the date shown in its own text box,
                 // so a refresh after a save stays on that day. The week columns are still
                 // recomputed from today.
-                DateTime dt3 = WHelper.GetDateTimeX(ucDay.tbXDate.Text);
-                aXBookingDay0 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3);
+                DateTime dt = WHelper.GetDateTimeX(ucDay.tbXDate.Text);
+                aXBookingDay0 = XBookingDay.FindByDay(aXMDBooking.aXBookingDays, dt);
                 ucDay.ShowData(aXBookingDay0, true);
 
                 DateTime currentDateTime = DateTime.Today;
                 {
                     for (int i = (int)currentDateTime.DayOfWeek; i >= 0; i--)
                     {
-                        dt3 = currentDateTime.AddDays(-i);
-                        aXBookingDay1 = XBookingDay.FindByDay(aXMDAppointment.aXBookingDays, dt3);
+                        dt = currentDateTime.AddDays(-i);
+                        aXBookingDay1 = XBookingDay.FindByDay(aXMDBooking.aXBookingDays, dt);
                         if (aXBookingDay1 != null)
                         {
                             break;
@@ -257,17 +257,17 @@ namespace GaldeLin
                     }
                 }
                 ucDay1.ShowData(aXBookingDay1, false);
-                aXBookingDay2 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(1));
+                aXBookingDay2 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(1));
                 ucDay2.ShowData(aXBookingDay2, false);
-                aXBookingDay3 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(2));
+                aXBookingDay3 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(2));
                 ucDay3.ShowData(aXBookingDay3, false);
-                aXBookingDay4 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(3));
+                aXBookingDay4 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(3));
                 ucDay4.ShowData(aXBookingDay4, false);
-                aXBookingDay5 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(4));
+                aXBookingDay5 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(4));
                 ucDay5.ShowData(aXBookingDay5, false);
-                aXBookingDay6 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(5));
+                aXBookingDay6 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(5));
                 ucDay6.ShowData(aXBookingDay6, false);
-                aXBookingDay7 = BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt3.AddDays(6));
+                aXBookingDay7 = BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt.AddDays(6));
                 ucDay7.ShowData(aXBookingDay7, true);
                 ucDay7.pNaviCB = new WHelper.CBHandler2((o1, o2) => NaviWeekDay(o1, o2));
             }
@@ -301,7 +301,7 @@ namespace GaldeLin
             DateTime dt = DateTime.Today;
             if (dtX != null) dt = (DateTime)dtX;
             dt = dt.AddDays(incDay);
-            d.ShowData(BPXMDBookingMgr.MakeProviderDay(aXMDAppointment, dt), d.fNaviShow);
+            d.ShowData(BPXMDBookingMgr.MakeProviderDay(aXMDBooking, dt), d.fNaviShow);
             d.tbXDate.Text = dt.ToString("MM/dd/yyyy") + " " + dt.DayOfWeek.ToString();
         }
         public void ShowEmptyData()
@@ -309,7 +309,7 @@ namespace GaldeLin
         }
         public bool SaveData()
         {
-            BPXMDBookingMgr.Save(aXMDAppointment);
+            BPXMDBookingMgr.Save(aXMDBooking);
             return true;
         }
 
@@ -337,7 +337,7 @@ namespace GaldeLin
                             // Choosing a doctor replaces the current appointment set with that
                             // doctor's, and the location list is rebuilt from the doctor's
                             // location ID string.
-                            aXMDAppointment = BPXMDBookingMgr.MakeProviderXMDAppointment(aXMDDoctor.IDX);
+                            aXMDBooking = BPXMDBookingMgr.MakeProviderXMDAppointment(aXMDDoctor.IDX);
 
                             aXLocationList = XLocation.IDXStr2List(BPXLocationMgr.aXLocationList, aXMDDoctor.LocationIDXStr);
                             ShowData();
@@ -349,7 +349,7 @@ namespace GaldeLin
                     {
                         // A patient can only be chosen after a doctor, since bookings belong to
                         // the doctor's appointment set.
-                        if (aXMDAppointment == null)
+                        if (aXMDBooking == null)
                         {
                             MessageBox.Show("Please select the Provider first!");
                             break;
@@ -596,7 +596,7 @@ namespace GaldeLin
                     // With no day object selected, a new day is created and added to the
                     // appointment so the returned slots have somewhere to live.
                     aXBookingDayWorking = new XBookingDay();
-                    aXMDAppointment.aXBookingDays.Add(aXBookingDayWorking);
+                    aXMDBooking.aXBookingDays.Add(aXBookingDayWorking);
 
                     foreach (XBookingTSlot x in dlg.aXBookings)
                     {

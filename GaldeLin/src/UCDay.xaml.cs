@@ -73,11 +73,11 @@ namespace GaldeLin
         #region buttons
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            Button uc_ = sender as Button;
-            if (uc_ == null)
+            Button aBtn = sender as Button;
+            if (aBtn == null)
                 return;
-            string ucb_ = uc_.Name;
-            switch (ucb_)
+            string sName = aBtn.Name;
+            switch (sName)
             {
                 case "btnPreviousDay":
                     // With a host callback the step passed is seven days. Without one, only the
@@ -86,13 +86,13 @@ namespace GaldeLin
                         pNaviCB(-7, null);
                     else
                     {
-                        DateTime dx_ = DateTime.Today;
+                        DateTime dt = DateTime.Today;
                         // If the header text does not parse as a date, today is used as the base.
-                        DateTime? dt_x = WHelper.GetDateTime(tbXDate.Text);
-                        if (dt_x != null)
-                            dx_ = dt_x.Value;
-                        dx_ = dx_.AddDays(-1);
-                        tbXDate.Text = dx_.ToString("MM/dd/yyyy") + " " + dx_.DayOfWeek.ToString();
+                        DateTime? dtX = WHelper.GetDateTime(tbXDate.Text);
+                        if (dtX != null)
+                            dt = dtX.Value;
+                        dt = dt.AddDays(-1);
+                        tbXDate.Text = dt.ToString("MM/dd/yyyy") + " " + dt.DayOfWeek.ToString();
                     }
                     break;
                 case "btnNextDay":
@@ -100,12 +100,12 @@ namespace GaldeLin
                         pNaviCB(+7, null);
                     else
                     {
-                        DateTime dx_ = DateTime.Today;
-                        DateTime? dt_x = WHelper.GetDateTime(tbXDate.Text);
-                        if (dt_x != null)
-                            dx_ = dt_x.Value;
-                        dx_ = dx_.AddDays(1);
-                        tbXDate.Text = dx_.ToString("MM/dd/yyyy") + " " + dx_.DayOfWeek.ToString();
+                        DateTime dt = DateTime.Today;
+                        DateTime? dtX = WHelper.GetDateTime(tbXDate.Text);
+                        if (dtX != null)
+                            dt = dtX.Value;
+                        dt = dt.AddDays(1);
+                        tbXDate.Text = dt.ToString("MM/dd/yyyy") + " " + dt.DayOfWeek.ToString();
                     }
                     break;
                 default:
@@ -140,13 +140,13 @@ namespace GaldeLin
 
         private void Menu_Click(object sender, RoutedEventArgs e)
         {
-            MenuItem uc_ = sender as MenuItem;
-            if (uc_ == mnuEdit)
+            MenuItem mi = sender as MenuItem;
+            if (mi == mnuEdit)
             {
                 if (pEditCB != null)
                     pEditCB(this, aXBookingDay);
             }
-            else if (uc_ == mnuCancel)
+            else if (mi == mnuCancel)
             {
                 if (pCancelCB != null)
                     pCancelCB(this, aXBookingDay);

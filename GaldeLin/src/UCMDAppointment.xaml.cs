@@ -138,11 +138,11 @@ namespace GaldeLin
         #region buttons show
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            Button uc_ = sender as Button;
-            if (uc_ == null)
+            Button aBtn = sender as Button;
+            if (aBtn == null)
                 return;
-            string ucb_ = uc_.Name;
-            switch (ucb_)
+            string sName = aBtn.Name;
+            switch (sName)
             {
                 case "NewX":
                     // Each action first pushes the form into the record. If SaveData returns
@@ -170,12 +170,12 @@ namespace GaldeLin
                     // does nothing.
                     if (aXMDAppointment !=null && aXMDAppointment.PatientIDX > 0)
                     {
-                        string smesg_ = "Checked-In for appointment " + "\r\n\r\n" +
+                        string sMsg = "Checked-In for appointment " + "\r\n\r\n" +
                             "Patient: " + aXMDAppointment.PatientName +
                             " with " + aXMDAppointment.ProviderName + "\r\n" +
                             " on " + aXMDAppointment.SchDate + " " + aXMDAppointment.SchTime +
                             " for " + aXMDAppointment.SchLength.ToString() + " minutes";
-                        MessageBox.Show(smesg_, 
+                        MessageBox.Show(sMsg, 
                             "Check-In", MessageBoxButton.OK, MessageBoxImage.Warning);
                         // Status and time go into the boxes first because SaveData reads from
                         // them. The record changes in memory and is not passed to the manager
@@ -199,9 +199,9 @@ namespace GaldeLin
             // unparsable text ends here.
             if (a.ProviderIDX <= 0)
             {
-                string smesg_ = String.Format("XMDAppointment requires to have ProviderIDX!\r\n" + 
+                string sMsg = String.Format("XMDAppointment requires to have ProviderIDX!\r\n" + 
                     "This can not be <= 0!");
-                MessageBox.Show(smesg_, "ERROR", MessageBoxButton.OK);
+                MessageBox.Show(sMsg, "ERROR", MessageBoxButton.OK);
                 return;
             }
             // IDX is forced to -1 before saving, even for a record loaded with an existing IDX.
@@ -218,9 +218,9 @@ namespace GaldeLin
                 return;
             if (a.ProviderIDX <= 0)
             {
-                string smesg_ = String.Format("XMDAppointment requires to have ProviderIDX!\r\n" +
+                string sMsg = String.Format("XMDAppointment requires to have ProviderIDX!\r\n" +
                     "This can not be <= 0>!");
-                MessageBox.Show(smesg_, "ERROR", MessageBoxButton.OK);
+                MessageBox.Show(sMsg, "ERROR", MessageBoxButton.OK);
                 return;
             }
             BPXMDAppointmentMgr.Save(a);

@@ -260,17 +260,17 @@ namespace GaldeLin
             if (button == null) return;
             if (button == btnSelectDrug)
             {
-                TCMSubjectSelector tCMSubjectSelector = new TCMSubjectSelector();
-                tCMSubjectSelector.ShowDialog();
-                if (tCMSubjectSelector.aSelSubject != null)
+                TCMSubjectSelector dlg = new TCMSubjectSelector();
+                dlg.ShowDialog();
+                if (dlg.aSelSubject != null)
                 {
                     // A prescription picked in mode 1 is expanded into its ingredients, one per
                     // line, under a "----From <tag>" header. If the prescription is not found,
                     // only the header is appended.
-                    if (tCMSubjectSelector.aSelSubject.Object == "PRESCRIBE" && tCMSubjectSelector.iSelMode == 1)
+                    if (dlg.aSelSubject.Object == "PRESCRIBE" && dlg.iSelMode == 1)
                     {
-                        string xx = "\r\n----From " + tCMSubjectSelector.aSelSubject.Tag;
-                        TcmPrescribeX aTcmPrescribeX = BPTCMPrescribeMgr.Find(tCMSubjectSelector.aSelSubject.IDX);
+                        string xx = "\r\n----From " + dlg.aSelSubject.Tag;
+                        TcmPrescribeX aTcmPrescribeX = BPTCMPrescribeMgr.Find(dlg.aSelSubject.IDX);
                         if (aTcmPrescribeX != null)
                         {
                             foreach (TcmIngredient x1 in aTcmPrescribeX.aPrescription.Ingredients)
@@ -287,9 +287,9 @@ namespace GaldeLin
                         // "A\r\nB".
                         string st = ucAvalonEditor.textEditor.Text.Trim();
                         if (string.IsNullOrEmpty(st))
-                            ucAvalonEditor.textEditor.Text = tCMSubjectSelector.aSelSubject.Tag;
+                            ucAvalonEditor.textEditor.Text = dlg.aSelSubject.Tag;
                         else
-                            ucAvalonEditor.textEditor.Text += "\r\n" + tCMSubjectSelector.aSelSubject.Tag;
+                            ucAvalonEditor.textEditor.Text += "\r\n" + dlg.aSelSubject.Tag;
                     }
                 }
             }

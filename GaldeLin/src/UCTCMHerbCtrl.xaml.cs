@@ -190,8 +190,8 @@ namespace GaldeLin
             // "Herb\\" subfolder plus what GetUrlLast returns.
             if (aHerb.aImageFiles != null && aHerb.aImageFiles.Count > 0)
             {
-                string iUrl = GlobalVarX.ImageDir + "Herb\\" + WHelper.GetUrlLast(aHerb.aImageFiles[0]);
-                WHelper.ShowImage(pictureBox1, iUrl, 1.0);
+                string sUrl = GlobalVarX.ImageDir + "Herb\\" + WHelper.GetUrlLast(aHerb.aImageFiles[0]);
+                WHelper.ShowImage(pictureBox1, sUrl, 1.0);
             }
             else
             {
@@ -264,11 +264,11 @@ namespace GaldeLin
 
             ObservableCollection<XFILECNT> aList = new ObservableCollection<XFILECNT>();
 
-            foreach (string iUrl in aHerb.aImageFiles)
+            foreach (string sUrl in aHerb.aImageFiles)
             {
                 XFILECNT aFile = new XFILECNT();
-                aFile.sFile = "Herb\\" + WHelper.GetUrlLast(iUrl);
-                aFile.sName = WHelper.GetUrlLast(iUrl);
+                aFile.sFile = "Herb\\" + WHelper.GetUrlLast(sUrl);
+                aFile.sName = WHelper.GetUrlLast(sUrl);
                 aFile.sType = "jpg";
                 aList.Add(aFile);
             }

@@ -291,21 +291,21 @@ namespace GaldeLin
             if (aPrescribe == null) return;
             if (aPrescribe.aImageFiles == null || aPrescribe.aImageFiles.Count <= 0) return;
 
-            System.Collections.ObjectModel.ObservableCollection<XFILECNT> aObservableC
+            System.Collections.ObjectModel.ObservableCollection<XFILECNT> aList
                 = new System.Collections.ObjectModel.ObservableCollection<XFILECNT>();
 
-            foreach (string filestr in aPrescribe.aImageFiles)
+            foreach (string sUrl in aPrescribe.aImageFiles)
             {
-                XFILECNT o = new XFILECNT();
+                XFILECNT aFile = new XFILECNT();
                 // Gallery entries hold a path relative to the image directory, and every file is
                 // labelled as jpg whatever its extension.
-                o.sFile = "Prescribe\\" + WHelper.GetUrlLast(filestr);
-                o.sName = WHelper.GetUrlLast(filestr);
-                o.sType = "jpg";
-                aObservableC.Add(o);
+                aFile.sFile = "Prescribe\\" + WHelper.GetUrlLast(sUrl);
+                aFile.sName = WHelper.GetUrlLast(sUrl);
+                aFile.sType = "jpg";
+                aList.Add(aFile);
             }
 
-            PicturePlayerW aPicturePlayer = new PicturePlayerW(aObservableC);
+            PicturePlayerW aPicturePlayer = new PicturePlayerW(aList);
             aPicturePlayer.Owner = WHelper.GetParentWindow(this);
             // The gallery is modal and owned by the enclosing window, so this handler blocks until
             // it closes.

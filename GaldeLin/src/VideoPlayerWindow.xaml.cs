@@ -109,7 +109,7 @@ namespace GaldeLin
 
             indx += 1;                              // 下一個位置
             if (indx < 0) indx = 0;
-            int  founted = -1;
+            int iFound = -1;
             // Searches from the row after the current one without wrapping, so pressing Enter
             // again finds the next match. With no selection, index -1 becomes 0 and the search
             // starts at the top.
@@ -119,15 +119,15 @@ namespace GaldeLin
                     (reclist[k].sName.ToUpper().IndexOf(sFilterU) >= 0) ||
                     (reclist[k].sFile.ToUpper().IndexOf(sFilterU) >= 0))
                 {
-                    founted = k;
+                    iFound = k;
                     break;
                 }
             }
             // With no match this sets -1, which clears the selection, and the method returns -1.
-            dgVideoFileW.SelectedIndex = founted;
-            if (founted >= 0 && founted < reclist.Count)
-                dgVideoFileW.ScrollIntoView(reclist[founted]);
-            return founted;
+            dgVideoFileW.SelectedIndex = iFound;
+            if (iFound >= 0 && iFound < reclist.Count)
+                dgVideoFileW.ScrollIntoView(reclist[iFound]);
+            return iFound;
         }
 
         private void btnFind_Click(object sender, RoutedEventArgs e)

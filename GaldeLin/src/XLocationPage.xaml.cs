@@ -24,14 +24,14 @@ namespace GaldeLin
             this.aXLocationList = BPXLocationMgr.aXLocationList;
 		}
 
-		private void MDPatientPage_Loaded(object sender, RoutedEventArgs e)
+		private void XLocationPage_Loaded(object sender, RoutedEventArgs e)
 		{
 			// The control's add, edit and delete callbacks refetch the list and reselect the
 			// affected record.
 			this.ucXLocation.pShowCB = (o1, o2) => this.UpdateControl(o1, o2);
 			this.FetchXLocationList();
 			// The form starts with a new record, as its New makes, so Add works at once.
-			this.ShowMDPatientUI(null);
+			this.ShowXLocationUI(null);
 		}
 		public void UpdateControl(object o1, object o2)
 		{
@@ -75,9 +75,9 @@ namespace GaldeLin
             this.labelN.Content = "#: " + this.aXLocationList.Count.ToString();
 			this.ShowXLocationList(this.dgLocation);
         }
-		public void SavePatient(XLocation aPatient)
+		public void SaveXLocation(XLocation aLoc)
         {
-            BPXLocationMgr.Save(aPatient);
+            BPXLocationMgr.Save(aLoc);
         }
 		private void ShowXLocationList(DataGrid dg)
 		{
@@ -86,7 +86,7 @@ namespace GaldeLin
 			dg.ItemsSource = null;
 			dg.ItemsSource = this.aXLocationList;
 		}
-		private void ShowMDPatientUI(XLocation aLoc)
+		private void ShowXLocationUI(XLocation aLoc)
 		{
 			if (aLoc == null) aLoc = new XLocation();
 			this.ucXLocation.ShowData(aLoc);
@@ -98,7 +98,7 @@ namespace GaldeLin
 			if (MainWindow.tp.iSelectAble == 0) return;
 			if (this.dgLocation.SelectedItem == null) return;
 			XLocation aLoc = (XLocation)this.dgLocation.SelectedItem;
-			this.ShowMDPatientUI(aLoc);
+			this.ShowXLocationUI(aLoc);
 		}
 		private void Button_Click(object sender, RoutedEventArgs e)
 		{
