@@ -58,7 +58,7 @@ namespace GaldeLin
                 // One year less until this year's birthday has come.
                 int age = DateTime.Now.Year - dtBirth.Value.Year;
                 if (DateTime.Today < dtBirth.Value.Date.AddYears(age)) age--;
-                tbAge.Text = age.ToString() ?? "";
+                tbAge.Text = age.ToString();
             }
             ListSex(aUser.Sex);
         }
@@ -129,7 +129,7 @@ namespace GaldeLin
             MainWindow.cMDUser.LastName = tbLastName.Text;
             MainWindow.cMDUser.Note = tbNote.Text;
 
-            MainWindow.cMDUser.BirthDate = tbBirthDay.Text.ToString();
+            MainWindow.cMDUser.BirthDate = tbBirthDay.Text;
 
             if (cbSex.SelectedItem != null)
             {

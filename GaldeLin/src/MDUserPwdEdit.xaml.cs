@@ -24,11 +24,11 @@ namespace GaldeLin
             {
                 MessageBox.Show("Please enter the Old Password!");
             }
-            else if (tbNewPassword.Password.ToString().Trim() == "")
+            else if (tbNewPassword.Password.Trim() == "")
             {
                 MessageBox.Show("Please enter the new Password!");
             }
-            else if (tbConfirmNewPassword.Password.ToString().Trim() == "")
+            else if (tbConfirmNewPassword.Password.Trim() == "")
             {
                 MessageBox.Show("Please enter the new Password Confirmation!");
             }
@@ -36,7 +36,7 @@ namespace GaldeLin
             {
                 MessageBox.Show("Invalid Existing Password!");
             }
-            else if (tbNewPassword.Password.ToString().Trim() != tbConfirmNewPassword.Password.Trim())
+            else if (tbNewPassword.Password.Trim() != tbConfirmNewPassword.Password.Trim())
             {
                 MessageBox.Show("New Password Confirmation FAILED!");
             }

@@ -32,7 +32,7 @@ namespace GaldeLin
         {
             this.Close();
         }
-        private void btnSummit_Click(object sender, RoutedEventArgs e)
+        private void btnSubmit_Click(object sender, RoutedEventArgs e)
         {
             if (tbUser.Text.Trim() == "")
             {
@@ -44,16 +44,16 @@ namespace GaldeLin
 
         public void GetXMDUser(string sUserID)
         {
-            XMDUser aXMDUser = MDUserRoleMgr.FindMDUserByUserID(sUserID);
-            if (aXMDUser != null)
+            XMDUser aUser = MDUserRoleMgr.FindMDUserByUserID(sUserID);
+            if (aUser != null)
             {
-                tbQuestion.Text = aXMDUser.PasswordQuestion;
-                if (aXMDUser.PasswordAnswer == tbAnswer.Text.Trim())
+                tbQuestion.Text = aUser.PasswordQuestion;
+                if (aUser.PasswordAnswer == tbAnswer.Text.Trim())
                 {
                     // The stored password is a hash, so a new one is made, stored and shown.
                     string sPwd = System.Guid.NewGuid().ToString("N").Substring(0, 10);
-                    aXMDUser.Password = CoreBT.BPXMDUserMgr.HashPassword(sPwd);
-                    MDUserRoleMgr.SaveMDUser(aXMDUser);
+                    aUser.Password = CoreBT.BPXMDUserMgr.HashPassword(sPwd);
+                    MDUserRoleMgr.SaveMDUser(aUser);
                     xPwd.Text = sPwd;
                 }
             }
@@ -65,7 +65,7 @@ namespace GaldeLin
 
         private void tbUser_KeyUp(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return || e.Key == Key.Return)
+            if (e.Key == Key.Return)
             {
                 GetXMDUser(tbUser.Text.Trim());
             }

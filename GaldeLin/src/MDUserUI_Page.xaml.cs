@@ -112,7 +112,7 @@ namespace GaldeLin
             {
                 var age = System.DateTime.Now.Year - dtBirth.Value.Year;
                 if (System.DateTime.Today < dtBirth.Value.Date.AddYears(age)) age--;
-                tbAge.Text = age.ToString() + "";
+                tbAge.Text = age.ToString();
             }
             ListSex(aUser.Sex);
             ListRoles(aUser.XParent_IDX);
@@ -141,17 +141,17 @@ namespace GaldeLin
                 return;
             }
             xAList = new List<LVUSERACCESSLOG>();
-            foreach (XLOG sL2 in aXLogList)
+            foreach (XLOG aLog in aXLogList)
             {
                 
                 LVUSERACCESSLOG a = new LVUSERACCESSLOG();
-                string[] sArr = sL2.Message.Split('|');
+                string[] sArr = aLog.Message.Split('|');
                 a.page  = sArr[0].Trim();
                 a.ip = sArr[1].Trim();
-                a.time = sL2.Timestamp;
-                a.userid = sL2.Title;
+                a.time = aLog.Timestamp;
+                a.userid = aLog.Title;
                 a.action = sArr[2].Trim();
-                a.IDX = sL2.LogID;
+                a.IDX = aLog.LogID;
                 xAList.Add(a);
             }
             lv.ItemsSource = xAList;
@@ -250,7 +250,7 @@ namespace GaldeLin
             aUser.FirstName = tbFirstName.Text.Trim();
             aUser.LastName = tbLastName.Text;
             aUser.Note = tbNote.Text;
-            aUser.BirthDate = tbBirthDay.Text.ToString();
+            aUser.BirthDate = tbBirthDay.Text;
             aUser.EffectiveBegin = WHelper.GetDateTime(tbEffectiveBegin.Text);
             aUser.EffectiveEnd = WHelper.GetDateTime(tbEffectiveTo.Text);
             aUser.XCurrent = chkActive.IsChecked == true ? 1 : 0;
@@ -306,7 +306,7 @@ namespace GaldeLin
         private void ShowStaticTextStr()
         {
 
-            label12.Text = RS_ChineseMDS.RS_Users + ":";
+            labelUsers.Text = RS_ChineseMDS.RS_Users + ":";
             labelPasswordAnswer.Text = RS_ChineseMDS.RS_PasswordAnswer + ":";
             labelPasswordQuestion.Text = RS_ChineseMDS.RS_PasswordQuestion + ":";
             labelEmail.Text = RS_ChineseMDS.RS_EMail + ":";

@@ -76,16 +76,16 @@ namespace GaldeLin
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            labelVersion.Content = "" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            labelVersion.Content = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
             // A missing key keeps the default port. A value that is not an integer makes int.Parse
             // throw inside the Loaded handler.
-            if (System.Configuration.ConfigurationManager.AppSettings["TcpChineseMDPort"] != null) iTcpChineseMDPort = int.Parse(System.Configuration.ConfigurationManager.AppSettings["TcpChineseMDPort"].ToString());
-            if (System.Configuration.ConfigurationManager.AppSettings["TcpOExpertPort"] != null) iTcpOExpertPort = int.Parse(System.Configuration.ConfigurationManager.AppSettings["TcpOExpertPort"].ToString());
-            if (System.Configuration.ConfigurationManager.AppSettings["BTDir"] != null) GlobalVarX.btDirectory = System.Configuration.ConfigurationManager.AppSettings["BTDir"].ToString();
-            if (System.Configuration.ConfigurationManager.AppSettings["LogDir"] != null) GlobalVarX.LogDir = System.Configuration.ConfigurationManager.AppSettings["LogDir"].ToString();
-            if (System.Configuration.ConfigurationManager.AppSettings["JsonDir"] != null) GlobalVarX.JsonDir = System.Configuration.ConfigurationManager.AppSettings["JsonDir"].ToString();
-            if (System.Configuration.ConfigurationManager.AppSettings["ImageDir"] != null) GlobalVarX.ImageDir = System.Configuration.ConfigurationManager.AppSettings["ImageDir"].ToString();
-            if (System.Configuration.ConfigurationManager.AppSettings["VideoDir"] != null) GlobalVarX.VideoDir = System.Configuration.ConfigurationManager.AppSettings["VideoDir"].ToString();
+            if (System.Configuration.ConfigurationManager.AppSettings["TcpChineseMDPort"] != null) iTcpChineseMDPort = int.Parse(System.Configuration.ConfigurationManager.AppSettings["TcpChineseMDPort"]);
+            if (System.Configuration.ConfigurationManager.AppSettings["TcpOExpertPort"] != null) iTcpOExpertPort = int.Parse(System.Configuration.ConfigurationManager.AppSettings["TcpOExpertPort"]);
+            if (System.Configuration.ConfigurationManager.AppSettings["BTDir"] != null) GlobalVarX.btDirectory = System.Configuration.ConfigurationManager.AppSettings["BTDir"];
+            if (System.Configuration.ConfigurationManager.AppSettings["LogDir"] != null) GlobalVarX.LogDir = System.Configuration.ConfigurationManager.AppSettings["LogDir"];
+            if (System.Configuration.ConfigurationManager.AppSettings["JsonDir"] != null) GlobalVarX.JsonDir = System.Configuration.ConfigurationManager.AppSettings["JsonDir"];
+            if (System.Configuration.ConfigurationManager.AppSettings["ImageDir"] != null) GlobalVarX.ImageDir = System.Configuration.ConfigurationManager.AppSettings["ImageDir"];
+            if (System.Configuration.ConfigurationManager.AppSettings["VideoDir"] != null) GlobalVarX.VideoDir = System.Configuration.ConfigurationManager.AppSettings["VideoDir"];
 
             // AppDirectory is assigned before the ValidateDir calls.
             GlobalVarX.AppDirectory = AppDomain.CurrentDomain.BaseDirectory;
@@ -372,38 +372,38 @@ namespace GaldeLin
                     // This parse runs before the type is checked, so every tag containing a colon
                     // needs an integer second part. Otherwise the FormatException lands in the
                     // catch below and nothing is sent.
-                    int iouid = int.Parse(ss[1].Trim());
+                    int iIDX = int.Parse(ss[1].Trim());
                     if (stype == "HERB")
                     {
-                        TcmHerbX fHerb = BPTCMHerbMgr.Find(iouid);
+                        TcmHerbX aHerb = BPTCMHerbMgr.Find(iIDX);
                         // Only one herb popup exists. Later clicks swap its content through
                         // SetObject and bring it forward.
                         if (popTCMHerbViewer == null)
                         {
                             popTCMHerbViewer = new TCMHerbViewerPU();
                             popTCMHerbViewer.Owner = this;
-                            popTCMHerbViewer.SetObject(fHerb);
+                            popTCMHerbViewer.SetObject(aHerb);
                             popTCMHerbViewer.Show();
                         }
                         else
                         {
-                            popTCMHerbViewer.SetObject(fHerb);
+                            popTCMHerbViewer.SetObject(aHerb);
                             popTCMHerbViewer.Activate();
                         }
                     }
                     else if (stype == "PRESCRIBE")
                     {
-                        TcmPrescribeX fPres = BPTCMPrescribeMgr.Find(iouid);
+                        TcmPrescribeX aPrescribe = BPTCMPrescribeMgr.Find(iIDX);
                         if (popTCMPrescribeViewer == null)
                         {
                             popTCMPrescribeViewer = new TCMPrescribeViewerPU();
-                            popTCMPrescribeViewer.SetObject(fPres);
+                            popTCMPrescribeViewer.SetObject(aPrescribe);
                             popTCMPrescribeViewer.Owner = this;
                             popTCMPrescribeViewer.Show();
                         }
                         else
                         {
-                            popTCMPrescribeViewer.SetObject(fPres);
+                            popTCMPrescribeViewer.SetObject(aPrescribe);
                             popTCMPrescribeViewer.Activate();
                         }
                     }
@@ -422,7 +422,7 @@ namespace GaldeLin
         {
             var _client = new XTcpClient();
             // The reply is awaited but not used.
-            var response = await _client.SendMessage("localhost", iTcpChineseMDPort, sMsg);
+            await _client.SendMessage("localhost", iTcpChineseMDPort, sMsg);
         }
         //---------------
         public bool XLogin()

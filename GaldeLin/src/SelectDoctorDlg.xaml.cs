@@ -65,16 +65,16 @@ namespace GaldeLin
             if (BPXMDDoctorMgr.aXMDDoctorList == null) return;
 
             // Text that is a whole number adds an age test: "40" also matches doctors aged 40, 52
-            // and so on. Otherwise n32 stays -1 and the age test is off.
+            // and so on. Otherwise iAge stays -1 and the age test is off.
             bool isInt32 = WHelper.IsInt32(sWant);
-            int n32 = -1;
-            if (isInt32) n32 = WHelper.GetInt32(sWant);
+            int iAge = -1;
+            if (isInt32) iAge = WHelper.GetInt32(sWant);
             aXMDDoctorList = new ObservableCollection<XMDDoctor>();
             foreach (XMDDoctor a in BPXMDDoctorMgr.aXMDDoctorList)
             {
                 // IndexOf is a case-sensitive substring test, and an empty filter matches every
                 // record.
-                if (a.Name.IndexOf(sWant) >= 0 || a.Sex.IndexOf(sWant) >= 0 || a.Speciality.IndexOf(sWant) >= 0 || a.Phone.IndexOf(sWant) >= 0 || (n32 >= 0 && a.Age >= n32))
+                if (a.Name.IndexOf(sWant) >= 0 || a.Sex.IndexOf(sWant) >= 0 || a.Speciality.IndexOf(sWant) >= 0 || a.Phone.IndexOf(sWant) >= 0 || (iAge >= 0 && a.Age >= iAge))
                 {
                     aXMDDoctorList.Add(a);
                 }

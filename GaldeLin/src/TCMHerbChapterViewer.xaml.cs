@@ -22,7 +22,7 @@ namespace GaldeLin
         public ObservableCollection<TcmHerbChapterX> aTCMHerbChapterList = null;
         public TcmHerbChapterX aHerbChapter = null;
         public TcmHerbX aHerb = null;
-        int nHerbCount = 0;
+        int nChapterCount = 0;
 
         public TCMHerbChapterViewer()
         {
@@ -93,7 +93,6 @@ namespace GaldeLin
         private void tvHerb_MouseEnterDrug(object sender, MouseEventArgs e)
         {
             TreeViewItem tmi = (TreeViewItem)sender;
-            TcmHerbX tbp;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -132,10 +131,10 @@ namespace GaldeLin
             TcmHerbChapter_ShowInTreeView(tvHerb);
 
             // This counts top-level chapters only, not sections or herbs.
-            nHerbCount = aTCMHerbChapterList.Count;
-            ToolTipService.SetToolTip(tbFilter, "Total Herb: " + nHerbCount.ToString());
+            nChapterCount = aTCMHerbChapterList.Count;
+            ToolTipService.SetToolTip(tbFilter, "Total Herb: " + nChapterCount.ToString());
             // On an empty result aHerbChapter keeps the chapter it held before.
-            if (nHerbCount > 0) aHerbChapter = aTCMHerbChapterList[0];
+            if (nChapterCount > 0) aHerbChapter = aTCMHerbChapterList[0];
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }
         /// <summary>
@@ -178,19 +177,19 @@ namespace GaldeLin
             TreeViewItem tmi = (TreeViewItem)tvHerb.SelectedItem;
             // The level decides how Tag is cast. It relies on the layout built by
             // TcmHerbChapter_ShowInTreeView.
-            int mm = WHelper.GetTreeNodeLevel(tmi);
-            if (mm == 0)
+            int nLevel = WHelper.GetTreeNodeLevel(tmi);
+            if (nLevel == 0)
             {
                 TcmHerbChapterX ab = (TcmHerbChapterX)tmi.Tag;
                 if (ab != null) ucTCMHerbCtrl.SetObject(ab);
             }
-            else if (mm == 1)
+            else if (nLevel == 1)
             {
                 TcmHerbSectionX ab = (TcmHerbSectionX)tmi.Tag;
                 if (ab != null) ucTCMHerbCtrl.SetObject(ab);
 
             }
-            else if (mm == 2)
+            else if (nLevel == 2)
             {
                 TcmHerbX ab = (TcmHerbX)tmi.Tag;
                 if (ab != null) ucTCMHerbCtrl.SetObject(ab);

@@ -100,7 +100,6 @@ namespace GaldeLin
         private void tvPrescribe_MouseEnterDrug(Object sender, MouseEventArgs e)
         {
             TreeViewItem tv = (TreeViewItem)sender;
-            TcmPrescribeX pp;
         }
 
         private void FetchPrescribeList()
