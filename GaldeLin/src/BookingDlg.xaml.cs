@@ -51,11 +51,10 @@ namespace GaldeLin
             SchReason = "";
             
             aXBookingAvailList = new ObservableCollection<XBookingTSlot>();
-            foreach (object o in _xbookings)
+            // Every item of _xbookings must be an XBookingTSlot, or the loop's cast throws
+            // InvalidCastException.
+            foreach (XBookingTSlot sl in _xbookings)
             {
-                // Every item of _xbookings must be an XBookingTSlot, or this cast throws
-                // InvalidCastException.
-                XBookingTSlot sl = (XBookingTSlot)o;       
                 // The reason comes from the first slot with a non-empty Reason.
                 if (string.IsNullOrEmpty(SchReason)) SchReason = sl.Reason;
                 // iGrpID ends as the GrpID of the last slot that has one above zero. _newGrp is

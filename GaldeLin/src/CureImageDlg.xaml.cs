@@ -63,8 +63,7 @@ namespace GaldeLin
             if (string.IsNullOrEmpty(sPictureFile)) return;
             if (aPictureCtrl.pictureBoxD != null)
             {
-                bool res = WHelper.IsValidFile(GlobalVarX.ImageDir, sPictureFile);
-                if (res)
+                if (WHelper.IsValidFile(GlobalVarX.ImageDir, sPictureFile))
                 {
                     PictureHelper.SetPlayerSource(aPictureCtrl, GlobalVarX.ImageDir, sPictureFile);
                 }

@@ -55,8 +55,7 @@ namespace GaldeLin
         {
             if (string.IsNullOrEmpty(sVideoFile))
                 return;
-            bool fB = WHelper.IsValidFile(GlobalVarX.VideoDir, sVideoFile);
-            if (fB)
+            if (WHelper.IsValidFile(GlobalVarX.VideoDir, sVideoFile))
             {
                 VideoHelper.SetPlayerSource(aVideoCtrl, sVideoFile, "Cure", sName);
             }

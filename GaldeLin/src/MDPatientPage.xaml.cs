@@ -619,7 +619,7 @@ namespace GaldeLin
             this.labelMDDiagX.Text = RS_ChineseMDS.RS_ChineseMDDiag + ":";
             this.labelCurHandleX.Text = RS_ChineseMDS.RS_CurrentHandle + ":";
             this.labelWestMDDiagX.Text = RS_ChineseMDS.RS_WesternMDDiag + ":";
-            this.labeCurePlanX.Text = RS_ChineseMDS.RS_CurePlan + ":";
+            this.labelCurePlanX.Text = RS_ChineseMDS.RS_CurePlan + ":";
             this.labelCureMethodX.Text = RS_ChineseMDS.RS_CureMethod + ":";
             this.labelSymptom.Text = RS_ChineseMDS.RS_Symptom + ":";
             this.labelFutureX.Text = RS_ChineseMDS.RS_Future + ":";
@@ -634,7 +634,7 @@ namespace GaldeLin
             this.labelChemCheck.Text = RS_ChineseMDS.RS_ChemCheck + ":";
             this.labelIDXX.Text = RS_ChineseMDS.RS_IDX + ":";
             this.labelPhyExam.Text = RS_ChineseMDS.RS_PhysicalExam + ":";
-            this.LabelNoteX.Text = RS_ChineseMDS.RS_NoteX + ":";
+            this.labelNoteX.Text = RS_ChineseMDS.RS_NoteX + ":";
             this.labelPatientNameX.Text = RS_ChineseMDS.RS_Patient + ":";
         }
         private void tbDrug_MouseClick(object sender, MouseButtonEventArgs e)

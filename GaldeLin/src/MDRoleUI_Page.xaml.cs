@@ -24,8 +24,8 @@ namespace GaldeLin
         public void DisplayRoleList(Object o)
         {
             lbRoleList.Items.Clear();
-            foreach (GaldeLin.CoreVM.XMDRole aMDRoleList in MDUserRoleMgr.aXMDRoleList)
-                lbRoleList.Items.Add(aMDRoleList.Name);
+            foreach (GaldeLin.CoreVM.XMDRole aRole in MDUserRoleMgr.aXMDRoleList)
+                lbRoleList.Items.Add(aRole.Name);
         }
 
         private void lbRoleList_SelectedIndexChanged(object sender, EventArgs e)
@@ -48,8 +48,8 @@ namespace GaldeLin
             tbDescription.Text = aRole.Description;
             tbIDX.Text = aRole.IDX.ToString();
             lbUsers.Items.Clear();
-            foreach (GaldeLin.CoreVM.XMDUser t in aRole.aMDUser)
-                lbUsers.Items.Add(t.UserID);
+            foreach (GaldeLin.CoreVM.XMDUser aUser in aRole.aMDUser)
+                lbUsers.Items.Add(aUser.UserID);
         }
 
         private void btnSave_Click(object sender, RoutedEventArgs e)

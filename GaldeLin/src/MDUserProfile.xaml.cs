@@ -146,24 +146,24 @@ namespace GaldeLin
 
         private void ShowStaticTextStr()
         {
-            label20.Text = RS_ChineseMDS.RS_PasswordAnswer + ":";
-            label19.Text = RS_ChineseMDS.RS_PasswordQuestion + ":";
-            label13.Text = RS_ChineseMDS.RS_WorkPhone + ":";
-            label14.Text = RS_ChineseMDS.RS_FirstName + ":";
-            label15.Text = RS_ChineseMDS.RS_LastName + ":";
-            label16.Text = RS_ChineseMDS.RS_City + ":";
-            label17.Text = RS_ChineseMDS.RS_State + ":";
-            label18.Text = RS_ChineseMDS.RS_Zip + ":";
-            label11.Text = RS_ChineseMDS.RS_IDX + ":";
-            label10.Text = RS_ChineseMDS.RS_NoteE + ":";
-            label9.Text = RS_ChineseMDS.RS_Role + ":";
-            label8.Text = RS_ChineseMDS.RS_HomePhone + ":";
-            label7.Text = RS_ChineseMDS.RS_Age + ":";
-            label6.Text = RS_ChineseMDS.RS_Address + ":";
-            label5.Text = RS_ChineseMDS.RS_BirthDate + ":";
-            label4.Text = RS_ChineseMDS.RS_Sex + ":";
-            label3.Text = RS_ChineseMDS.RS_Password + ":";
-            label2.Text = RS_ChineseMDS.RS_XUserID + ":";
+            labelPasswordAnswer.Text = RS_ChineseMDS.RS_PasswordAnswer + ":";
+            labelPasswordQuestion.Text = RS_ChineseMDS.RS_PasswordQuestion + ":";
+            labelWorkPhone.Text = RS_ChineseMDS.RS_WorkPhone + ":";
+            labelFirstName.Text = RS_ChineseMDS.RS_FirstName + ":";
+            labelLastName.Text = RS_ChineseMDS.RS_LastName + ":";
+            labelCity.Text = RS_ChineseMDS.RS_City + ":";
+            labelState.Text = RS_ChineseMDS.RS_State + ":";
+            labelZip.Text = RS_ChineseMDS.RS_Zip + ":";
+            labelIDX.Text = RS_ChineseMDS.RS_IDX + ":";
+            labelNote.Text = RS_ChineseMDS.RS_NoteE + ":";
+            labelRole.Text = RS_ChineseMDS.RS_Role + ":";
+            labelHomePhone.Text = RS_ChineseMDS.RS_HomePhone + ":";
+            labelAge.Text = RS_ChineseMDS.RS_Age + ":";
+            labelAddress.Text = RS_ChineseMDS.RS_Address + ":";
+            labelBirthDate.Text = RS_ChineseMDS.RS_BirthDate + ":";
+            labelSex.Text = RS_ChineseMDS.RS_Sex + ":";
+            labelPassword.Text = RS_ChineseMDS.RS_Password + ":";
+            labelID.Text = RS_ChineseMDS.RS_XUserID + ":";
             btnEdit.Content = RS_ChineseMDS.RS_Edit;
         }
 

@@ -71,8 +71,7 @@ namespace GaldeLin
 
             if (aPictureCtrl.pictureBoxD != null)
             {
-                bool bRes = WHelper.IsValidFile(GlobalVarX.ImageDir, sPictureFile);
-                if (bRes)
+                if (WHelper.IsValidFile(GlobalVarX.ImageDir, sPictureFile))
                 {
                     PictureHelper.SetPlayerSource(aPictureCtrl, GlobalVarX.ImageDir, sPictureFile);
                 }

@@ -115,8 +115,7 @@ namespace GaldeLin
         public void SetVideoFile(string sVideoFile, string sName)
         {
             if (string.IsNullOrEmpty(sVideoFile)) return;
-            bool bRes = WHelper.IsValidFile(GlobalVarX.VideoDir, sVideoFile);
-            if (bRes)
+            if (WHelper.IsValidFile(GlobalVarX.VideoDir, sVideoFile))
             {
                 VideoHelper.SetPlayerSource(aVideoCtrl, sVideoFile, "Cure", sName);
             }

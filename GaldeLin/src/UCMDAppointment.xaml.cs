@@ -199,9 +199,8 @@ namespace GaldeLin
             // unparsable text ends here.
             if (a.ProviderIDX <= 0)
             {
-                string sMsg = String.Format("XMDAppointment requires to have ProviderIDX!\r\n" + 
-                    "This can not be <= 0!");
-                MessageBox.Show(sMsg, "ERROR", MessageBoxButton.OK);
+                MessageBox.Show("XMDAppointment requires to have ProviderIDX!\r\n" + 
+                    "This can not be <= 0!", "ERROR", MessageBoxButton.OK);
                 return;
             }
             // IDX is forced to -1 before saving, even for a record loaded with an existing IDX.
@@ -218,9 +217,8 @@ namespace GaldeLin
                 return;
             if (a.ProviderIDX <= 0)
             {
-                string sMsg = String.Format("XMDAppointment requires to have ProviderIDX!\r\n" +
-                    "This can not be <= 0>!");
-                MessageBox.Show(sMsg, "ERROR", MessageBoxButton.OK);
+                MessageBox.Show("XMDAppointment requires to have ProviderIDX!\r\n" +
+                    "This can not be <= 0>!", "ERROR", MessageBoxButton.OK);
                 return;
             }
             BPXMDAppointmentMgr.Save(a);

@@ -202,8 +202,7 @@ namespace GaldeLin
             if (a == null) return;
             if (string.IsNullOrEmpty(a.Name))
             {
-                string s = string.Format("XMDDoctor requires to have Name!\r\nThis can not be empty!");
-                MessageBox.Show(s, "ERROR", MessageBoxButton.OK);
+                MessageBox.Show("XMDDoctor requires to have Name!\r\nThis can not be empty!", "ERROR", MessageBoxButton.OK);
                 return;
             }
             // Forced to -1 before ResetIdx, so an added record never keeps the IDX loaded from the
@@ -219,8 +218,7 @@ namespace GaldeLin
             if (a == null) return;
             if (string.IsNullOrEmpty(a.Name))
             {
-                string s = string.Format("XMDDoctor requires to have Name!\r\nThis can not be empty!");
-                MessageBox.Show(s, "ERROR", MessageBoxButton.OK);
+                MessageBox.Show("XMDDoctor requires to have Name!\r\nThis can not be empty!", "ERROR", MessageBoxButton.OK);
                 return;
             }
             BPXMDDoctorMgr.Save(a);

@@ -56,7 +56,7 @@ namespace GaldeLin
 
         public void Find(string sFind)
         {
-            TreeViewItem Item = WHelper.FindTreeItem(tvTree, sFind);
+            WHelper.FindTreeItem(tvTree, sFind);
             tvTree.Focus();
         }
 
@@ -67,7 +67,6 @@ namespace GaldeLin
         public void MakeTree()
         {
             tvTree.Items.Clear();
-            TreeViewItem Node = null;
             if (aXMDDoctorList == null) return;
             foreach (XMDDoctor a in aXMDDoctorList)
             {
@@ -123,7 +122,7 @@ namespace GaldeLin
         public Object GetObjectByTreeItem(TreeViewItem ti)
         {
             if (ti == null) return null;
-            else return (Object)ti.Tag;
+            else return ti.Tag;
         }
 
         /// <summary>

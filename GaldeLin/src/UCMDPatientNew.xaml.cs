@@ -155,8 +155,7 @@ namespace GaldeLin {
             // UserIDX can be 0 or negative even when its box is not blank, so this check is still
             // needed.
             if ( a.UserIDX <= 0){
-                string m = string.Format( "XMDPatientNew requires to have UserIDX!\r\nThis can not be <= 0!" );
-                MessageBox.Show( m, "ERROR", MessageBoxButton.OK );
+                MessageBox.Show("XMDPatientNew requires to have UserIDX!\r\nThis can not be <= 0!", "ERROR", MessageBoxButton.OK );
                 return;
             }
 
@@ -170,8 +169,7 @@ namespace GaldeLin {
         public void EditXMDPatientNew( XMDPatientNew a){
             if ( a == null ) return;
             if ( a.UserIDX <= 0){
-                string m = string.Format( "XMDPatientNew requires to have UserIDX!\r\nThis can not be <= 0>!");
-                MessageBox.Show( m, "ERROR", MessageBoxButton.OK );
+                MessageBox.Show("XMDPatientNew requires to have UserIDX!\r\nThis can not be <= 0>!", "ERROR", MessageBoxButton.OK );
                 return;
             }
 

@@ -142,8 +142,7 @@ namespace GaldeLin
                 return;
             if (string.IsNullOrEmpty(a.Name))
             {
-                string sInfo = string.Format("XMDRole requires to have Name!\r\nThis can not be empty!");
-                MessageBox.Show(sInfo, "ERROR", System.Windows.MessageBoxButton.OK);
+                MessageBox.Show("XMDRole requires to have Name!\r\nThis can not be empty!", "ERROR", System.Windows.MessageBoxButton.OK);
                 return;
             }
             // The form's IDX is discarded so the added role does not reuse the number of the role
@@ -161,8 +160,7 @@ namespace GaldeLin
                 return;
             if (string.IsNullOrEmpty(a.Name))
             {
-                string sInfo = string.Format("XMDRole requires to have Name!\r\nThis can not be empty!");
-                MessageBox.Show(sInfo, "ERROR", System.Windows.MessageBoxButton.OK);
+                MessageBox.Show("XMDRole requires to have Name!\r\nThis can not be empty!", "ERROR", System.Windows.MessageBoxButton.OK);
                 return;
             }
             MDUserRoleMgr.SaveMDRole(a);

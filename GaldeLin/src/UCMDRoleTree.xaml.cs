@@ -57,7 +57,7 @@ namespace GaldeLin
         //find and  focus
         public void Find(string sFind)
         {
-            TreeViewItem w = WHelper.FindTreeItem(tvTree, sFind);
+            WHelper.FindTreeItem(tvTree, sFind);
             tvTree.Focus();
         }
         /// <summary>
@@ -67,7 +67,6 @@ namespace GaldeLin
         public void MakeTree()
         {
             tvTree.Items.Clear();
-            TreeViewItem item = null;
             if (aXMDRoleList == null) return;
             foreach (CoreVM.XMDRole c in aXMDRoleList)
             {

@@ -49,9 +49,9 @@ namespace GaldeLin
                 name = bx.Name;
             }
 
-            CoreVM.XMDRole da = null;
+            CoreVM.XMDRole aItem = null;
             int n = -1;
-            if (dg.SelectedItem != null) da = dg.SelectedItem as CoreVM.XMDRole;
+            if (dg.SelectedItem != null) aItem = dg.SelectedItem as CoreVM.XMDRole;
 
             switch (name)
             {
@@ -62,9 +62,9 @@ namespace GaldeLin
                     // ItemsSource is detached while the list changes and rebound afterwards; this
                     // also binds a list that was created here when none was set.
                     dg.ItemsSource = null;
-                    if (da != null && aXMDRoleList != null)
+                    if (aItem != null && aXMDRoleList != null)
                     {
-                        n = aXMDRoleList.IndexOf(da);  // by index
+                        n = aXMDRoleList.IndexOf(aItem);  // by index
                     }
                     else n = -1;
                     if (aXMDRoleList == null) aXMDRoleList = new ObservableCollection<CoreVM.XMDRole>();
@@ -79,94 +79,94 @@ namespace GaldeLin
                     dg.ItemsSource = aXMDRoleList;
                     break;
                 case "Copy":
-                    if (da != null)
+                    if (aItem != null)
                     {
-                        aXMDRoleCopy = CoreVM.XMDRole.Copy(da, true, true);
+                        aXMDRoleCopy = CoreVM.XMDRole.Copy(aItem, true, true);
                     }
                     break;
                 case "Paste":
                     // Nothing is pasted until something has been copied.
                     if (aXMDRoleCopy == null) break;
-                    if (da != null && aXMDRoleList != null)
+                    if (aItem != null && aXMDRoleList != null)
                     {
                         if (MessageBox.Show("Are you sure of replacing the selected Item?",
                                 "WARNING", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             dg.ItemsSource = null;
-                            n = aXMDRoleList.IndexOf(da);  // by index
+                            n = aXMDRoleList.IndexOf(aItem);  // by index
                             if (n >= 0 && n < aXMDRoleList.Count)
                                 aXMDRoleList[n] = CoreVM.XMDRole.Copy(aXMDRoleCopy, true, true);
                             dg.ItemsSource = aXMDRoleList;
                         }
                     }
                     else
-                    {// add item when da == null
+                    {// add item when aItem == null
                         dg.ItemsSource = null;
                         if (aXMDRoleCopy != null) aXMDRoleList.Add(CoreVM.XMDRole.Copy(aXMDRoleCopy, false, true));
                         dg.ItemsSource = aXMDRoleList;
                     }
                     break;
                 case "Cut":
-                    if (da != null && aXMDRoleList != null)
+                    if (aItem != null && aXMDRoleList != null)
                     {
                         if (MessageBox.Show("are you sure of delete the selected item? ",
                             "WARNING", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             // No rebind is needed because the ObservableCollection raises its own
                             // change notifications.
-                            aXMDRoleList.Remove(da);
+                            aXMDRoleList.Remove(aItem);
                         }
                     }
                     break;
                 case "MoveTop":
-                    if (da != null && aXMDRoleList != null)
+                    if (aItem != null && aXMDRoleList != null)
                     {// move to the top
-                        n = aXMDRoleList.IndexOf(da);
+                        n = aXMDRoleList.IndexOf(aItem);
                         // The same index rules as the tree apply: the first row cannot move up or
                         // to the top, and the last row cannot move down or to the bottom. Setting
                         // SelectedItem again keeps the moved row selected.
                         if (n > 0 && n < aXMDRoleList.Count)
                         {
                             aXMDRoleList.RemoveAt(n);
-                            aXMDRoleList.Insert(0, da);
-                            dg.SelectedItem = da;
+                            aXMDRoleList.Insert(0, aItem);
+                            dg.SelectedItem = aItem;
                         }
                     }
                     break;
                 case "MoveUp":
-                    if (da != null && aXMDRoleList != null)
+                    if (aItem != null && aXMDRoleList != null)
                     {// move one up
-                        n = aXMDRoleList.IndexOf(da);
+                        n = aXMDRoleList.IndexOf(aItem);
                         if (n > 0 && n < aXMDRoleList.Count)
                         {
                             aXMDRoleList.RemoveAt(n);
-                            aXMDRoleList.Insert(n - 1, da);
-                            dg.SelectedItem = da;
+                            aXMDRoleList.Insert(n - 1, aItem);
+                            dg.SelectedItem = aItem;
                         }
                     }
                     break;
                 case "MoveDown":
-                    if (da != null && aXMDRoleList != null)
+                    if (aItem != null && aXMDRoleList != null)
                     {// move one down
-                        n = aXMDRoleList.IndexOf(da);
+                        n = aXMDRoleList.IndexOf(aItem);
                         if (n >= 0 && n < aXMDRoleList.Count - 1)
                         {
                             aXMDRoleList.RemoveAt(n);
-                            aXMDRoleList.Insert(n + 1, da);
-                            dg.SelectedItem = da;
+                            aXMDRoleList.Insert(n + 1, aItem);
+                            dg.SelectedItem = aItem;
                         }
                     }
                     break;
                 case "MoveBottom":
-                    if (da != null && aXMDRoleList
+                    if (aItem != null && aXMDRoleList
                         != null)
                     {// move to the bottom
-                        n = aXMDRoleList.IndexOf(da);
+                        n = aXMDRoleList.IndexOf(aItem);
                         if (n >= 0 && n < aXMDRoleList.Count - 1)
                         {
                             aXMDRoleList.RemoveAt(n);
-                            aXMDRoleList.Add(da);
-                            dg.SelectedItem = da;
+                            aXMDRoleList.Add(aItem);
+                            dg.SelectedItem = aItem;
                         }
                     }
                     break;

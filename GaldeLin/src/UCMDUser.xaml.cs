@@ -152,8 +152,7 @@ namespace GaldeLin
             if (a == null) return;
             if (string.IsNullOrEmpty(a.UserID))
             {
-                string s2 = string.Format("XMDUser requires to have UserID!\r\nThis can not be empty!");
-                MessageBox.Show(s2, "ERROR", MessageBoxButton.OK);
+                MessageBox.Show("XMDUser requires to have UserID!\r\nThis can not be empty!", "ERROR", MessageBoxButton.OK);
                 return;
             }
 
@@ -170,8 +169,7 @@ namespace GaldeLin
             if (a == null) return;
             if (string.IsNullOrEmpty(a.UserID))
             {
-                string s2 = string.Format("XMDUser requires to have UserID!\r\nThis can not be empty!");
-                MessageBox.Show(s2, "ERROR", MessageBoxButton.OK);
+                MessageBox.Show("XMDUser requires to have UserID!\r\nThis can not be empty!", "ERROR", MessageBoxButton.OK);
                 return;
             }
 

@@ -17,7 +17,7 @@ namespace GaldeLin
         public UCVideoCtrl()
         {
             InitializeComponent();
-            aTimer.Tick += (s, e) => labelPosition.Content = axMPlayW.Position.ToString(@"hh\:mm\:ss");
+            aTimer.Tick += (s, e) => labelPosition.Content = mediaPlayer.Position.ToString(@"hh\:mm\:ss");
         }
         //-------------------------
         /// <summary>
@@ -27,17 +27,17 @@ namespace GaldeLin
         {
             if (sCmd == "PLAY")
             {
-                axMPlayW.Play();
+                mediaPlayer.Play();
                 aTimer.Start();
             }
             else if (sCmd == "PAUSE")
             {
-                axMPlayW.Pause();
+                mediaPlayer.Pause();
                 aTimer.Stop();
             }
             else if (sCmd == "STOP")
             {
-                axMPlayW.Stop();
+                mediaPlayer.Stop();
                 aTimer.Stop();
                 labelPosition.Content = "";
             }
@@ -51,10 +51,10 @@ namespace GaldeLin
         {
             if (string.IsNullOrEmpty(sFile))
             {
-                axMPlayW.Source = null;
+                mediaPlayer.Source = null;
                 return;
             }
-            axMPlayW.Source = new Uri(Path.IsPathRooted(sFile) ? sFile : Path.Combine(GlobalVarX.AppDirectory, sDir + sFile));
+            mediaPlayer.Source = new Uri(Path.IsPathRooted(sFile) ? sFile : Path.Combine(GlobalVarX.AppDirectory, sDir + sFile));
         }
         //-------------------------
         public void CloseTimer()

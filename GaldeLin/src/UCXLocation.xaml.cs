@@ -129,8 +129,7 @@ namespace GaldeLin
 			if (a == null) return;
 			if (String.IsNullOrEmpty(a.Name))
 			{
-				string hdr = string.Format("XLocation requires to have Name!\r\nThis can not be empty!");
-				MessageBox.Show(hdr, "ERROR", MessageBoxButton.OK);
+				MessageBox.Show("XLocation requires to have Name!\r\nThis can not be empty!", "ERROR", MessageBoxButton.OK);
 				return;
 			}
 
@@ -145,8 +144,7 @@ namespace GaldeLin
 			if (a == null) return;
 			if (String.IsNullOrEmpty(a.Name))
 			{
-				string hdr = string.Format("XLocation requires to have Name!\r\nThis can not be empty!");
-				MessageBox.Show(hdr, "ERROR", MessageBoxButton.OK);
+				MessageBox.Show("XLocation requires to have Name!\r\nThis can not be empty!", "ERROR", MessageBoxButton.OK);
 				return;
 			}
 			BPXLocationMgr.Save(a);

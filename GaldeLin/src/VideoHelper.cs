@@ -35,7 +35,7 @@ namespace GaldeLin
 	        }
 	        else
 	        {
-		        aVideoCtrlW.aVideoCtrl.axMPlayW.Source = null;
+		        aVideoCtrlW.aVideoCtrl.mediaPlayer.Source = null;
 	        }
         }
 

@@ -69,13 +69,12 @@ namespace GaldeLin
         {
 			// An empty name returns before the stop, so the current video keeps playing.
 			if (String.IsNullOrEmpty(sVideoFile)) return;
-            if (aVideoCtrl.axMPlayW != null)
+            if (aVideoCtrl.mediaPlayer != null)
             {
                 // The player is stopped before the file check, so a missing file leaves it
                 // stopped.
                 aVideoCtrl.SetPlay("STOP");
-                bool blnExist = WHelper.IsValidFile(GlobalVarX.VideoDir, sVideoFile);
-                if (blnExist)
+                if (WHelper.IsValidFile(GlobalVarX.VideoDir, sVideoFile))
                 {
                     aVideoCtrl.SetPlayerSource(GlobalVarX.VideoDir, sVideoFile);
                 }
