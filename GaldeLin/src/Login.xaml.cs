@@ -91,19 +91,19 @@ namespace GaldeLin
             BPXMDUserMgr.LoadAll(true);
             if (BPXMDUserMgr.aXMDUserList != null)
             {
-                foreach (XMDUser _mdu in BPXMDUserMgr.aXMDUserList)
+                foreach (XMDUser aUser in BPXMDUserMgr.aXMDUserList)
                 {
-                    if (_mdu.UserID.ToUpper() == id.ToUpper() && BPXMDUserMgr.CheckPassword(_mdu, pwd))
+                    if (aUser.UserID.ToUpper() == id.ToUpper() && BPXMDUserMgr.CheckPassword(aUser, pwd))
                     {
                         // A password stored before passwords were hashed is stored hashed now.
-                        if (!BPXMDUserMgr.IsHashed(_mdu.Password))
+                        if (!BPXMDUserMgr.IsHashed(aUser.Password))
                         {
-                            _mdu.Password = BPXMDUserMgr.HashPassword(pwd);
-                            BPXMDUserMgr.Save(_mdu);
+                            aUser.Password = BPXMDUserMgr.HashPassword(pwd);
+                            BPXMDUserMgr.Save(aUser);
                         }
-                        MainWindow.cMDUser = _mdu;
+                        MainWindow.cMDUser = aUser;
                         BPXMDRoleMgr.LoadAll(true);
-                        MainWindow.cMDRole = BPXMDRoleMgr.Find(_mdu.XParent_IDX);
+                        MainWindow.cMDRole = BPXMDRoleMgr.Find(aUser.XParent_IDX);
                         UILibraryWPF.GlobalVarX.isLogin = true;
 
                         MainWindow.tp.labelCUser.Content = (" > " + MainWindow.cMDUser.GetFullName());
@@ -140,10 +140,10 @@ namespace GaldeLin
 
         public static void GetUserRole(int iRole)
         {
-            XMDRole mdr = MDUserRoleMgr.FindMDRole(iRole);
-            if (mdr != null)
+            XMDRole aRole = MDUserRoleMgr.FindMDRole(iRole);
+            if (aRole != null)
             {
-                MainWindow.cMDRole = mdr;
+                MainWindow.cMDRole = aRole;
                 WHelper.XSupport_LogInfo("MainPage", "Login: " + UILibraryWPF.GlobalVarX.cUserID + " Role:" + MainWindow.cMDRole.Name);
             }
         }

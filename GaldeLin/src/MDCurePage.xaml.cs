@@ -57,16 +57,16 @@ namespace GaldeLin
 
         private void FetchCureList()
         {
-            // From this screen only the trimmed filter text varies, and ID and iCurrent are always
-            // -1.
+            // From this screen only the trimmed filter text varies, and iBegID and iCurrent are
+            // always -1.
             XMDCure_GetByFilter(-1, tbFilter.Text.Trim(), -1);
         }
 
-        public void XMDCure_GetByFilter(int ID, string sFilter, int iCurrent)
+        public void XMDCure_GetByFilter(int iBegID, string sFilter, int iCurrent)
         {
             this.Cursor = System.Windows.Input.Cursors.Wait;
 
-            aXMDCureList = MDCureDataMgr.GetCureByFilterH(ID, sFilter, iCurrent);
+            aXMDCureList = MDCureDataMgr.GetCureByFilterH(iBegID, sFilter, iCurrent);
             ShowXMDCureList(lvCureList);
             nCureCount = aXMDCureList.Count;
             // The tooltip reports the count, for example "Total Cure: 12".

@@ -56,10 +56,10 @@ namespace GaldeLin
         {
             XMDCure_GetByFilter(-1, tbFilter.Text.Trim(), -1);
         }
-        public void XMDCure_GetByFilter(int ID, string sFilter, int iCurrent)
+        public void XMDCure_GetByFilter(int iBegID, string sFilter, int iCurrent)
         {
             this.Cursor = Cursors.Wait;
-            aXMDCureList = MDCureDataMgr.GetCureByFilter(ID, sFilter, iCurrent);
+            aXMDCureList = MDCureDataMgr.GetCureByFilter(iBegID, sFilter, iCurrent);
             ShowXMDCureList(lvCureList);
             nCureCount = aXMDCureList.Count;
             ToolTipService.SetToolTip(tbFilter, "Total Cure: " + nCureCount.ToString());

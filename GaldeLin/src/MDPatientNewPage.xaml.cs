@@ -193,7 +193,6 @@ namespace GaldeLin
                 c3.IsReadOnly = true;
                 c3.Width = new DataGridLength(25);
                 c3.Binding = new Binding("Age");
-                c3.IsReadOnly = true;
                 dg.Columns.Add(c3);
             }
 

@@ -219,7 +219,6 @@ namespace GaldeLin
                 tb5.IsReadOnly = true;
                 tb5.Width = new DataGridLength(25);
                 tb5.Binding = new Binding("Age");
-                tb5.IsReadOnly = true;
                 dg.Columns.Add(tb5);
             }
 
@@ -306,7 +305,6 @@ namespace GaldeLin
                 tb5.IsReadOnly = true;
                 tb5.Width = new DataGridLength(40);
                 tb5.Binding = new Binding("Pulse");
-                tb5.IsReadOnly = true;
                 dg.Columns.Add(tb5);
 
                 DataGridTextColumn tb6 = new DataGridTextColumn();
@@ -317,7 +315,6 @@ namespace GaldeLin
                 tb6.IsReadOnly = true;
                 tb6.Width = new DataGridLength(300);
                 tb6.Binding = new Binding("Tongue");
-                tb6.IsReadOnly = true;
                 dg.Columns.Add(tb6);
 
                 DataGridTextColumn tb7 = new DataGridTextColumn();
@@ -328,7 +325,6 @@ namespace GaldeLin
                 tb7.IsReadOnly = true;
                 tb7.Width = new DataGridLength(400);
                 tb7.Binding = new Binding("History");
-                tb7.IsReadOnly = true;
                 dg.Columns.Add(tb7);
 
                 DataGridTextColumn tb8 = new DataGridTextColumn();

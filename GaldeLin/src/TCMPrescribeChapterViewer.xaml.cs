@@ -113,14 +113,14 @@ namespace GaldeLin
             List<TcmPrescribeChapterX> aList = BPTCMPrescribeChapterMgr.GetByFilter(sFilter);
             if (aList != null)
             {
-                List<TcmPrescribeChapterX> aList1;
+                List<TcmPrescribeChapterX> aSortedList;
                 // Chapters are shown in ascending IDX order, and OrderBy keeps the manager's order
                 // among equal IDX values.
-                aList1 = aList.OrderBy(o=>o.IDX).ToList();
+                aSortedList = aList.OrderBy(o=>o.IDX).ToList();
                 // A new collection is built rather than clearing the current one, because the
                 // current one may be the manager's own shared list assigned on load.
                 aTCMPrescribeChapterList = new ObservableCollection<TcmPrescribeChapterX>();
-                foreach (TcmPrescribeChapterX aa in aList1)
+                foreach (TcmPrescribeChapterX aa in aSortedList)
                 {
                     aTCMPrescribeChapterList.Add(aa);
                 }
