@@ -110,12 +110,11 @@ namespace GaldeLin.CoreVM
 
         public static List<XLocation> CopyList(List<XLocation> aList) {
             if (aList == null) return null;
-            List<XLocation> Results = new List<XLocation>();
+            List<XLocation> results = new List<XLocation>();
             foreach (XLocation a in aList) {
-                XLocation b = Copy(a);
-                Results.Add(b);
+                results.Add(Copy(a));
             }
-            return Results;
+            return results;
         }
         /// <summary>
         /// Copies every field, IDX included. Strings and nullable dates are immutable, so changing

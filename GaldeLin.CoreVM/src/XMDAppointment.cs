@@ -41,13 +41,13 @@ namespace GaldeLin.CoreVM
 		{
 			// New records start with no parent (-1), are marked current with status 0, and get
 			// read level 2 and write level 7.
-			XParent_IDX = (int)-1;
+			XParent_IDX = -1;
 			XCreateTime = DateTime.Now;
 			XTime = DateTime.Now;
-			XReadPrvg = (int)2;
-			XWritePrvg = (int)7;
-			XCurrent = (int)1;
-			XStatus = (int)0;
+			XReadPrvg = 2;
+			XWritePrvg = 7;
+			XCurrent = 1;
+			XStatus = 0;
 		}
 		#endregion
 
@@ -97,8 +97,7 @@ namespace GaldeLin.CoreVM
 				ObservableCollection<XMDAppointment> a = new ObservableCollection<XMDAppointment>();
 				foreach (var e in aList)
 				{
-					var f = Copy(e, fIDX, fChild);
-					a.Add(f);
+					a.Add(Copy(e, fIDX, fChild));
 				}
 				return a;
 			}

@@ -57,8 +57,7 @@ namespace GaldeLin.CoreVM
             ObservableCollection<XMDBooking> aR = new ObservableCollection<XMDBooking>();
             foreach (XMDBooking x in aList)
             {
-                XMDBooking xr = Copy(x, fIDX, fChild);
-                aR.Add(xr);
+                aR.Add(Copy(x, fIDX, fChild));
             }
             return aR;
         }

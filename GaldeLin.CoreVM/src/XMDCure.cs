@@ -99,8 +99,7 @@ namespace GaldeLin.CoreVM
             ObservableCollection<XMDCure> aR = new ObservableCollection<XMDCure>();
             foreach (XMDCure x in aList)
             {
-                XMDCure xr = Copy(x, fIDX, fChild);
-                aR.Add(xr);
+                aR.Add(Copy(x, fIDX, fChild));
             }
             return aR;
         }

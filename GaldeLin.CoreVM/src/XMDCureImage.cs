@@ -31,13 +31,13 @@ namespace GaldeLin.CoreVM
 		#region Constructor
 		public XMDCureImage()
 		{
-			XParent_IDX = (int)-1;
+			XParent_IDX = -1;
 			XCreateTime = DateTime.Now;
 			XTime = DateTime.Now;
-			XReadPrvg = (int)2;
-			XWritePrvg = (int)7;
-			XCurrent = (int)1;
-			XStatus = (int)0;
+			XReadPrvg = 2;
+			XWritePrvg = 7;
+			XCurrent = 1;
+			XStatus = 0;
 			// VisitDate is set to now and State to "Not Specified", so a new record passes those
 			// two null checks.
 			VisitDate = DateTime.Now;
@@ -77,8 +77,7 @@ namespace GaldeLin.CoreVM
 				ObservableCollection<XMDCureImage> a = new ObservableCollection<XMDCureImage>();
 				foreach (var e in aList)
 				{
-					var f = Copy(e, fIDX, fChild);
-					a.Add(f);
+					a.Add(Copy(e, fIDX, fChild));
 				}
 				return a;
 			}

@@ -31,13 +31,13 @@ namespace GaldeLin.CoreVM
 		#region Constructor
 		public XMDCureVideo()
 		{
-			XParent_IDX = (int)-1;
+			XParent_IDX = -1;
 			XCreateTime = DateTime.Now;
 			XTime = DateTime.Now;
-			XReadPrvg = (int)2;
-			XWritePrvg = (int)7;
-			XCurrent = (int)1;
-			XStatus = (int)0;
+			XReadPrvg = 2;
+			XWritePrvg = 7;
+			XCurrent = 1;
+			XStatus = 0;
 			// A default of "Not Specified" lets the State null check pass on new records unless
 			// State is set to null later.
 			VisitDate = DateTime.Now;
@@ -77,8 +77,7 @@ namespace GaldeLin.CoreVM
 				ObservableCollection<XMDCureVideo> a = new ObservableCollection<XMDCureVideo>();
 				foreach (var e in aList)
 				{
-					var f = Copy(e, fIDX, fChild);
-					a.Add(f);
+					a.Add(Copy(e, fIDX, fChild));
 				}
 				return a;
 			}

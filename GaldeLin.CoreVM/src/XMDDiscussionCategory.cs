@@ -28,13 +28,13 @@ namespace GaldeLin.CoreVM
 		#region Constructor
 		public XMDDiscussionCategory()
 		{
-			XParent_IDX = (int)-1;
+			XParent_IDX = -1;
 			XCreateTime = DateTime.Now;
 			XTime = DateTime.Now;
-			XReadPrvg = (int)2;
-			XWritePrvg = (int)7;
-			XCurrent = (int)1;
-			XStatus = (int)0;
+			XReadPrvg = 2;
+			XWritePrvg = 7;
+			XCurrent = 1;
+			XStatus = 0;
 		}
 		#endregion
 
@@ -70,8 +70,7 @@ namespace GaldeLin.CoreVM
 				ObservableCollection<XMDDiscussionCategory> a = new ObservableCollection<XMDDiscussionCategory>();
 				foreach (var e in aList)
 				{
-					var f = Copy(e, fIDX, fChild);
-					a.Add(f);
+					a.Add(Copy(e, fIDX, fChild));
 				}
 				return a;
 			}

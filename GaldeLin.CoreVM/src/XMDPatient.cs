@@ -78,8 +78,7 @@ namespace GaldeLin.CoreVM
             ObservableCollection<XMDPatient> aR = new ObservableCollection<XMDPatient>();
             foreach (XMDPatient x in aList)
             {
-                XMDPatient xr = Copy(x, fIDX, fChild);
-                aR.Add(xr);
+                aR.Add(Copy(x, fIDX, fChild));
             }
             return aR;
         }
@@ -182,7 +181,6 @@ namespace GaldeLin.CoreVM
         {
             if (a == null) return null;
             XMDPatientNew x = new XMDPatientNew();
-            x.ID = a.ID;
             x.IDX = a.IDX;
             x.XParent_IDX = a.XParent_IDX;
             x.XCreateTime = a.XCreateTime;
@@ -260,7 +258,6 @@ namespace GaldeLin.CoreVM
         {
             if (a == null) return null;
             XMDPatient x = new XMDPatient();
-            x.ID = a.ID;
             x.IDX = a.IDX;
             x.XParent_IDX = a.XParent_IDX;
             x.XCreateTime = a.XCreateTime;

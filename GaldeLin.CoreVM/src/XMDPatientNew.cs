@@ -113,8 +113,7 @@ namespace GaldeLin.CoreVM
             if (aList == null) return null;
             ObservableCollection<XMDPatientNew> results = new ObservableCollection<XMDPatientNew>();
             foreach (XMDPatientNew a in aList) {
-                XMDPatientNew found = Copy(a, fIDX, fChild);
-                results.Add(found);
+                results.Add(Copy(a, fIDX, fChild));
             }
             return results;
         }

@@ -74,8 +74,7 @@ namespace GaldeLin.CoreVM
             if (aList == null) return null;
             ObservableCollection<XMDSuggestion> results = new ObservableCollection<XMDSuggestion>();
             foreach (XMDSuggestion a in aList) {
-                XMDSuggestion found = Copy(a, fIDX, fChild);
-                results.Add(found);
+                results.Add(Copy(a, fIDX, fChild));
             }
             return results;
         }

@@ -113,8 +113,7 @@ namespace GaldeLin.CoreVM
             if (aList == null) return null;
             ObservableCollection<XMDUser> results = new ObservableCollection<XMDUser>();
             foreach (XMDUser a in aList) {
-                XMDUser found = Copy(a, fIDX, fChild);
-                results.Add(found);
+                results.Add(Copy(a, fIDX, fChild));
             }
             return results;
         }
