@@ -1,4 +1,4 @@
-using GaldeLin.CoreBT.XQuery;
+using PatientMgmt.BusinessTier;
 
 namespace GaldeLin.CoreBT
 {

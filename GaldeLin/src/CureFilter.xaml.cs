@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 
 using GaldeLin.UILibraryWPF;
 
-using GaldeLin.CoreBT.XQuery;
+using PatientMgmt.BusinessTier;
 using GaldeLin.CoreVM;
 using GaldeLin.CoreBT;
 

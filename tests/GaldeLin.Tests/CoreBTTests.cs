@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using GaldeLin.CoreBT;
 using GaldeLin.CoreBT.XLog;
-using GaldeLin.CoreBT.XQuery;
+using PatientMgmt.BusinessTier;
 using GaldeLin.CoreVM;
 using Xunit;
 

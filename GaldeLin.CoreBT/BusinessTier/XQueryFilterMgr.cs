@@ -1,7 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Linq;
+using GaldeLin.CoreBT;
 
-namespace GaldeLin.CoreBT.XQuery
+namespace PatientMgmt.BusinessTier
 {
     /// <summary>
     /// The saved queries, kept in the program's store like the records.

@@ -1,4 +1,4 @@
-namespace GaldeLin.CoreBT.XQuery
+namespace PatientMgmt.BusinessTier
 {
     /// <summary>
     /// A saved query of a filter window: QString holds the criteria joined by '|', AndOr one
