@@ -158,7 +158,6 @@ namespace GaldeLin
         {
             if (sstr == null || sstr == "") return sstr;
             if (sstr.Length < 2) return sstr;
-            String begHtml = "<!DOCTYPE HTML PUBLIC \"-//W3C//DTD HTML 4.01 Transitional//EN\"> <html><body>";
             String begStr = sstr;
             String aLead = null;
             for (String nextStr = begStr; nextStr != null && nextStr != ""; nextStr = aLead)
@@ -171,7 +170,6 @@ namespace GaldeLin
                     return aLead;
                 } //avoide deadloop
             }
-            begHtml += "</body></html>";
             return sstr;
         }
         public static String ToOneHTML(String sstr)
