@@ -1,21 +1,5 @@
-using System;
-using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Input;
 using System.Collections.Generic;
-using System.Data;
 
-using System.ComponentModel;
-using System.Printing;
-using System.Collections.ObjectModel;
-using System.Windows.Markup;
-using System.IO.Packaging;
-using System.Xml.Serialization;
-using GaldeLin.CoreVM;
-using GaldeLin.CoreBT;
-
- 
 namespace GaldeLin
 {
   public class XTrace
